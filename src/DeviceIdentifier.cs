@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and no behaviour of its own.
+/// </summary>
+public class DeviceIdentifier : MonoBehaviour 
+{
+	
+}
