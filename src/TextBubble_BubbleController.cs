@@ -320,7 +320,7 @@ public class TextBubble_BubbleController : MonoBehaviour {
 		
 
 		// Classic drops straight down; Pong can angle the drop toward another lane.
-		if (GamePlayMode.CurrentMode == GamePlayMode.Mode.Classic)
+		if (GamePlayMode.CurrentMode == GamePlayMode.Mode.Normal)
 		{
 			targetPos.x = startingPosition.x;
 		}
@@ -520,7 +520,7 @@ public class TextBubble_BubbleController : MonoBehaviour {
 				}
 				else
 				{
-					if (GamePlayMode.CurrentMode == GamePlayMode.Mode.Classic)
+					if (GamePlayMode.CurrentMode == GamePlayMode.Mode.Normal)
 					{
 						//do nothing
 					}

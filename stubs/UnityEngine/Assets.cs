@@ -1,0 +1,235 @@
+// Stand-in for Unity's assets: textures (size from the PNG header; pixels are not drawn), materials, shaders,
+// audio clips (length from the WAV header), fonts and skins, and AssetBundle read from a ZIP archive
+// (*.wav entries are AudioClips, *.png entries Texture2Ds; GameObjects come from the prefabs that the host registered).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp }
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public FilterMode filterMode;
+		public TextureWrapMode wrapMode;
+		public int anisoLevel;
+	}
+
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public TextureFormat format = TextureFormat.ARGB32;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
+
+		// Reads the size from a PNG header; the pixels stay blank.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			pixels = new Color[width * height];
+			return true;
+		}
+		public byte[] EncodeToPNG() { return Png(width, height); }
+		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
+		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
+		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public Color[] GetPixels(int x, int y, int w, int h)
+		{
+			var r = new Color[w * h];
+			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = GetPixel(x + i, y + j);
+			return r;
+		}
+		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
+		public void SetPixels(int x, int y, int w, int h, Color[] c)
+		{
+			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, c[j * w + i]);
+		}
+		public void Apply() { }
+		public void Apply(bool updateMipmaps) { }
+		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
+		// Lays the textures out in one row, as an atlas; returns each one's rectangle in UV space.
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
+		{
+			int w = Math.Max(1, textures.Sum(t => t.width + padding)), h = Math.Max(1, textures.Select(t => t.height).DefaultIfEmpty(1).Max());
+			Resize(w, h);
+			var rects = new Rect[textures.Length];
+			int x = 0;
+			for (int i = 0; i < textures.Length; i++)
+			{
+				rects[i] = new Rect((float)x / w, 0, (float)textures[i].width / w, (float)textures[i].height / h);
+				x += textures[i].width + padding;
+			}
+			return rects;
+		}
+		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048); }
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable) { return PackTextures(textures, padding, maximumAtlasSize); }
+
+		internal static byte[] Png(int w, int h)
+		{
+			var ms = new MemoryStream();
+			ms.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, 0, 8);
+			var ihdr = new byte[] { 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
+				(byte)(w >> 24), (byte)(w >> 16), (byte)(w >> 8), (byte)w, (byte)(h >> 24), (byte)(h >> 16), (byte)(h >> 8), (byte)h, 8, 6, 0, 0, 0 };
+			ms.Write(ihdr, 0, ihdr.Length);
+			return ms.ToArray();
+		}
+	}
+
+	public class RenderTexture : Texture
+	{
+		public int depth;
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public static RenderTexture active;
+		public bool Create() { return true; }
+		public void Release() { }
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+		public int renderQueue = 2000;
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public int renderQueue = 2000;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		readonly Dictionary<string, object> props = new Dictionary<string, object>();
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			if (source == null) return;
+			name = source.name; shader = source.shader; mainTexture = source.mainTexture; color = source.color;
+			renderQueue = source.renderQueue; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
+			foreach (var p in source.props) props[p.Key] = p.Value;
+		}
+		public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; props[prop] = c; }
+		public Color GetColor(string prop) { object v; return prop == "_Color" ? color : props.TryGetValue(prop, out v) ? (Color)v : Color.white; }
+		public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; props[prop] = t; }
+		public Texture GetTexture(string prop) { object v; return prop == "_MainTex" ? mainTexture : props.TryGetValue(prop, out v) ? (Texture)v : null; }
+		public void SetFloat(string prop, float f) { props[prop] = f; }
+		public float GetFloat(string prop) { object v; return props.TryGetValue(prop, out v) ? (float)v : 0f; }
+		public bool HasProperty(string prop) { return prop == "_Color" || prop == "_MainTex" || props.ContainsKey(prop); }
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get; internal set; }
+		public int frequency { get; internal set; }
+		public int channels { get; internal set; }
+		public int samples { get { return (int)(length * frequency); } }
+		public bool isReadyToPlay { get { return true; } }
+
+		// Reads a PCM WAV header: the clip's length is the data size over the byte rate.
+		public static AudioClip FromWav(string name, byte[] data)
+		{
+			var clip = new AudioClip { name = name };
+			if (data == null || data.Length < 12 || data[0] != 'R' || data[8] != 'W') return null;
+			int pos = 12, byteRate = 0;
+			while (pos + 8 <= data.Length)
+			{
+				string id = System.Text.Encoding.ASCII.GetString(data, pos, 4);
+				int size = BitConverter.ToInt32(data, pos + 4);
+				if (id == "fmt ")
+				{
+					clip.channels = BitConverter.ToInt16(data, pos + 10);
+					clip.frequency = BitConverter.ToInt32(data, pos + 12);
+					byteRate = BitConverter.ToInt32(data, pos + 16);
+				}
+				else if (id == "data" && byteRate > 0)
+				{
+					clip.length = (float)Math.Min(size, data.Length - pos - 8) / byteRate;
+					return clip;
+				}
+				pos += 8 + size + (size & 1);
+			}
+			return clip;
+		}
+	}
+
+	public class Font : Object { }
+	public class GUIStyle
+	{
+		public int fontSize;
+		public Font font;
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; font = other.font; } }
+	}
+	public class GUISkin : ScriptableObject
+	{
+		public Font font;
+		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), window = new GUIStyle(), textField = new GUIStyle();
+	}
+
+	public class AssetBundle : Object
+	{
+		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+		static readonly List<AssetBundle> loadedBundles = new List<AssetBundle>();
+
+		/// <summary>Reads a bundle: a ZIP archive of WAV and PNG files.</summary>
+		public static AssetBundle CreateFromMemoryImmediate(byte[] data)
+		{
+			var bundle = new AssetBundle();
+			using (var zip = new ZipArchive(new MemoryStream(data), ZipArchiveMode.Read))
+				foreach (ZipArchiveEntry e in zip.Entries)
+				{
+					var ms = new MemoryStream();
+					using (Stream s = e.Open()) s.CopyTo(ms);
+					string n = Path.GetFileNameWithoutExtension(e.Name), ext = Path.GetExtension(e.Name).ToLowerInvariant();
+					if (ext == ".wav") { AudioClip c = AudioClip.FromWav(n, ms.ToArray()); if (c != null) bundle.assets[n] = c; }
+					else if (ext == ".png") { var t = new Texture2D(1, 1) { name = n }; t.LoadImage(ms.ToArray()); bundle.assets[n] = t; }
+				}
+			lock (loadedBundles) loadedBundles.Add(bundle);
+			return bundle;
+		}
+
+		public Object mainAsset { get { return assets.Values.FirstOrDefault(); } }
+		public bool Contains(string name) { return assets.ContainsKey(name) || Resources.prefabs.ContainsKey(name); }
+		public Object Load(string name) { return Load(name, typeof(Object)); }
+		public Object Load(string name, Type type)
+		{
+			Object o;
+			if (assets.TryGetValue(name, out o) && type.IsInstanceOfType(o)) return o;
+			return type.IsAssignableFrom(typeof(GameObject)) ? Resources.Load(name) : null;
+		}
+		public T Load<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
+		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name, type), isDone = true }; }
+		public Object[] LoadAll() { return assets.Values.ToArray(); }
+		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			lock (loadedBundles) loadedBundles.Remove(this);
+			if (unloadAllLoadedObjects) foreach (Object o in assets.Values) o.destroyed = true;
+		}
+	}
+
+	public class AssetBundleRequest : AsyncOperation { public Object asset; }
+
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+		/// <summary>The host registers the templates that the game loads by name.</summary>
+		public static void Register(string name, Object asset) { prefabs[name] = asset; }
+		public static Object Load(string path) { Object o; prefabs.TryGetValue(path, out o); return o; }
+		public static Object Load(string path, Type type) { Object o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+	}
+
+	public static class Caching
+	{
+		public static bool CleanCache() { WWW.cache.Clear(); return true; }
+		public static bool IsVersionCached(string url, int version) { return WWW.cache.ContainsKey(url + "#" + version); }
+	}
+}

@@ -1,0 +1,288 @@
+// Stand-in for Unity's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
+// Objects live in the Host's scene; life-cycle calls, messages and coroutines run on its simulated clock.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 4, HideAndDontSave = 13 }
+
+	public class Object
+	{
+		internal bool destroyed;
+		string objName = "";
+		public virtual string name { get { return objName; } set { objName = value; } }
+		public HideFlags hideFlags;
+		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+
+		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
+		public override int GetHashCode() { return GetInstanceID(); }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
+
+		public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Host.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Host.Destroy(obj, 0f); }
+		public static void DestroyObject(Object obj, float t) { Host.Destroy(obj, t); }
+		public static void DontDestroyOnLoad(Object obj)
+		{
+			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
+			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+		}
+		public static Object FindObjectOfType(Type type) { return Host.FindObjectsOfType(type).FirstOrDefault(); }
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static Object[] FindObjectsOfType(Type type) { return Host.FindObjectsOfType(type).ToArray(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfFlag = true;
+		internal bool isPrefab;
+		internal bool dontDestroyOnLoad;
+		internal int order;
+		Transform trans;
+		public string tag = "Untagged";
+		public int layer;
+		public bool isStatic;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] types) : this(name, true)
+		{
+			foreach (Type t in types) AddComponent(t);
+		}
+		internal GameObject(string name, bool register)
+		{
+			this.name = name;
+			trans = new Transform();
+			trans.Attach(this);
+			components.Add(trans);
+			if (register) Host.Register(this);
+		}
+
+		public GameObject gameObject { get { return this; } }
+		public Transform transform { get { return trans; } }
+		internal void SetTransform(Transform t) { trans = t; }
+
+		public bool activeSelf { get { return activeSelfFlag; } }
+		public bool activeInHierarchy
+		{
+			get { return !destroyed && !isPrefab && activeSelfFlag && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); }
+		}
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value) return;
+			bool was = activeInHierarchy;
+			activeSelfFlag = value;
+			Host.ActivityChanged(this, was);
+		}
+		public void SetActiveRecursively(bool value)
+		{
+			bool was = activeInHierarchy;
+			SetFlagRecursively(trans, value);
+			Host.ActivityChanged(this, was);
+		}
+		static void SetFlagRecursively(Transform t, bool value)
+		{
+			t.gameObject.activeSelfFlag = value;
+			foreach (Transform c in t.children) SetFlagRecursively(c, value);
+		}
+		public bool CompareTag(string t) { return tag == t; }
+
+		public Component AddComponent(Type type) { return Host.AddComponent(this, type); }
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(string typeName) { return AddComponent(Host.FindType(typeName)); }
+
+		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string typeName)
+		{
+			return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName);
+		}
+		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
+		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
+		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
+		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			var list = new List<Component>();
+			Collect(trans, type, includeInactive, list);
+			return list.ToArray();
+		}
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren(typeof(T), false).Cast<T>().ToArray(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+		static void Collect(Transform t, Type type, bool includeInactive, List<Component> list)
+		{
+			GameObject go = t.gameObject;
+			if (!includeInactive && !go.activeInHierarchy && !go.isPrefab) return;
+			list.AddRange(go.GetComponents(type));
+			foreach (Transform c in t.children.ToArray()) Collect(c, type, includeInactive, list);
+		}
+
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+
+		public void SendMessage(string methodName) { Host.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { Host.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Host.SendMessage(this, methodName, null, false, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.SendMessage(this, methodName, value, true, options); }
+		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, false, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { SendMessageUpwards(methodName, value, true, options); }
+		void SendMessageUpwards(string methodName, object value, bool hasValue, SendMessageOptions options)
+		{
+			bool any = false;
+			for (Transform t = trans; t != null; t = t.parent)
+				any |= Host.SendMessage(t.gameObject, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
+			if (!any && options == SendMessageOptions.RequireReceiver && activeInHierarchy)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, false, options); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { BroadcastMessage(methodName, value, true, options); }
+		void BroadcastMessage(string methodName, object value, bool hasValue, SendMessageOptions options)
+		{
+			bool any = false;
+			foreach (Transform t in trans.SelfAndDescendants())
+				any |= Host.SendMessage(t.gameObject, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
+			if (!any && options == SendMessageOptions.RequireReceiver && activeInHierarchy)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+
+		public static GameObject Find(string name) { return Host.Find(name); }
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return Host.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+		}
+	}
+
+	public class Component : Object
+	{
+		internal GameObject owner;
+		internal int order;
+		internal virtual void Attach(GameObject go) { owner = go; }
+		public GameObject gameObject { get { return owner; } }
+		public Transform transform { get { return owner != null ? owner.transform : null; } }
+		public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
+		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public bool CompareTag(string t) { return owner.tag == t; }
+
+		public Component GetComponent(Type type) { return owner.GetComponent(type); }
+		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public Component GetComponent(string typeName) { return owner.GetComponent(typeName); }
+		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
+		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
+		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+		public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+
+		public Renderer renderer { get { return owner.renderer; } }
+		public Collider collider { get { return owner.collider; } }
+		public AudioSource audio { get { return owner.audio; } }
+		public Camera camera { get { return owner.camera; } }
+		public Animation animation { get { return owner.animation; } }
+		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
+		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
+		public Rigidbody rigidbody { get { return owner.rigidbody; } }
+
+		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName) { owner.SendMessageUpwards(methodName); }
+		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool enabledFlag = true;
+		internal bool awoken, enableCalled, started;
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value) return;
+				enabledFlag = value;
+				Host.EnabledChanged(this);
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Host.FindMethod(GetType(), methodName, value != null ? 1 : 0) ?? Host.FindMethod(GetType(), methodName, -1);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
+			return Host.StartCoroutine(this, r as IEnumerator, methodName);
+		}
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
+		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
+		public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine); }
+		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
+
+		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Host.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
+		public bool IsInvoking() { return Host.IsInvoking(this, null); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class ScriptableObject : Object
+	{
+		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type); }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+	}
+}
