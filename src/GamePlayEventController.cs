@@ -484,6 +484,10 @@ public class GamePlayEventController : MonoBehaviour {
 		
 		Debug.Log("SETTING UP MINE POOL.");
 		SetupMinePool();
+		// The music player only exists once the Song Scene is loaded.
+		musicPlayer = GameObject.Find("MusicPlayer").audio;
+		// Playback starts from the beginning, matching the block times read from the script.
+		musicPlayer.time = 0; // Just to be safe.
 		
 		curLevelBlockIndex = 0;
 		lastEventSpawnTime = 0;
@@ -517,9 +521,6 @@ public class GamePlayEventController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		curLevelBlockIndex = 0;
-		musicPlayer = GameObject.Find("MusicPlayer").audio;
-		// Playback starts from the beginning, matching the block times read from the script.
-		musicPlayer.time = 0; // Just to be safe.
 	}
 	
 	public static GameObject GetLAZERBEAM() {
@@ -528,6 +529,7 @@ public class GamePlayEventController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if(musicPlayer == null) return;
 		curMusicTime = musicPlayer.time;
 		if(!musicPlayer.isPlaying){
 			return;

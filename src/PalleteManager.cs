@@ -82,6 +82,15 @@ public class PalleteManager : MonoBehaviour
 	public List<PalleteTypeFont> fontPalleteList = new List<PalleteTypeFont>();
 	public List<PalleteTypeEventBubble> eventBubblePalleteList = new List<PalleteTypeEventBubble>();
 	
+// Nothing else picks the event bubble pallete that the obstacles read, so the first one listed is used.
+void Awake()
+{
+	if(PersistentGameplayData.activeEventBubblePallete == null && eventBubblePalleteList.Count > 0)
+	{
+		PersistentGameplayData.activeEventBubblePallete = eventBubblePalleteList[0];
+	}
+}
+
 public void addBackgroundPallete()
 {
 	PalleteTypeBackground newBackPallete = new PalleteTypeBackground();

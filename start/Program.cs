@@ -1,7 +1,14 @@
-// The start: does the Unity host's part for this game here. It starts the game servers' stand-in, builds the
-// menu scene in code (the scenes themselves were never in the repository), registers the scenes the game
-// loads by name, then runs frames and takes the player's actions from standard input, one per line.
+// The start: does the Unity host's part for this game here. It starts the game servers' stand-in and points
+// the game's server hosts at it, builds the menu scene in code (the scenes were never in the repository),
+// registers the scenes that the game loads by name, then runs frames and takes the player's actions from
+// standard input, one per line (see README).
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using Server;
 using UnityEngine;
 
 namespace Start
@@ -10,8 +17,117 @@ namespace Start
 	{
 		public static int Main(string[] args)
 		{
-			Debug.Log("Start: no scenes yet.");
+			GameServers servers = StartServers();
+			Launch();
+
+			var lines = new BlockingCollection<string>();
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null) lines.Add(line);
+				lines.CompleteAdding();
+			}) { IsBackground = true };
+			reader.Start();
+
+			// Frames run in real time while the player thinks; each action then runs at once.
+			while (!lines.IsCompleted)
+			{
+				string line;
+				if (lines.TryTake(out line, 20)) { if (!Execute(line)) break; }
+				else Host.Step();
+			}
+			servers.Stop();
 			return 0;
+		}
+
+		/// <summary>Starts the scores and stats servers' stand-in on this machine and maps the game's hosts to it.</summary>
+		public static GameServers StartServers()
+		{
+			var servers = new GameServers();
+			int port = servers.Start(0);
+			WWW.HostMap["www.game-scores.example"] = "127.0.0.1:" + port;
+			WWW.HostMap["stats-host.example"] = "127.0.0.1:" + port;
+			return servers;
+		}
+
+		/// <summary>What Unity does at launch: registers the scenes and loads the first one.</summary>
+		public static void Launch()
+		{
+			Host.RegisterScene("Song Scene", SongScene.Build);
+			Host.RegisterScene("Concert", () => SongScene.Background("Concert"));
+			Host.RegisterScene("Power", () => SongScene.Background("Power"));
+			Host.RegisterScene("Menus", MenuScene.Build);
+			Application.LoadLevel("Menus");
+		}
+
+		/// <summary>Carries out one action; false for quit.</summary>
+		public static bool Execute(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 2);
+			string arg = words.Length > 1 ? words[1].Trim() : "";
+			switch (words[0].ToLowerInvariant())
+			{
+				case "": return true;
+				case "quit": return false;
+				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
+				case "show": Console.WriteLine(Show()); return true;
+				case "click": Click(arg); break;
+				case "gui": GUI.Click(arg); break;
+				case "move":
+					Input.MoveMouse(new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 100f, 0f));
+					Input.SetMouseButton(0, true);
+					break;
+				case "tap":
+					Input.SetMouseButton(0, false);
+					Host.Step();
+					Input.SetMouseButton(0, true);
+					break;
+				case "release": Input.SetMouseButton(0, false); break;
+				case "shake":
+					Input.acceleration = new Vector3(3f, 3f, 0f);
+					Host.Run(0.1f);
+					Input.acceleration = Vector3.zero;
+					break;
+				case "key":
+					KeyCode key;
+					if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("No such key: " + arg); return true; }
+					Input.PressKey(key);
+					Host.Step();
+					Input.ReleaseKey(key);
+					break;
+				default:
+					Console.WriteLine("Actions: click NAME, gui TEXT, move X, tap, release, shake, key KEY, wait SECONDS, show, quit");
+					return true;
+			}
+			Host.Run(0.1f);
+			return true;
+		}
+
+		/// <summary>A tap on the named object, as NGUI's camera and Unity's mouse events deliver it.</summary>
+		public static void Click(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go == null) { Console.WriteLine("Nothing to tap named " + name); return; }
+			if (go.collider != null && !go.collider.enabled) { Console.WriteLine(name + " does not take taps now"); return; }
+			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
+				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>The current menu screen and the text of every active label.</summary>
+		public static string Show()
+		{
+			var lines = new List<string>();
+			SceneController sc = UnityEngine.Object.FindObjectOfType(typeof(SceneController)) as SceneController;
+			if (sc != null)
+			{
+				var scenes = (List<GameObject>)Build.Get(sc, "scenes");
+				lines.Add("Screen: " + scenes[(int)Build.Get(sc, "currentScene")].name);
+			}
+			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
+				if (!string.IsNullOrEmpty(l.text)) lines.Add("  " + l.name + ": " + l.text);
+			foreach (exSpriteFont f in UnityEngine.Object.FindObjectsOfType(typeof(exSpriteFont)).Cast<exSpriteFont>())
+				if (!string.IsNullOrEmpty(f.text)) lines.Add("  " + f.name + ": " + f.text);
+			return string.Join(Environment.NewLine, lines);
 		}
 	}
 }

@@ -131,6 +131,10 @@ namespace UnityEngine
 		public int channels { get; internal set; }
 		public int samples { get { return (int)(length * frequency); } }
 		public bool isReadyToPlay { get { return true; } }
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool threeD, bool stream)
+		{
+			return new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+		}
 
 		// Reads a PCM WAV header: the clip's length is the data size over the byte rate.
 		public static AudioClip FromWav(string name, byte[] data)

@@ -276,6 +276,14 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 		public WrapMode wrapMode;
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+	/// <summary>A method that the clip sends to its object when it plays past time.</summary>
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 	public class AnimationState
 	{
@@ -295,6 +303,20 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		string current;
 		float startedAt = -1f;
+		int nextEvent;
+
+		// Sends each due animation event of the playing clip to this object, once.
+		internal static void Advance()
+		{
+			foreach (Animation a in Object.FindObjectsOfType(typeof(Animation)).Cast<Animation>())
+			{
+				AnimationState s = a.current != null ? a[a.current] : null;
+				if (s == null || s.clip == null) continue;
+				var due = s.clip.events.OrderBy(e => e.time).ToList();
+				while (a.nextEvent < due.Count && Time.time - a.startedAt >= due[a.nextEvent].time)
+					a.gameObject.SendMessage(due[a.nextEvent++].functionName, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 
 		public void AddClip(AnimationClip c, string name)
 		{
@@ -310,13 +332,13 @@ namespace UnityEngine
 				if (clip == null || clip.name != name) return false;
 				AddClip(clip, name);
 			}
-			current = name; startedAt = Time.time;
+			current = name; startedAt = Time.time; nextEvent = 0;
 			return true;
 		}
 		public bool Play(string name, PlayMode mode) { return Play(name); }
 		public bool Play(PlayMode mode) { return Play(); }
 		public void CrossFade(string name) { Play(name); }
-		public void Rewind() { if (current != null) startedAt = Time.time; }
+		public void Rewind() { if (current != null) { startedAt = Time.time; nextEvent = 0; } }
 		public void Sample() { }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void Stop() { current = null; }

@@ -108,7 +108,13 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.SelfAndDescendants())
 			{
 				if (!t.gameObject.activeInHierarchy) continue;
-				foreach (Component c in t.gameObject.components.ToList()) Wake(c);
+				foreach (Component c in t.gameObject.components.ToList())
+				{
+					Wake(c);
+					// Particles and sounds set to play on awake start whenever their object comes on.
+					if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play();
+					if (c is AudioSource && ((AudioSource)c).playOnAwake && ((AudioSource)c).clip != null) ((AudioSource)c).Play();
+				}
 			}
 		}
 
@@ -518,6 +524,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvocations();
 			AudioSource.Advance(FrameStep);
+			Animation.Advance();
 			Broadcast("LateUpdate");
 			GUI.BeginFrame();
 			Broadcast("OnGUI");
