@@ -22,6 +22,7 @@ using System.Collections.Generic;
 using EasyMotion2D;
 using UnityEngine;
 using static Start.Build;
+using OptionType = OptionsValueReciever.OptionType;
 
 namespace Start
 {
@@ -54,9 +55,8 @@ namespace Start
 			gpec.mine = SongScene.EnemyPrefab();
 
 			MonsterLibrary library = Comp<MonsterLibrary>("MonsterLibrary");
+			// Blob, Dino, Troll and Robot are names that MonsterMain and EnemyBehaviors test for.
 			string[] names = { "Blob", "Dino", "Troll", "Robot" };
-			MonsterLibrary.monsterStyles[] styles = { MonsterLibrary.monsterStyles.purpleBlob, MonsterLibrary.monsterStyles.dinosaur,
-				MonsterLibrary.monsterStyles.troll, MonsterLibrary.monsterStyles.blueBlob };
 			string[] descriptions = {
 				"Blob: a squishy purple fan who soaks up every beat.",
 				"Dino: stomps on mines with its special power.",
@@ -64,16 +64,10 @@ namespace Start
 				"Robot: zaps shooters with its special power." };
 			for (int i = 0; i < 4; i++)
 			{
-				var v = new MonsterVariety
-				{
-					id = names[i].ToLower(), varietyName = names[i], description = descriptions[i], monsterStyle = styles[i],
-					purchaseScreenCatchPhrase = "Pick me, " + names[i] + " loves music!",
-					missEventColor = Color.red, loyalty = 3, moodValue = 1, owned = true, downloaded = true,
-					indexOfCurrentNeed = library.noNeedAssignedString,
-				};
+				// Loyalty 3 and mood 1 (Happy) are what loadMonsterDataFromDevice gives a monster with no saved record.
+				var v = new MonsterVariety { varietyName = names[i], description = descriptions[i], loyalty = 3, moodValue = 1 };
+				v.missEventColor = Color.red;
 				v.monsterPhasePrefabNames[0] = MonsterPrefabNames[i];
-				v.previewImageSprite = v.previewImageSpritePhase1 = v.previewImageSpritePhase2 =
-					v.previewImageSpritePhase3 = v.previewImageSpritePhase4 = Texture(names[i] + " Preview");
 				library.monsterVarietyList.Add(v);
 			}
 			SongScene.RegisterMonsterPrefabs(MonsterPrefabNames);
@@ -81,8 +75,8 @@ namespace Start
 			GameObject gameObj = Obj("Game");
 			Game game = gameObj.AddComponent<Game>();
 			Set(game, "monsters", library);
-			game.collectedEventPrefab = Effect("CollectedEventEffect");
-			game.obstacleHitPlayerEffectPrefab = Effect("ObstacleHitPlayerEffect");
+			game.collectedEventPrefab = SongScene.Effect("CollectedEventEffect");
+			game.obstacleHitPlayerEffectPrefab = SongScene.Effect("ObstacleHitPlayerEffect");
 
 			Comp<FacebookUserController>("FacebookUserController");
 			FacebookLoginDialog login = Comp<FacebookLoginDialog>("FacebookLoginDialog");
@@ -235,15 +229,19 @@ namespace Start
 
 			// ---------- Options ----------
 			var optionObjects = new List<GameObject>();
-			optionObjects.Add(Slider("GameVolumeSlider", options, "GamePlayVolume", OptionsValueReciever.OptionType.GameVolume, 1f, menuTheme));
-			optionObjects.Add(Slider("MenuVolumeSlider", options, "MenuVolume", OptionsValueReciever.OptionType.MenuVolume, 1f, menuTheme));
-			optionObjects.Add(Slider("EffectsVolumeSlider", options, "SFXVolume", OptionsValueReciever.OptionType.SFXVolume, 1f, menuTheme));
-			optionObjects.Add(Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionsValueReciever.OptionType.ShakeSensitivity, 1f / 3f, menuTheme));
+			optionObjects.Add(Slider("GameVolumeSlider", options, "GamePlayVolume", OptionType.GameVolume, 1f).gameObject);
+			OptionsValueReciever menuVolume = Slider("MenuVolumeSlider", options, "MenuVolume", OptionType.MenuVolume, 1f);
+			menuVolume.menuAudioSource = titleTheme; // the theme that plays on the Options screen (MenuMusic)
+			optionObjects.Add(menuVolume.gameObject);
+			optionObjects.Add(Slider("EffectsVolumeSlider", options, "SFXVolume", OptionType.SFXVolume, 1f).gameObject);
+			// MusicEventHandler reads a missing "ShakeSensitivity" as 1.0, which the receiver saves for a third of the slider.
+			OptionsValueReciever sensitivity = Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionType.ShakeSensitivity, 1f / 3f);
+			optionObjects.Add(sensitivity.gameObject);
 			UIPopupList shakePopup = Comp<UIPopupList>("ShakePopup", options);
 			shakePopup.PlayerPrefsStringName = "ShakeEnabled";
 			shakePopup.eventReceiver = shakePopup.gameObject;
 			Set(shakePopup, "mSelectedItem", "On");
-			shakePopup.gameObject.AddComponent<OptionsValueReciever>().myType = OptionsValueReciever.OptionType.ShakeToggle;
+			shakePopup.gameObject.AddComponent<OptionsValueReciever>().myType = OptionType.ShakeToggle;
 			optionObjects.Add(shakePopup.gameObject);
 			// Built before OptionsController, so that its Start keeps its own default (on) before the controller sets it.
 			UISlider tapShake = Comp<UISlider>("TapShakeSlider", options);
@@ -260,8 +258,8 @@ namespace Start
 			Set(oc, "twitterButtonLabel", Label("TwitterLabel", options));
 			Set(oc, "facebookButton", Button("Facebook", options, oc.gameObject, "FacebookLogin"));
 			Set(oc, "facebookButtonLabel", Label("FacebookLabel", options));
-			OptionsRestoreDefaults restore = Button("RestoreDefaults", options, null, "RestoreDefaultSettings").gameObject.AddComponent<OptionsRestoreDefaults>();
-			restore.optionsObjects = optionObjects.ToArray();
+			GameObject restore = Button("RestoreDefaults", options, null, "RestoreDefaultSettings").gameObject;
+			restore.AddComponent<OptionsRestoreDefaults>().optionsObjects = optionObjects.ToArray();
 			Button("OptionsBack", options, sceneObj, "ChangeSceneByName", "LevelSelect");
 
 			DifficultyButtonManager difficulty = Comp<DifficultyButtonManager>("DifficultyButtons", options);
@@ -277,7 +275,8 @@ namespace Start
 			Button("BuyExpansion", store, sceneObj, "GoToStore", "001EXP");
 			Button("BuyFastBullet", store, sceneObj, "GoToStore", "FASTBULLET");
 			Button("BuyShield", store, sceneObj, "GoToStore", "SHIELD");
-			ManageFULLAPPUNLOCKButton fullApp = Button("FullApp", store, sceneObj, "GoToStore", "FULLAPP").gameObject.AddComponent<ManageFULLAPPUNLOCKButton>();
+			GameObject fullAppButton = Button("FullApp", store, sceneObj, "GoToStore", "FULLAPP").gameObject;
+			ManageFULLAPPUNLOCKButton fullApp = fullAppButton.AddComponent<ManageFULLAPPUNLOCKButton>();
 			fullApp.hideWhenUnlocked = false;
 			fullApp.mainLabelTextObj = Label("FullAppLabel", fullApp.gameObject, "Unlock the full app");
 			Button("StoreBack", store, sceneObj, "ChangeSceneByName", "LevelSelect");
@@ -302,17 +301,6 @@ namespace Start
 			promotions.gameObject.AddComponent<PromotionCatalog>();
 		}
 
-		/// <summary>A particle effect prefab that removes itself when its particles are done.</summary>
-		static GameObject Effect(string name)
-		{
-			GameObject go = Obj(name);
-			ParticleSystem ps = go.AddComponent<ParticleSystem>();
-			ps.loop = false;
-			ps.duration = 0.5f;
-			go.AddComponent<AutoDestructParticleWhenComplete>();
-			return Prefab(go);
-		}
-
 		static AudioSource Music(string name, GameObject parent)
 		{
 			AudioSource source = Comp<AudioSource>(name, parent);
@@ -323,7 +311,7 @@ namespace Start
 		}
 
 		/// <summary>An options slider that keeps its value under prefsName and tells its own OptionsValueReciever.</summary>
-		static GameObject Slider(string name, GameObject parent, string prefsName, OptionsValueReciever.OptionType type, float value, AudioSource menuSource)
+		static OptionsValueReciever Slider(string name, GameObject parent, string prefsName, OptionType type, float value)
 		{
 			UISlider slider = Comp<UISlider>(name, parent);
 			slider.PlayerPrefsFloatName = prefsName;
@@ -332,8 +320,7 @@ namespace Start
 			OptionsValueReciever receiver = slider.gameObject.AddComponent<OptionsValueReciever>();
 			receiver.myType = type;
 			receiver.dingSound = Clip("Ding", 0.3f);
-			receiver.menuAudioSource = menuSource;
-			return slider.gameObject;
+			return receiver;
 		}
 
 		static ImagemapButtonControl Imagemap(string name, GameObject manager, string message, Texture normal)

@@ -83,6 +83,7 @@ namespace Start
 					Input.SetMouseButton(0, true);
 					break;
 				case "release": Input.SetMouseButton(0, false); break;
+				case "set": Set(arg); break;
 				case "shake":
 					Input.acceleration = new Vector3(3f, 3f, 0f);
 					Host.Run(0.1f);
@@ -96,7 +97,7 @@ namespace Start
 					Input.ReleaseKey(key);
 					break;
 				default:
-					Console.WriteLine("Actions: click NAME, gui TEXT, move X, tap, release, shake, key KEY, wait SECONDS, show, quit");
+					Console.WriteLine("Actions: click NAME, gui TEXT, set NAME VALUE, move X, tap, release, shake, key KEY, wait SECONDS, show, quit");
 					return true;
 			}
 			Host.Run(0.1f);
@@ -113,20 +114,42 @@ namespace Start
 				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>The current menu screen and the text of every active label.</summary>
+		/// <summary>A slider's value or a popup's selection, as the player's drag or choice would set it.</summary>
+		public static void Set(string arg)
+		{
+			string[] parts = arg.Split(new[] { ' ' }, 2);
+			GameObject go = GameObject.Find(parts[0]);
+			if (go == null || parts.Length < 2) { Console.WriteLine("Nothing to set named " + parts[0]); return; }
+			if (go.GetComponent<UISlider>() != null) go.GetComponent<UISlider>().sliderValue = float.Parse(parts[1], CultureInfo.InvariantCulture);
+			else if (go.GetComponent<UIPopupList>() != null) go.GetComponent<UIPopupList>().selection = parts[1];
+			else Console.WriteLine(parts[0] + " is not a slider or a popup");
+		}
+
+		/// <summary>The menu screen that the camera shows.</summary>
+		public static GameObject CurrentScreen()
+		{
+			SceneController sc = UnityEngine.Object.FindObjectOfType(typeof(SceneController)) as SceneController;
+			if (sc == null) return null;
+			return ((List<GameObject>)Build.Get(sc, "scenes"))[(int)Build.Get(sc, "currentScene")];
+		}
+
+		/// <summary>The current menu screen and the text of the active labels on it and in play.</summary>
 		public static string Show()
 		{
 			var lines = new List<string>();
-			SceneController sc = UnityEngine.Object.FindObjectOfType(typeof(SceneController)) as SceneController;
-			if (sc != null)
+			GameObject screen = CurrentScreen();
+			if (screen != null) lines.Add("Screen: " + screen.name);
+			Transform screens = screen != null ? screen.transform.parent : null;
+			Func<Component, bool> shown = c =>
 			{
-				var scenes = (List<GameObject>)Build.Get(sc, "scenes");
-				lines.Add("Screen: " + scenes[(int)Build.Get(sc, "currentScene")].name);
-			}
+				for (Transform t = c.transform; t != null; t = t.parent)
+					if (t.parent == screens && screens != null) return t.gameObject == screen;
+				return true;
+			};
 			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
-				if (!string.IsNullOrEmpty(l.text)) lines.Add("  " + l.name + ": " + l.text);
+				if (!string.IsNullOrEmpty(l.text) && shown(l)) lines.Add("  " + l.name + ": " + l.text);
 			foreach (exSpriteFont f in UnityEngine.Object.FindObjectsOfType(typeof(exSpriteFont)).Cast<exSpriteFont>())
-				if (!string.IsNullOrEmpty(f.text)) lines.Add("  " + f.name + ": " + f.text);
+				if (!string.IsNullOrEmpty(f.text) && shown(f)) lines.Add("  " + f.name + ": " + f.text);
 			return string.Join(Environment.NewLine, lines);
 		}
 	}

@@ -35,6 +35,7 @@ namespace UnityEngine
 		/// <summary>Empties the scene and resets the clock (tests start from here).</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in Live().Where(g => g.transform.parent == null)) DestroyNow(go);
 			objects.Clear(); coroutines.Clear(); invocations.Clear(); destroyQueue.Clear(); sceneLoads.Clear();
 			overlaps.Clear(); loaded.Clear(); Exceptions.Clear(); OpenedUrls.Clear();
 			loading = 0; time = 0; frameCount = 0; loadedLevelName = ""; mouseOver = mouseDownOn = null;

@@ -23,11 +23,53 @@ namespace GameTests
 			Debug.Sink = line => { lock (log) log.Add(line); };
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			Host.Reset();
 			Debug.Sink = Console.WriteLine;
 			try { Directory.Delete(folder, true); } catch (IOException) { }
+		}
+	}
+}
+
+namespace GameTests
+{
+	/// <summary>A test that runs the game as the start does: the scenes built in code, actions as the player's.</summary>
+	public abstract class StartTest : GameTest
+	{
+		protected Server.GameServers servers;
+
+		/// <summary>Starts the game; with servers, the scores and stats servers' stand-in too.</summary>
+		protected void Launch(bool withServers = false)
+		{
+			if (withServers) servers = Start.Program.StartServers();
+			Start.Program.Launch();
+		}
+
+		protected void Do(params string[] actions)
+		{
+			foreach (string a in actions) Start.Program.Execute(a);
+		}
+
+		protected string Screen { get { GameObject s = Start.Program.CurrentScreen(); return s != null ? s.name : null; } }
+
+		protected void RunUntilScreen(string name, float seconds = 15f)
+		{
+			Assert.True(Host.RunUntil(() => Screen == name, seconds), "expected the " + name + " screen, still on " + Screen);
+		}
+
+		protected static string Text(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go == null) return null;
+			UILabel label = go.GetComponent<UILabel>();
+			return label != null ? label.text : go.GetComponent<exSpriteFont>().text;
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			if (servers != null) servers.Stop();
 		}
 	}
 }

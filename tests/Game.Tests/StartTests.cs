@@ -1,0 +1,30 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	public class StartTests : StartTest
+	{
+		[Fact]
+		public void TheStartRunsFromTheTitleToASongWithEventsFalling()
+		{
+			Launch();
+			Assert.Equal("Title", Screen);
+			RunUntilScreen("LevelSelect");
+
+			Do("click Play");
+			RunUntilScreen("Loading");
+			AudioSource music = null;
+			Assert.True(Host.RunUntil(() => (music = GameObject.Find("MusicPlayer") != null ? GameObject.Find("MusicPlayer").audio : null) != null && music.isPlaying, 30f));
+			Host.Run(5f);
+
+			Assert.True(music.time > 4f);
+			Assert.Equal("Song loaded", Text("LoadingStatusText"));
+			var falling = Object.FindObjectsOfType(typeof(TextBubble_IconController)).Cast<TextBubble_IconController>()
+				.Where(e => e.transform.position.y < 200f && e.transform.position.y > -50f);
+			Assert.NotEmpty(falling);
+			Assert.Empty(Host.Exceptions);
+		}
+	}
+}
