@@ -20,12 +20,12 @@ public class CollectEventObject : MonoBehaviour {
 	
 	void Update(){
 		if(collider.isTrigger){
-			if (mainMonsterController.transform.FindChild("Collider - Body").gameObject.activeSelf){
+			if (!mainMonsterController.transform.FindChild("Collider - Body").gameObject.activeSelf){
 				mainMonsterController.transform.FindChild("Collider - Body").gameObject.SetActive(true);
 			}
 		}
 		else{
-			if (!mainMonsterController.transform.FindChild("Collider - Body").gameObject.activeSelf){
+			if (mainMonsterController.transform.FindChild("Collider - Body").gameObject.activeSelf){
 				mainMonsterController.transform.FindChild("Collider - Body").gameObject.SetActive(false);
 			}
 		}

@@ -417,7 +417,7 @@ public class ComboBar : MonoBehaviour {
 		PersistentGameplayData.lastGameScore = currentScore;
 		PersistentGameplayData.lastStarScore = eveHandlerObj.currStarsEarnedInSong;
 		
-		// With an immediate unload, the monster fail event, mood animation and win check are all
+		// With an immediate unload, the monster fail event, mood update and animation and win check are all
 		// skipped.
 		if(!handleSceneUnloadNow) {
 			
@@ -427,6 +427,7 @@ public class ComboBar : MonoBehaviour {
 				monsterStreakFailEvent(500);
 			}
 			
+			eveHandlerObj.activeMonster.GetComponent<MonsterMain>().updateMonsterMoodBySong();
 			eveHandlerObj.activeMonster.GetComponent<MonsterMain>().playMoodAnimation();
 			performPerfectCheckAndDisplay();
 			

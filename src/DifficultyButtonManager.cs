@@ -71,6 +71,11 @@ public class DifficultyButtonManager : MonoBehaviour {
 		}
 	}
 	
+	// The buttons' messages, handed on to the static DifficultyManager, which cannot receive them.
+	void SelectEasyMode() { DifficultyManager.SelectEasyMode(); }
+	void SelectMediumMode() { DifficultyManager.SelectMediumMode(); }
+	void SelectHardMode() { DifficultyManager.SelectHardMode(); }
+	
 	/// <summary>
 	/// Levels 0, 1 and 2 mean easy, medium and hard; any other value changes nothing.
 	/// </summary>

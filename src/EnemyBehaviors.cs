@@ -204,10 +204,9 @@ public class EnemyBehaviors : MonoBehaviour
 						}
                     }
 
-					// With a firstShot no larger than timeBetweenShots, this branch also fires on
-					// every later interval, ignoring the end-of-song cutoff and setting
-					// firstShotFired each time.
-					if (Time.time - lastShotTime >= GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].firstShot)
+					// The first shot comes once, firstShot seconds after the enemy was reset; later
+					// shots take the branch above.
+					if (!firstShotFired && Time.time - lastShotTime >= GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].firstShot)
 					{	
 						ShootAtPlayer();
 						firstShotFired = true;

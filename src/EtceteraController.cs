@@ -11,6 +11,7 @@ public class EtceteraController : MonoBehaviour
 		var songName = PersistentGameplayData.currentSongData.artistName.ToLower();
 		// Example: artist "The Band" gives the path "theband".
 		string myTextBody = "Play " + PersistentGameplayData.currentSongData.songName + " by " + PersistentGameplayData.currentSongData.artistName + " in Music Monsters! Check it out at www.songgame.example/" + songName.Replace (" ", string.Empty);
+		EtceteraAndroid.showSMSComposer(myTextBody);
 	}
 
 	/// <summary>
@@ -35,6 +36,7 @@ public class EtceteraController : MonoBehaviour
 		// The artist is looked up twice, once for the link and once for the display name.
 		var songName = songLibrary.GetArtistBySongID(song.songID).artistName.ToLower();
 		string myTextBody = "Play " + song.displayName + " by " + songLibrary.GetArtistBySongID(song.songID).artistName + " in Music Monsters! Check it out at www.songgame.example/" + songName.Replace (" ", string.Empty);
+		EtceteraAndroid.showSMSComposer(myTextBody);
 	}
 	
 	/// <summary>
@@ -60,6 +62,7 @@ public class EtceteraController : MonoBehaviour
 				PersistentGameplayData.SongSaveDataType.HighStreak, 
 				PersistentGameplayData.currentSongData.songID)));
 		messageBody += "\nGet the App at https://itunes.apple.com/us/app/music-monsters/id000000000";
+		EtceteraAndroid.showSMSComposer(messageBody);
 	}
 
 	/// <summary>
@@ -101,6 +104,7 @@ public class EtceteraController : MonoBehaviour
 				PersistentGameplayData.SongSaveDataType.HighStar, 
 				song.songID)));
 		messageBody += "\nGet the App at https://itunes.apple.com/us/app/music-monsters/id000000000";
+		EtceteraAndroid.showSMSComposer(messageBody);
 	}
 
 	/// <summary>

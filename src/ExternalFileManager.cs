@@ -12,24 +12,22 @@ public static class ExternalFileManager
 	public static string[] songsOnDisk;
 
 	/// <summary>
-	/// Writes a header line and one "time-lyric-type" line per event; the target folder must
-	/// already exist.
+	/// Writes the seven header lines that buildSongFromDisk reads and one "time-lyric-type-held"
+	/// line per event, where buildSongFromDisk reads it; the target folder must already exist.
 	/// </summary>
 	public static void saveSongDataToDisk(SongData dataObj)
 	{
 		string savePath = dataObj.songName + ".txt";
-		string totalPath =  Application.dataPath + "/Audio/Music/"+ dataObj.songName +"/"+ savePath;
+		string totalPath =  Application.dataPath + "/Resources/Audio/Music/Event Scripts/"+ savePath;
 
 		using (FileStream saveStream = File.Create(totalPath)) 
 		{
-			// This header lacks the SONGFILENAME line that buildSongFromDisk expects first, so
-			// saved files do not read back in the same layout.
-			AddText(saveStream, "SONGNAME-" + dataObj.songName + "\n");
+			AddText(saveStream, "SONGFILENAME-" + dataObj.songFileName + "\nSONGNAME-" + dataObj.songName + "\nARTISTNAME-" + dataObj.artistName + "\nSONGMOOD-" + dataObj.songMood + "\nSONGGENRE-" + dataObj.songGenre + "\nSONGIMAGE-" + dataObj.songImage + "\nSORTSTRING-" + dataObj.sortString);
 
 			foreach(SongEvents eachEvent in dataObj.events)
 			{
 				// A lyric containing a dash would split into extra fields when read back.
-				AddText(saveStream, "\n" + eachEvent.time.ToString() +"-"+ eachEvent.lyric +"-"+ eachEvent.objectType.ToString());
+				AddText(saveStream, "\n" + eachEvent.time.ToString() +"-"+ eachEvent.lyric +"-"+ eachEvent.objectType.ToString() +"-"+ eachEvent.heldEventTime.ToString());
 			}
 		}
 
@@ -52,7 +50,7 @@ public static class ExternalFileManager
 		// The reader is never closed, and a missing file throws here.
 		System.IO.StreamReader myData = new System.IO.StreamReader(totalPath);
 
-		float highestKnownTime = 0f;
+		float highestKnownTime = -1f;
 
 		// Header mismatches are only logged and reading continues; only an empty genre or
 		// out-of-order times abort with null.
@@ -145,7 +143,7 @@ public static class ExternalFileManager
 					if(tempComponents[0].ToString().Contains(":"))
 					{
 						if(tempComponents[0].Contains(" "))
-							tempComponents[0].ToString().Replace(" ", string.Empty);
+							tempComponents[0] = tempComponents[0].Replace(" ", string.Empty);
 						
 						string[] timeInMinutesAndSeconds = tempComponents[0].ToString().Split(':');
 						var minutes = Convert.ToInt32(timeInMinutesAndSeconds[0]);
@@ -168,7 +166,7 @@ public static class ExternalFileManager
 					}
 					highestKnownTime = testInt;
 					if(tempComponents[1].ToString().Contains(" "))
-						tempComponents[1].ToString().Replace(" ", string.Empty);
+						tempComponents[1] = tempComponents[1].Replace(" ", string.Empty);
 					
 					string lyricHolder = tempComponents[1];
 					

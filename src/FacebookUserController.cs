@@ -268,14 +268,14 @@ public class FacebookUserController : MonoBehaviour {
 	/// </param>
 	public IEnumerator DoCheckServerForFriends(Action<List<FacebookFriendData>> callbackFunction){
 		
-		if(isLoggedIntoServer == false){
-			Debug.Log("NOT LOGGED IN TO SERVER, running Login() before checking for friends on server");
-			yield return this.StartCoroutine(Login(id));
-		}
-
 		if(string.IsNullOrEmpty(id) || FacebookLoginDialog.LoggedInToFacebook() == false){
 			Debug.Log("Not signed in to facebook or id is null or empty.. cancelling check for friends on server...");
 			yield break;
+		}
+
+		if(isLoggedIntoServer == false){
+			Debug.Log("NOT LOGGED IN TO SERVER, running Login() before checking for friends on server");
+			yield return this.StartCoroutine(Login(id));
 		}
 		
 		if(callbackFunction != null){
@@ -399,7 +399,6 @@ public class FacebookUserController : MonoBehaviour {
 		List<FacebookFriendData> newFriends = returnedFriends;
 		
 		for(int i = 0; i < newFriends.Count; ++i){
-			newFriends[i].Init();
 			for(int j = 0; j < fbFriends.Count; ++j){
 				// do data operations that depend on the friendlist in here.
 				if(newFriends[i].id == fbFriends[j].id){

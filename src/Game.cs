@@ -17,13 +17,13 @@ public class Game : MonoBehaviour
     }
 	public static bool HasFastBullet
 	{
-		get{ return bool.Parse (PlayerPrefs.GetString ("HasFastBullet", "false")); } 
-		set{ PlayerPrefs.SetString("HasFastBullet", (value).ToString()); }
+		get{ return bool.Parse (PlayerPrefs.GetString ("fastbullet IsPurchased", "false")); } 
+		set{ PlayerPrefs.SetString("fastbullet IsPurchased", (value).ToString()); }
 	}
 	public static bool HasShield
 	{
-		get{ return bool.Parse (PlayerPrefs.GetString ("HasShield", "false")); } 
-		set{ PlayerPrefs.SetString("HasShield", (value).ToString()); }
+		get{ return bool.Parse (PlayerPrefs.GetString ("shield IsPurchased", "false")); } 
+		set{ PlayerPrefs.SetString("shield IsPurchased", (value).ToString()); }
 	}
 	public static bool HasExpansionPack1
 	{
@@ -120,6 +120,7 @@ public class Game : MonoBehaviour
         Monsters.initLibrary();
 
         PersistentGameplayData.monsterLibraryObj = Monsters;
+        PersistentGameplayData.loadMonsterDataFromDevice();
         sLib = FindObjectOfType(typeof(SongLibrary)) as SongLibrary;
 
         StartCoroutine(sLib.LoadCatalog());
@@ -207,16 +208,18 @@ public class Game : MonoBehaviour
             GoogleIAB.queryInventory(new string[] { purchaseID.ToLower() });
 
             Action<string> queryFailed = null;
+            Action<List<GooglePurchase>, List<GoogleSkuInfo>> querySucceeded = null;
             queryFailed = delegate (string error)
             {
                 GoogleIABManager.queryInventoryFailedEvent -= queryFailed;
+                GoogleIABManager.queryInventorySucceededEvent -= querySucceeded;
                 if (PurchaseFailed != null) { PurchaseFailed(); }
             };
             GoogleIABManager.queryInventoryFailedEvent += queryFailed;
 
-            Action<List<GooglePurchase>, List<GoogleSkuInfo>> querySucceeded = null;
             querySucceeded = delegate (List<GooglePurchase> purchases, List<GoogleSkuInfo> products)
             {
+                GoogleIABManager.queryInventoryFailedEvent -= queryFailed;
                 GoogleIABManager.queryInventorySucceededEvent -= querySucceeded;
                 bool hasPurchased = false;
                 foreach (GooglePurchase p in purchases)
@@ -234,16 +237,18 @@ public class Game : MonoBehaviour
                     GoogleIAB.purchaseProduct(purchaseID.ToLower());
 
                     Action<string> purchFailed = null;
+                    Action<GooglePurchase> purchSucceeded = null;
                     purchFailed = delegate (string error)
                     {
                         GoogleIABManager.purchaseFailedEvent -= purchFailed;
+                        GoogleIABManager.purchaseSucceededEvent -= purchSucceeded;
                         if (PurchaseFailed != null) { PurchaseFailed(); }
                     };
                     GoogleIABManager.purchaseFailedEvent += purchFailed;
 
-                    Action<GooglePurchase> purchSucceeded = null;
                     purchSucceeded = delegate (GooglePurchase p)
                     {
+                        GoogleIABManager.purchaseFailedEvent -= purchFailed;
                         GoogleIABManager.purchaseSucceededEvent -= purchSucceeded;
                         StorePurchaseRecord(purchaseID.ToLower());
                         if (PurchaseSuccess != null) { PurchaseSuccess(); }
@@ -285,6 +290,7 @@ public class Game : MonoBehaviour
     public void ChangeCharacter(int index)
     {
         SelectedCharacter = index;
+        PersistentGameplayData.selectedMonsterVariety = Monsters.monsterVarietyList[SelectedCharacter];
         if (SelectedCharacterChanged != null) { SelectedCharacterChanged(index); }
     }
 
@@ -308,6 +314,7 @@ public class Game : MonoBehaviour
         changingLevels = true;
 
         int index = SelectedLevel;
+        GamePlayEventController.LevelJustPlayed = index;
 
         string songIDToLoad = "0002YC";
         if (index == 0)
@@ -360,6 +367,7 @@ public class Game : MonoBehaviour
         {
             Debug.LogError("Could not find that song in SongLibrary: " + songIDToLoad);
             sc.ChangeSceneByName("Title");
+            changingLevels = false;
             yield break;
         }
 
@@ -441,7 +449,6 @@ public class Game : MonoBehaviour
             if(shouldShowTutorial)
             {
                 yield return new WaitForSeconds(1.5f);
-                yield return StartCoroutine(ShowTutorial());
                 Action finishTutorial = null;
                 finishTutorial = delegate ()
                 {
@@ -449,6 +456,7 @@ public class Game : MonoBehaviour
                     HideTutorialWindow();
                 };
                 TutorialController.TutorialFinished += finishTutorial;
+                yield return StartCoroutine(ShowTutorial());
             }
         }
 

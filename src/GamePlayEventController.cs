@@ -81,6 +81,7 @@ public class GamePlayEventController : MonoBehaviour {
 		
         if( wwwQuery.error == null) {
 			blockList.Clear();
+			repeatShift = 0;
 			StringReader sr = new StringReader(wwwQuery.text);
 			// One character is read and discarded before parsing, so the XML parser starts at the
 			// second character of the response.
@@ -354,6 +355,8 @@ public class GamePlayEventController : MonoBehaviour {
 	#endregion
 	public int curLevelBlockIndex;
 	
+	private float repeatShift;
+	
 	private float lastEventSpawnTime;
 	
 	public GameObject spawnPoint,wayPoint,spawnPoints,wayPoints;
@@ -388,7 +391,8 @@ public class GamePlayEventController : MonoBehaviour {
 	
 	public void SetupMinePool() {
 		
-		minePoolObjects = new List<GameObject>();
+		// The last run's pool goes, so a restart starts again from ten enemies.
+		foreach(GameObject oldMine in minePoolObjects) Destroy(oldMine);
 		
 		minePoolObjects.Clear();
 		// Create the objects inside the pool for use later.
@@ -445,15 +449,12 @@ public class GamePlayEventController : MonoBehaviour {
 					
 					
 					mineGameObj.transform.position = positionToPlaceEnemy;
-					// RequireReceiver logs an error if the enemy has no FindAndMoveToNode handler.
-					mineGameObj.SendMessage("FindAndMoveToNode", SendMessageOptions.RequireReceiver);
 					
 					break;
 				}
 			} else { // Hunting down the bug where these objects are null.
-				// Removing inside the loop shifts later items down, so the item after a null one
-				// is skipped this pass.
-				minePoolObjects.RemoveAt(i);
+				// Stepping back after the removal keeps the item that shifts down into slot i.
+				minePoolObjects.RemoveAt(i--);
 			}
 		}
 		return mineGameObj;
@@ -505,15 +506,12 @@ public class GamePlayEventController : MonoBehaviour {
 		EnemyBehaviors[] em = FindObjectsOfType(typeof(EnemyBehaviors)) as EnemyBehaviors[];
 					
 		for(int i = 0; i < em.Length; ++i) {
-			if(em[i] != null) {
+			if(em[i] != null && !em[i].isSubColliderForBullets) {
 				ReturnEnemyToMinePool(em[i].gameObject);
 			}
 		}
 		
-		
-		StartCoroutine(LoadLevelScript(Game.SelectedLevel.ToString()));
-		
-		//Level is now reset from coroutine callback.(a slight delay after load)
+		// gameplayBegun, which follows the reset, loads the level script again.
 	}
 	
 	
@@ -538,8 +536,8 @@ public class GamePlayEventController : MonoBehaviour {
 			
 			
 			// A repeat block jumps back to its repeatIndex and shifts every block's end time
-			// except the last by the second-to-last block's endsAt, so the repeated blocks end
-			// later in the song.
+			// except the last by the second-to-last block's endsAt as loaded (repeatShift holds
+			// what earlier passes added), so each pass repeats the same span later in the song.
 			if(blockList[curLevelBlockIndex].isRepeatBlock == true) {
 				
 				
@@ -549,8 +547,10 @@ public class GamePlayEventController : MonoBehaviour {
 				
 				// Block counts under two make blockList.Count-2 negative, so a repeat needs at
 				// least two blocks before it.
+				float shift = blockList[blockList.Count-2].endsAt - repeatShift;
+				repeatShift += shift;
 				for(int i = 0; i< blockList.Count-1; i++) {
-					 blockList[i].endsAt += blockList[blockList.Count-2].endsAt;
+					 blockList[i].endsAt += shift;
 				}
 				
 				return;
@@ -586,6 +586,8 @@ public class GamePlayEventController : MonoBehaviour {
 								em.GAMEPLAYEVENTCONTROLLER = this;
 								em.myLevelBlockIndex = curLevelBlockIndex;
 								em.ResetToInactiveState();
+								// RequireReceiver logs an error if the enemy has no FindAndMoveToNode handler.
+								enemy.SendMessage("FindAndMoveToNode", SendMessageOptions.RequireReceiver);
 								
 								enemy.gameObject.name = blockList[curLevelBlockIndex].enemySkin;
 							} else {
@@ -604,10 +606,9 @@ public class GamePlayEventController : MonoBehaviour {
 						curLevelBlockIndex++;
 					}
 				
-					// Clamped to Count, not Count-1, so the index can reach one past the last
-					// block.
-					if(curLevelBlockIndex > blockList.Count){
-						curLevelBlockIndex = blockList.Count;	
+					// Clamped to the last block, which goes on spawning after its endsAt.
+					if(curLevelBlockIndex > blockList.Count-1){
+						curLevelBlockIndex = blockList.Count-1;	
 					}
 				}
 				
@@ -643,9 +644,8 @@ public class GamePlayEventController : MonoBehaviour {
 			if(enemy.activeSelf) {
 				nothingIsAlive = false;
 				
-				// The distance limit is multiplied by 0, so any active enemy not exactly on the
-				// spot lets the spawn go ahead.
-				if(Vector3.Distance(gameplayCamera.WorldToScreenPoint(enemy.transform.position), spawnPos) > 0 * (Screen.width/2)) {
+				// An active enemy more than half a screen width from the spot lets the spawn go ahead.
+				if(Vector3.Distance(gameplayCamera.WorldToScreenPoint(enemy.transform.position), spawnPos) > (Screen.width/2)) {
 					foundSpawnPosition = true; // We will allow the spawn point now.
 					break; // break out of the loop now...no reason to test any other enemies.
 				}

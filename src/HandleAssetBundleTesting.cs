@@ -11,6 +11,7 @@ public class HandleAssetBundleTesting : MonoBehaviour
 		if(GUI.Button(new Rect(4, 8, 150, 75), "Get File from Server or Cache"))
 		{
 			BundleManager instance = BundleManager.Instance;
+			imageFromBundle = BundleManager.GetAllIconsInCurrentBundle().Find(icon => icon != null);
 		}
 		
 		if(imageFromBundle != null)

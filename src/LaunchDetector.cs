@@ -36,7 +36,7 @@ public class LaunchDetector : MonoBehaviour {
         if(artistList == "none") {
 			artistList = artistID;
             PlayerPrefs.SetString("FB Artist List", artistList);
-		}else if(!artistList.Contains(artistID)){
+		}else if(System.Array.IndexOf(artistList.Split('|'), artistID) < 0){
 			string newList = artistList+"|"+artistID;
 			PlayerPrefs.SetString("FB Artist List", newList);
 		}

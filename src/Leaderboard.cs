@@ -33,8 +33,8 @@ public class Leaderboard : MonoBehaviour {
 	}
 
 	void Start() {
-		UpdateLeaderboard();
 		localUserImage.material = new Material( Shader.Find( "Unlit/Texture" ) );
+		UpdateLeaderboard();
 	}
 
 	void OnApplicationPause(bool state) {

@@ -11,7 +11,7 @@ public class ManageFULLAPPUNLOCKButton : MonoBehaviour {
 		
 		// The flag is stored as the string "true" or "false". bool.Parse throws on any other
 		// stored value.
-		if (bool.Parse(PlayerPrefs.GetString("Full Version Unlocked","false"))){
+		if (bool.Parse(PlayerPrefs.GetString("fullapp IsPurchased","false"))){
 			
 			if (hideWhenUnlocked==true){
 				//Hide this

@@ -40,14 +40,15 @@ public class MenuMusic : MonoBehaviour {
 	}
 	
 	void Update() {
+		float volume = PlayerPrefs.GetFloat("MenuVolume", 1f);
 		if (SceneController.CurrentScene == 0) {
 			return;
 		}
 		else if (SceneController.CurrentScene == 1 || SceneController.CurrentScene == 5
 			|| SceneController.CurrentScene == 6) {
 
-				if (titleMusic.volume < 0.95f || menuMusic.volume > 0.01f) {
-					titleMusic.volume = Mathf.Lerp(titleMusic.volume, 1, Time.deltaTime);
+				if (titleMusic.volume < 0.95f * volume || menuMusic.volume > 0.01f) {
+					titleMusic.volume = Mathf.Lerp(titleMusic.volume, volume, Time.deltaTime);
 					menuMusic.volume = Mathf.Lerp(menuMusic.volume, 0, Time.deltaTime);
 				}
 		}
@@ -58,9 +59,9 @@ public class MenuMusic : MonoBehaviour {
 			}
 		}
 		else {
-			if (menuMusic.volume < 0.95f || titleMusic.volume > 0.01f) {
+			if (menuMusic.volume < 0.95f * volume || titleMusic.volume > 0.01f) {
 				titleMusic.volume = Mathf.Lerp(titleMusic.volume, 0, Time.deltaTime);
-				menuMusic.volume = Mathf.Lerp(menuMusic.volume, 1, Time.deltaTime);
+				menuMusic.volume = Mathf.Lerp(menuMusic.volume, volume, Time.deltaTime);
 			}
 		}
 	}

@@ -85,6 +85,7 @@ public static class Metrics {
 				}
 				
 				string phpurl = "http://stats-host.example/mm/mtrc.php?"+data+"&pl="+playerid;
+				int sentCount = metrics.Count;
 
 				WWW secondWWW = new WWW(phpurl);
 			
@@ -95,9 +96,9 @@ public static class Metrics {
 				if(secondWWW.error!=null){
 					Debug.LogError("METRICS SERVER ERROR: "+secondWWW.error);
 				}else{
-					// Only a successful request empties the stored copy and the queue.
-					PlayerPrefs.DeleteKey("Saved Metrics");
-					metrics.Clear();
+					// Only a successful request removes the records it sent, from the queue and the stored copy.
+					metrics.RemoveRange(0, sentCount);
+					StoreMetrics();
 				}
 				secondWWW.Dispose();
 			}else{

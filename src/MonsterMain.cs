@@ -441,7 +441,7 @@ public class MonsterMain : MonoBehaviour {
                     {
                         for(int i = node.statePositionNode.transform.childCount;i > 0; --i)
                         {
-                            GameObject destroyedChild = node.statePositionNode.transform.GetChild(0).gameObject;
+                            GameObject destroyedChild = node.statePositionNode.transform.GetChild(i - 1).gameObject;
                             DestroyObject(destroyedChild, .1F);
                         }
                         
@@ -630,6 +630,10 @@ public class MonsterMain : MonoBehaviour {
             }
         }
         
+        if (clipToPlay == null) {
+            return;
+        }
+
         monsterSpriteAnimator.Play(clipToPlay.name);
         // Unlike grabEvent, this leaves currentAnimationState unchanged.
         animStateOnAnimComplete = currentAnimationState;
@@ -732,6 +736,11 @@ public class MonsterMain : MonoBehaviour {
             return;
         }
 
+        // Looks up the animator lazily in case this runs before initMonster.
+        if (monsterSpriteAnimator == null) {
+            monsterSpriteAnimator = this.transform.FindChild("Body").GetComponent<exSpriteAnimation>();
+        }
+
         // While any in-game mood clip is still playing, state changes are refused.
         if (monsterSpriteAnimator.IsPlaying(happyAnim.name) || monsterSpriteAnimator.IsPlaying(loveAnim.name)
             || monsterSpriteAnimator.IsPlaying(partyAnim.name) || monsterSpriteAnimator.IsPlaying(sadAnim.name) || monsterSpriteAnimator.IsPlaying(angryAnim.name)) {
@@ -746,10 +755,6 @@ public class MonsterMain : MonoBehaviour {
 
         exSpriteAnimClip clipForNewState = getAnimationClipForState(newAnimState);
 
-        // Looks up the animator lazily in case this runs before initMonster.
-        if (monsterSpriteAnimator == null) {
-            monsterSpriteAnimator = this.transform.FindChild("Body").GetComponent<exSpriteAnimation>();
-        }
         monsterSpriteAnimator.Play(clipForNewState.name);
 
     }
@@ -947,7 +952,7 @@ public class MonsterMain : MonoBehaviour {
          string s = string.Empty;
 
 					// All five moods use the same lookup, picking one of the first three phrases
-					// by range of the roll.
+					// by range of the roll, which covers only as many ranges as there are phrases.
 					int catchIndex = 0;
                      switch (mood) {
 
@@ -955,7 +960,7 @@ public class MonsterMain : MonoBehaviour {
 						
 						if(happyCatchPhrases.Count > 0) {
 
-							catchIndex = UnityEngine.Random.Range(0,99);
+							catchIndex = UnityEngine.Random.Range(1, 1 + 33 * Mathf.Min(3, happyCatchPhrases.Count));
 
 							if(catchIndex > 0 && catchIndex <= 33) {
 								s = happyCatchPhrases[0];
@@ -977,7 +982,7 @@ public class MonsterMain : MonoBehaviour {
 
 						if(loveCatchPhrases.Count > 0) {
 
-							catchIndex = UnityEngine.Random.Range(0,99);
+							catchIndex = UnityEngine.Random.Range(1, 1 + 33 * Mathf.Min(3, loveCatchPhrases.Count));
 
 							if(catchIndex > 0 && catchIndex <= 33) {
 								s = loveCatchPhrases[0];
@@ -998,7 +1003,7 @@ public class MonsterMain : MonoBehaviour {
 
 						if(sadCatchPhrases.Count > 0) {
 
-							catchIndex = UnityEngine.Random.Range(0,99);							
+							catchIndex = UnityEngine.Random.Range(1, 1 + 33 * Mathf.Min(3, sadCatchPhrases.Count));							
 							if(catchIndex > 0 && catchIndex <= 33) {
 								s = sadCatchPhrases[0];
 							}               
@@ -1018,7 +1023,7 @@ public class MonsterMain : MonoBehaviour {
 
 						if(partyCatchPhrases.Count > 0) {
 							
-							catchIndex = UnityEngine.Random.Range(0,99);
+							catchIndex = UnityEngine.Random.Range(1, 1 + 33 * Mathf.Min(3, partyCatchPhrases.Count));
 							
 							if(catchIndex > 0 && catchIndex <= 33) {
 								s = partyCatchPhrases[0];
@@ -1039,7 +1044,7 @@ public class MonsterMain : MonoBehaviour {
 
 						if(angryCatchPhrases.Count > 0) {
 							
-							catchIndex = UnityEngine.Random.Range(0,99);
+							catchIndex = UnityEngine.Random.Range(1, 1 + 33 * Mathf.Min(3, angryCatchPhrases.Count));
 							
 							if(catchIndex > 0 && catchIndex <= 33) {
 								s = angryCatchPhrases[0];

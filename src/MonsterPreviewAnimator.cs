@@ -50,12 +50,11 @@ public class MonsterPreviewAnimator : MonoBehaviour {
 			animToPlay = monster.idleAnims[0]; // we consider the idle animation first in each array as our default animation..
 		}
 		
-		// clear the default animation
-		monsterAnimPreview.animations.Clear();
-		
 		// play the level based animation in the animation controller
 		if(animToPlay != null){
 			if(monsterAnimPreview != null){
+				// clear the default animation
+				monsterAnimPreview.animations.Clear();
 				monsterAnimPreview.AddAnimation(animToPlay.name, animToPlay);
 				monsterAnimPreview.defaultAnimation = animToPlay;
 				if(monsterAnimPreview.IsPlaying(animToPlay.name) == false){

@@ -72,8 +72,7 @@ public class MultiplierEarnFX : MonoBehaviour
 				tempOutlineColor.a = 1f;
 				
 				timeToFadeIn = 0f;
-				// Reaching full alpha switches to fade-out, which begins on the next step. The
-				// stored time is used only as a nonzero flag.
+				// Reaching full alpha holds the label for 1.5 s, then it fades out.
 				timeToFadeOut = Time.time + 1.5f;
 			}
 			
@@ -81,7 +80,7 @@ public class MultiplierEarnFX : MonoBehaviour
 			displayFont.botColor = tempBotColor;
 			displayFont.outlineColor = tempOutlineColor;
 		}
-		else if(timeToFadeOut > 0f)
+		else if(timeToFadeOut > 0f && timeToFadeOut < Time.time)
 		{
 			tempTopColor = displayFont.topColor;
 			tempBotColor = displayFont.botColor;

@@ -216,7 +216,7 @@ public class MusicEventHandler : MonoBehaviour {
 	
 	private bool CheckForShaking() 
 	{
-		if (PlayerPrefs.GetString("ShakeEnabled", "true") == "true")
+		if (PlayerPrefs.GetString("ShakeEnabled", "On") == "On")
 		{
 			Vector3 currentAccelerometerEvent = Input.acceleration;
 			
@@ -326,6 +326,8 @@ public class MusicEventHandler : MonoBehaviour {
 		{
 		   	currentSongData.livingEvents.Clear();
 	        currentSongData.nextEvent = 0;
+			// A restart starts again from the song's own events, without the obstacles generated last time.
+			currentSongData.events = new List<SongEvents>(currSongDataBackup.events);
 		}
 	    
 		ArtistNameDisplay.text = currentSongData.artistName;
@@ -516,7 +518,7 @@ public class MusicEventHandler : MonoBehaviour {
 		PlayerPrefs.SetString("Has Played a Song", "true");
 		PlayerPrefs.SetString("LastGenrePlayed", PersistentGameplayData.currentSongData.songGenre);
 		
-		musicPlayer.volume = 1.0f;
+		musicPlayer.volume = PlayerPrefs.GetFloat("GamePlayVolume", 1.0f);
 		musicPlayer.pitch = 1.0f;
         Debug.Log("-----PRERUN LENGTH: " + musicPlayer.clip.length);
         Debug.Log(currentSongData.events.Count + " events in this song. Starting music now.");
@@ -801,7 +803,8 @@ public class MusicEventHandler : MonoBehaviour {
 			return;
 		}
 		
-		string moodText = activeMonster.GetComponent<MonsterMain>().getMagnitudeTextForMood(PersistentGameplayData.selectedMonsterVariety.currentMood, PersistentGameplayData.selectedMonsterVariety.moodValue);
+		string moodText = activeMonster.GetComponent<MonsterMain>().getMagnitudeTextForMood(PersistentGameplayData.selectedMonsterVariety.currentMood, PersistentGameplayData.selectedMonsterVariety.moodValue)
+			+ "\n" + activeMonster.GetComponent<MonsterMain>().getCatchphraseForMood(PersistentGameplayData.selectedMonsterVariety.currentMood);
 		
         StartCoroutine(DoShowMonsterWantAndMoodDisplay(moodText));
     }
@@ -1087,7 +1090,7 @@ public class MusicEventHandler : MonoBehaviour {
 	        }
 	
 	        // If we have reached our last event, we are done..
-	        if(eventIndex >= currentSongData.events.Count - 1) 
+	        if(eventIndex >= currentSongData.events.Count) 
 			{
 	            return;
 	        }
@@ -1114,6 +1117,11 @@ public class MusicEventHandler : MonoBehaviour {
 					monsterMain.playMoodAnimation();
 					Debug.Log("---- LOAD MOOD");
 					comboBarObject.performPerfectCheckAndDisplay();
+				}
+				// An event whose time has passed is not launched, but the song moves on to the next.
+				if (!processingEarlyEvents)
+				{
+					currentSongData.nextEvent++;
 				}
 			}
 	        else if (currentSongData.events[eventIndex].time <= offsetTime) 
@@ -1151,7 +1159,7 @@ public class MusicEventHandler : MonoBehaviour {
 					comboBarObject.performPerfectCheckAndDisplay();
 				}
 				
-				if (currentSongData.events[eventIndex].objectType == SongEvents.objectTypes.Icon)
+				else if (currentSongData.events[eventIndex].objectType == SongEvents.objectTypes.Icon)
 				{
 					bool heldIcon = false;
 					
@@ -1302,6 +1310,8 @@ public class MusicEventHandler : MonoBehaviour {
 	
 	public void pauseGameAndShowBulletPurchasePageFromMenu()
 	{
+		showingBPFromMenu = true;
+		pauseGameAndShowBulletPurchasePage();
 	}
 	
 	public void CheckPowerupTimeLimit(float timeRemaining)
@@ -1311,20 +1321,38 @@ public class MusicEventHandler : MonoBehaviour {
 	
 	public void pauseGameAndShowBulletPurchasePage()
 	{
+		bulletPurchaseScreen.SetActive(true);
+		StartCoroutine(DoShowBulletPurchase());
 	}
 	
 	private IEnumerator DoShowBulletPurchase()
 	{
-		yield break;
+		showingBP = true;
+        
+        yield return new WaitForSeconds(0.5f);
+		
+		gameIsPaused = true;
+        if (gameWasPaused != null)
+		{
+			gameWasPaused();
+		}
+		
+        if (musicPlayer != null) 
+		{
+            musicPlayer.Pause();
+        }
 	}
 	
 	public void pauseGameAndShowPowerupPurchasePageFromMenu()
 	{
+		showingPPFromMenu = true;
+		pauseGameAndShowPowerupPurchasePage();
 	}
 	
 	public void pauseGameAndShowPowerupPurchasePage()
 	{
-		
+		powerupPurchaseScreen.SetActive(true);
+		StartCoroutine(DoShowPowerupPurchase());
 	}
 	
 	private IEnumerator DoShowPowerupPurchase()
@@ -1415,7 +1443,6 @@ public class MusicEventHandler : MonoBehaviour {
         PersistentGameplayData.reloadCurrentStageOnMenuLoad = false;
         PersistentGameplayData.completedSongToTheEnd = false;
         PersistentGameplayData.didFailCurrentSong = false;
-        comboBarObject.GameOver(true, true, false);
 	}
 	
 	public void pauseDialog_helpButtonPressed()

@@ -14,19 +14,21 @@ public class OptionsController : MonoBehaviour {
 	UILabel facebookButtonLabel;
 	
 	public static bool ShakeEnabled {
-		get { return Boolean.Parse( PlayerPrefs.GetString( "ShakeEnabled", "true" ) ); }
-		set { PlayerPrefs.SetString( "ShakeEnabled", value.ToString().ToLower() );  }
+		get { return PlayerPrefs.GetString( "ShakeEnabled", "On" ) == "On"; }
+		set { PlayerPrefs.SetString( "ShakeEnabled", value ? "On" : "Off" );  }
 	}
 		
 	void Start() {
 		tapShake.sliderValue = ShakeEnabled ? 1 : 0;
 	}
 	
+	float lastTapShake = -1;
+
 	void LateUpdate() {
-		if( Mathf.Approximately( tapShake.sliderValue, 0.0f ) ) {
-			ShakeEnabled = false;
-		} else {
-			ShakeEnabled = true;
+		// Only a move of the slider writes the setting, so the shake popup's choice stays.
+		if( tapShake.sliderValue != lastTapShake ) {
+			lastTapShake = tapShake.sliderValue;
+			ShakeEnabled = !Mathf.Approximately( tapShake.sliderValue, 0.0f );
 		}
 
 		if( TwitterAndroid.isLoggedIn() ) {

@@ -55,9 +55,8 @@ public class OptionsValueReciever : MonoBehaviour
 		// If the setting is shake to control, we need to adjust the shake sensitivity to accommodate.
 		if(myType == OptionType.ShakeSensitivity)
 		{
-			// Stores three times the slider value, so a 0 to 1 slider saves 0 to 3.
-			float modVal = val * 3;
-			PlayerPrefs.SetFloat("ShakeSensitivity", modVal);
+			// Stores the slider value (0 to 1); MusicEventHandler scales it to its threshold.
+			PlayerPrefs.SetFloat("ShakeSensitivity", val);
 		}
 	}
 
@@ -65,7 +64,7 @@ public class OptionsValueReciever : MonoBehaviour
 	{
 		if(myType == OptionType.ShakeToggle)
 		{
-			// Stores the selected label text as it is, not a boolean.
+			// Stores the selected label text, "On" or "Off", as the readers of ShakeEnabled expect.
 			PlayerPrefs.SetString("ShakeEnabled", selection);
 		}
 	}

@@ -424,9 +424,8 @@ internal static class PersistentGameplayData
     }
 
     /// <summary>
-    /// Adds thousands separators for up to 7 digits, e.g. 1234567 becomes "1,234,567". Numbers with
-    /// 8 or more characters, including a 7-digit negative, return an empty string. The minus sign
-    /// counts as a digit, so -1234 becomes "-,1234".
+    /// Adds thousands separators, e.g. 1234567 becomes "1,234,567". The minus sign counts as a
+    /// digit, so -123 becomes "-,123".
     /// </summary>
     public static string convertIntToDisplayableNum ( int inValue )
     {
@@ -445,6 +444,8 @@ internal static class PersistentGameplayData
             returnValue = inValueDigits[0].ToString () + inValueDigits[1].ToString () + inValueDigits[2].ToString () + "," + inValueDigits[3] + inValueDigits[4] + inValueDigits[5];
         else if ( inValueDigits.Length == 7 )
             returnValue = inValueDigits[0] + "," + inValueDigits[1] + inValueDigits[2] + inValueDigits[3] + "," + inValueDigits[4] + inValueDigits[5] + inValueDigits[6];
+        else
+            returnValue = convertIntToDisplayableNum ( inValue / 1000 ) + "," + inString.Substring ( inString.Length - 3 );
 
         return returnValue;
     }

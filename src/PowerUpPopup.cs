@@ -112,11 +112,11 @@ public class PowerUpPopup : MonoBehaviour
 	{
 		if( Game.SelectedLevel == 0 || Game.SelectedLevel == 1 )
 		{
-			Game.HasFastBullet = true;
+			(FindObjectOfType(typeof(SceneController)) as SceneController).GoToStore("FASTBULLET");
 		}
 		else
 		{
-			Game.HasShield = true;
+			(FindObjectOfType(typeof(SceneController)) as SceneController).GoToStore("SHIELD");
 		}
 		
 		Application.OpenURL( "https://play.google.com/store/music/album/Example_Album?id=EXAMPLE_ALBUM_ID" );

@@ -114,6 +114,7 @@ public class SongLibrary : MonoBehaviour
 
 	void Start ()
     {
+        Metrics.RetrieveStoredMetrics();
 	}
     #endregion
 
@@ -121,7 +122,7 @@ public class SongLibrary : MonoBehaviour
 
     private void Update()
     {
-        if (Metrics.IsReadyToSend())
+        if (Metrics.IsReadyToSend() && !Metrics.isSending && Application.internetReachability != NetworkReachability.NotReachable)
         {
             StartCoroutine(Metrics.SendMetrics(Metrics.GetMetricsAsString()));
         }

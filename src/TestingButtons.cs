@@ -65,18 +65,18 @@ public class TestingButtons : MonoBehaviour
                 // number.
                 newLyricObject.time = Convert.ToSingle ( startPos );
                 newLyricObject.objectType = SongEvents.objectTypes.Lyric;
-                // The song data object is found by name as "Song-" plus the clip name. A missing
-                // object throws here.
-                GameObject.Find ( "Song-" + MusicPlayer.clip.name ).GetComponent<SongData> ().events.Add ( newLyricObject );
+                // The song data object is the one MusicEventHandler names "Current Song Data". A
+                // missing object throws here.
+                GameObject.Find ( "Current Song Data" ).GetComponent<SongData> ().events.Add ( newLyricObject );
 
-                SongData lyricAddInfo = GameObject.Find ( "Song-" + MusicPlayer.clip.name ).GetComponent<SongData> ();
+                SongData lyricAddInfo = GameObject.Find ( "Current Song Data" ).GetComponent<SongData> ();
                 ExternalFileManager.saveSongDataToDisk ( lyricAddInfo );
             }
 
             // Export button
             if ( GUI.Button ( new Rect ( 200, ( Screen.height - 100 ), 100, 100 ), "Export" ) )
             {
-                SongData songExport = GameObject.Find ( "Song-" + MusicPlayer.clip.name ).GetComponent<SongData> ();
+                SongData songExport = GameObject.Find ( "Current Song Data" ).GetComponent<SongData> ();
                 ExternalFileManager.saveSongDataToDisk ( songExport );
             }
         }

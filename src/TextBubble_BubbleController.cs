@@ -268,6 +268,7 @@ public class TextBubble_BubbleController : MonoBehaviour {
 		
 		heldEventActionsBegun = false;
 		heldEventNextScoreTime = 0f;
+		heldEventEndTime = 0f;
 		heldEventFailed = false;
 		hasBeenTouched = false;
 		
@@ -616,9 +617,9 @@ public class TextBubble_BubbleController : MonoBehaviour {
 	public void objectWasCollected (  )
 	{
 		//if not synced already then collect and launch into scorexplosion
-		if ( hasBeenSynced == false )
+		if ( hasBeenSynced == false && hasBeenTouched == false )
 		{
-			// Setting this first stops a second touch from scoring twice.
+			// Setting this first stops a second touch from scoring twice; an abandoned hold stays touched.
 			hasBeenSynced = true;
 			hasBeenTouched = true;
 		

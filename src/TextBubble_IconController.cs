@@ -267,7 +267,9 @@ public class TextBubble_IconController : MonoBehaviour {
 			
 		heldEventActionsBegun 					= false;
 		heldEventNextScoreTime 					= 0f;
+		heldEventEndTime 						= 0f;
 		heldEventFailed							= false;
+		hi 										= 0;
 		
 		hasBeenTouched							= false;
 		
@@ -382,7 +384,7 @@ public class TextBubble_IconController : MonoBehaviour {
 			}
 			}
 			
-			// The hi flag makes sure the true-want reward is granted once per object, not on every
+			// The hi flag makes sure the true-want reward is granted once per drop, not on every
 			// physics step.
 			if(isTrueWant && hi == 0){
 				Debug.LogError("GOT TRUE WANT FROM HELD EVENT");
@@ -529,11 +531,12 @@ public class TextBubble_IconController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The hasBeenSynced guard stops a second catch from scoring twice. A held event stays alive
+	/// The hasBeenSynced and hasBeenTouched guards stop a second catch, also of an abandoned hold,
+	/// from scoring twice. A held event stays alive
 	/// and pinned at the jump point, while a plain one goes back to the pool at once.
 	/// </summary>
 	public void objectWasCollected(){
-		if(!hasBeenSynced){
+		if(!hasBeenSynced && !hasBeenTouched){
 			hasBeenSynced 									= true;
 			hasBeenTouched									= true;
 				

@@ -22,8 +22,8 @@ public class UIController : MonoBehaviour
         if(!GamePlayEventController.userCanHaveTheShield)
             return;
         
-        // PlayerPrefs stores the setting as the string "true".
-        if (PlayerPrefs.GetString("ShakeEnabled", "true") == "true")
+        // PlayerPrefs stores the setting as the shake popup's "On" or "Off".
+        if (PlayerPrefs.GetString("ShakeEnabled", "On") == "On")
         {
             if(activateMonsterShield != null)
                 activateMonsterShield();
@@ -35,7 +35,7 @@ public class UIController : MonoBehaviour
         if(!GamePlayEventController.userCanHaveTheShield)
             return;
         
-        if(PlayerPrefs.GetString("ShakeEnabled", "true") != "true")
+        if(PlayerPrefs.GetString("ShakeEnabled", "On") != "On")
         {
             if(activateMonsterShield != null)
                 activateMonsterShield();

@@ -42,6 +42,11 @@ public class VersionControl : MonoBehaviour
 	  // The most recently awoken instance replaces any earlier one.
 	  instance = this;
 	}
+	
+	void Start()
+	{
+		StartCoroutine(CheckIfAppWasUpdated());
+	}
 		
 	public IEnumerator CheckIfAppWasUpdated()
 	{

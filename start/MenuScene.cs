@@ -17,7 +17,8 @@
 // Sliders and popup (values set by code, not by a tap): GameVolumeSlider, MenuVolumeSlider, EffectsVolumeSlider,
 //   ShakeSensitivitySlider, TapShakeSlider, ShakePopup (Options).
 // GUI buttons (gui TEXT) of the debug components: "Debug", "Reset PlayerPrefs", "DELETE BUNDLES AND XML FILES.",
-//   "Get File from Server or Cache", "Create NGUI Sprite", "Create Icon Event", "Create Text Object".
+//   "Get File from Server or Cache", "Create NGUI Sprite", "Create Icon Event", "Create Text Object"; once a song's bundle
+//   is loaded, the bundle viewer's icon button by the icon's name ("drum"). The lyric timing tool is in the Song Scene.
 using System.Collections.Generic;
 using EasyMotion2D;
 using UnityEngine;
@@ -71,6 +72,8 @@ namespace Start
 				library.monsterVarietyList.Add(v);
 			}
 			SongScene.RegisterMonsterPrefabs(MonsterPrefabNames);
+			// The library holds each variety's prefab, which the monster screen's preview animates.
+			foreach (MonsterVariety v in library.monsterVarietyList) v.activeMonsterPrefab = Resources.Load(v.monsterPhasePrefabNames[0]) as GameObject;
 
 			GameObject gameObj = Obj("Game");
 			Game game = gameObj.AddComponent<Game>();
@@ -234,8 +237,8 @@ namespace Start
 			menuVolume.menuAudioSource = titleTheme; // the theme that plays on the Options screen (MenuMusic)
 			optionObjects.Add(menuVolume.gameObject);
 			optionObjects.Add(Slider("EffectsVolumeSlider", options, "SFXVolume", OptionType.SFXVolume, 1f).gameObject);
-			// MusicEventHandler reads a missing "ShakeSensitivity" as 1.0, which the receiver saves for a third of the slider.
-			OptionsValueReciever sensitivity = Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionType.ShakeSensitivity, 1f / 3f);
+			// MusicEventHandler reads a missing "ShakeSensitivity" as 1.0, the slider's full position.
+			OptionsValueReciever sensitivity = Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionType.ShakeSensitivity, 1f);
 			optionObjects.Add(sensitivity.gameObject);
 			UIPopupList shakePopup = Comp<UIPopupList>("ShakePopup", options);
 			shakePopup.PlayerPrefsStringName = "ShakeEnabled";
@@ -271,7 +274,8 @@ namespace Start
 			difficulty.hardButton = Imagemap("Hard", difficulty.gameObject, "SelectHardMode", difficulty.hardNormal);
 
 			// ---------- Store ----------
-			// Only "001EXP" is a product id in src; the other three ids are this scene's (see StorePurchaseRecord).
+			// "001EXP" is the pack's id in src; the others are the ids whose "<id> IsPurchased" record (StorePurchaseRecord) Game.HasFastBullet,
+			// Game.HasShield and ManageFULLAPPUNLOCKButton read.
 			Button("BuyExpansion", store, sceneObj, "GoToStore", "001EXP");
 			Button("BuyFastBullet", store, sceneObj, "GoToStore", "FASTBULLET");
 			Button("BuyShield", store, sceneObj, "GoToStore", "SHIELD");

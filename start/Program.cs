@@ -19,6 +19,7 @@ namespace Start
 		{
 			GameServers servers = StartServers();
 			Launch();
+			if (args.Length > 1 && args[0] == "--url") GameObject.Find("LaunchDetector").SendMessage("ExternalLaunchDetected", args[1]);
 
 			var lines = new BlockingCollection<string>();
 			var reader = new Thread(() =>
@@ -53,6 +54,7 @@ namespace Start
 		/// <summary>What Unity does at launch: registers the scenes and loads the first one.</summary>
 		public static void Launch()
 		{
+			Host.Reset();
 			Host.RegisterScene("Song Scene", SongScene.Build);
 			Host.RegisterScene("Concert", () => SongScene.Background("Concert"));
 			Host.RegisterScene("Power", () => SongScene.Background("Power"));
@@ -84,6 +86,7 @@ namespace Start
 					break;
 				case "release": Input.SetMouseButton(0, false); break;
 				case "set": Set(arg); break;
+				case "follow": Follow(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
 				case "shake":
 					Input.acceleration = new Vector3(3f, 3f, 0f);
 					Host.Run(0.1f);
@@ -97,7 +100,7 @@ namespace Start
 					Input.ReleaseKey(key);
 					break;
 				default:
-					Console.WriteLine("Actions: click NAME, gui TEXT, set NAME VALUE, move X, tap, release, shake, key KEY, wait SECONDS, show, quit");
+					Console.WriteLine("Actions: click NAME, gui TEXT, set NAME VALUE, move X, follow SECONDS, tap, release, shake, key KEY, wait SECONDS, show, quit");
 					return true;
 			}
 			Host.Run(0.1f);
@@ -112,6 +115,21 @@ namespace Start
 			if (go.collider != null && !go.collider.enabled) { Console.WriteLine(name + " does not take taps now"); return; }
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
 				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>The player's finger follows the lowest falling lyric or icon for a while, tapping now and then.</summary>
+		public static void Follow(float seconds)
+		{
+			float end = Host.time + seconds;
+			while (Host.time < end - 1e-4f)
+			{
+				var falling = UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_IconController)).Cast<TextBubble_IconController>().Where(e => e.launched).Select(e => e.transform)
+					.Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_BubbleController)).Cast<TextBubble_BubbleController>().Where(e => e.launched).Select(e => e.transform))
+					.OrderBy(t => t.position.y).FirstOrDefault();
+				if (falling != null && Camera.main != null) Input.MoveMouse(Camera.main.WorldToScreenPoint(falling.position));
+				Input.SetMouseButton(0, Host.frameCount % 10 != 0);
+				Host.Step();
+			}
 		}
 
 		/// <summary>A slider's value or a popup's selection, as the player's drag or choice would set it.</summary>
@@ -150,6 +168,9 @@ namespace Start
 				if (!string.IsNullOrEmpty(l.text) && shown(l)) lines.Add("  " + l.name + ": " + l.text);
 			foreach (exSpriteFont f in UnityEngine.Object.FindObjectsOfType(typeof(exSpriteFont)).Cast<exSpriteFont>())
 				if (!string.IsNullOrEmpty(f.text) && shown(f)) lines.Add("  " + f.name + ": " + f.text);
+			foreach (EasyMotion2D.BitmapFontTextRenderer b in UnityEngine.Object.FindObjectsOfType(typeof(EasyMotion2D.BitmapFontTextRenderer)).Cast<EasyMotion2D.BitmapFontTextRenderer>())
+				if (!string.IsNullOrEmpty(b.text) && shown(b)) lines.Add("  " + b.name + ": " + b.text);
+			if (GUI.LastFrame.Count > 0) lines.Add("  GUI: " + string.Join(" ", GUI.LastFrame));
 			return string.Join(Environment.NewLine, lines);
 		}
 	}

@@ -69,13 +69,12 @@ namespace Start
 		/// <summary>The "Song Scene": loaded on top of the menus when a level starts.</summary>
 		public static void Build()
 		{
-			GameObject cameraObj = Obj("Main Gameplay Camera", null, 0, 0, -500);
+			GameObject container = Obj("Gameplay Container");
+			GameObject cameraObj = Obj("Main Gameplay Camera", container, 0, 0, -500);
 			cameraObj.tag = "MainCamera";
 			Camera camera = cameraObj.AddComponent<Camera>();
 			camera.orthographicSize = Screen.height / 2f;
 			cameraObj.AddComponent<exLayerMng>();
-
-			GameObject container = Obj("Gameplay Container");
 
 			// ---- where events fall ----
 			GameObject spawner = Obj("Spawner", container, 0, 200, EventZ);
@@ -90,6 +89,8 @@ namespace Start
 			GameObject musicPlayer = Obj("MusicPlayer", container);
 			AudioSource music = musicPlayer.AddComponent<AudioSource>();
 			music.playOnAwake = false;
+			musicPlayer.AddComponent<MusicAnalyzer>(); // the timing tool's Play calls its playTrack
+			Comp<TestingButtons>("TestingButtons", container); // the lyric timing tool: gui "" (edit mode), Add, Export, Test Icons, Play
 
 			SpawnerMover mover = spawner.AddComponent<SpawnerMover>();
 			mover.musicPlayer = music;
@@ -163,8 +164,10 @@ namespace Start
 			Button("Button - Buy Bullets", hud, handlerObj, "pauseGameAndShowBulletPurchasePageFromMenu");
 			Button("Button - Buy Powerup", hud, handlerObj, "pauseGameAndShowPowerupPurchasePageFromMenu");
 			handler.bulletPurchaseScreen = Obj("Bullet Purchase Screen", hud);
+			Label("Bullet Purchase Text", handler.bulletPurchaseScreen, "Get more bullets");
 			handler.bulletPurchaseScreen.SetActive(false);
 			handler.powerupPurchaseScreen = Obj("Powerup Purchase Screen", hud);
+			Label("Powerup Purchase Text", handler.powerupPurchaseScreen, "Get more shield time");
 			handler.powerupPurchaseScreen.SetActive(false);
 
 			GameplayLevelDisplayManager levelDisplay = Comp<GameplayLevelDisplayManager>("Level Display", hud);
@@ -269,7 +272,7 @@ namespace Start
 		{
 			GameObject root = Obj("SongEvent_Obstacle");
 			ObstacleEvent obstacle = root.AddComponent<ObstacleEvent>();
-			GameObject body = Trigger("Obstacle Body", root, 60, 60, "Obstacle");
+			GameObject body = Trigger("Obstacle Body", root, 60, 60, "Word");
 			body.AddComponent<exSprite>();
 			obstacle.obstacleAnim = body.AddComponent<exSpriteAnimation>();
 			return Prefab(root);

@@ -1,7 +1,12 @@
 // Stands in for the game's servers: the scores server (https://www.game-scores.example/mm/game/fb.php,
 // called by FacebookUserController) and the stats server (http://stats-host.example/mm/mtrc.php,
 // called by Metrics). One HttpListener on 127.0.0.1 serves both paths; the engine stand-in's WWW
-// host setting points those host names here. It keeps what it is sent in memory and answers from it.
+// host setting points those host names here. It keeps what it is sent in memory and answers from it,
+// and prints each score submission and metrics record that it keeps.
+// The scores server starts with the players it already knows (the other players, such as the player's
+// friends): read at Start from the file in the environment variable GAME_SERVERS_PLAYERS, or else from
+// stubs/Server/players.json next to the repo's Assets folder, as a list of entries in the form that
+// checkForFriends answers with: [{"fbUserID":ID,"lastActive":"yyyy-MM-dd HH:mm:ss","level1":n,...,"level4":n}].
 //
 // /mm/game/fb.php (answers are JSON, as FacebookUserController parses them):
 //   GET  ?userLogin=ID               registers the player ID (if new, with zero scores), marks it
@@ -104,8 +109,34 @@ namespace Server
 				break;
 			}
 			HttpListener running = listener;
+			LoadPlayers();
 			loop = Task.Run(() => Serve(running));
 			return Port;
+		}
+
+		// The players the server knows before this run (see the top of this file); none when there is no file.
+		void LoadPlayers()
+		{
+			string path = Environment.GetEnvironmentVariable("GAME_SERVERS_PLAYERS");
+			if(string.IsNullOrEmpty(path)){
+				path = Path.Combine(UnityEngine.Application.dataPath, "../stubs/Server/players.json");
+			}
+			if(!File.Exists(path)){
+				return;
+			}
+			Dictionary<string, object>[] entries = JsonReader.Deserialize<Dictionary<string, object>[]>(File.ReadAllText(path));
+			lock(gate){
+				foreach(Dictionary<string, object> entry in entries ?? new Dictionary<string, object>[0]){
+					PlayerScores player = Player((string)entry["fbUserID"]);
+					for(int level = 0; level < 4; level++){
+						string key = "level" + (level + 1);
+						player.scores[level] = entry.ContainsKey(key) ? Convert.ToInt32(entry[key], CultureInfo.InvariantCulture) : 0;
+					}
+					if(entry.ContainsKey("lastActive")){
+						player.lastActive = DateTime.SpecifyKind(DateTime.Parse((string)entry["lastActive"], CultureInfo.InvariantCulture), DateTimeKind.Utc);
+					}
+				}
+			}
 		}
 
 		public void Stop()
@@ -305,6 +336,7 @@ namespace Server
 					}
 				}
 				player.lastActive = Now();
+				UnityEngine.Debug.Log("SCORES SERVER: best scores of " + fbUserID + " now " + string.Join(", ", player.scores));
 			}
 			Dictionary<string, object> answer = new Dictionary<string, object>();
 			answer["success"] = true;
@@ -393,6 +425,7 @@ namespace Server
 					record.received = DateTime.UtcNow;
 					metrics.Add(record);
 					stored++;
+					UnityEngine.Debug.Log("STATS SERVER: kept " + record.key + "=" + record.value + " from " + playerId);
 				}
 			}
 			return "OK " + stored;

@@ -32,7 +32,7 @@ namespace UnityEngine
 		/// <summary>Every address passed to Application.OpenURL.</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
 
-		/// <summary>Empties the scene and resets the clock (tests start from here).</summary>
+		/// <summary>Empties the scene, resets the clock and seeds Random, so a run repeats (tests start from here).</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in Live().Where(g => g.transform.parent == null)) DestroyNow(go);
@@ -40,6 +40,7 @@ namespace UnityEngine
 			overlaps.Clear(); loaded.Clear(); Exceptions.Clear(); OpenedUrls.Clear();
 			loading = 0; time = 0; frameCount = 0; loadedLevelName = ""; mouseOver = mouseDownOn = null;
 			Input.Reset(); GUI.Reset(); WWW.Pending.Clear(); Camera.ResetMain();
+			Random.seed = 1;
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }

@@ -24,6 +24,10 @@ namespace GameTests
 			var falling = Object.FindObjectsOfType(typeof(TextBubble_IconController)).Cast<TextBubble_IconController>()
 				.Where(e => e.transform.position.y < 200f && e.transform.position.y > -50f);
 			Assert.NotEmpty(falling);
+			MusicEventHandler handler = Object.FindObjectOfType(typeof(MusicEventHandler)) as MusicEventHandler;
+			Assert.Contains("drum", handler.songIconAtlasData.imageLookupNames);
+			Assert.Equal("song0002yc", music.clip.name);
+			Assert.NotNull(GameObject.Find("Monster").GetComponent<MonsterMain>());
 			Assert.Empty(Host.Exceptions);
 		}
 	}

@@ -1,0 +1,70 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	public class PlaySongTests : StartTest
+	{
+		MusicEventHandler StartLevelZero()
+		{
+			Launch();
+			RunUntilScreen("LevelSelect");
+			Do("click Play");
+			MusicEventHandler handler = null;
+			Assert.True(Host.RunUntil(() => (handler = Object.FindObjectOfType(typeof(MusicEventHandler)) as MusicEventHandler) != null
+				&& handler.musicPlayer != null && handler.musicPlayer.isPlaying, 30f));
+			return handler;
+		}
+
+		[Fact]
+		public void APlayerUnderTheEventsCatchesThemAllAndWins()
+		{
+			MusicEventHandler handler = StartLevelZero();
+			int events = handler.currentSongData.events.Count;
+
+			Start.Program.Follow(40f);
+
+			Assert.Equal(events, handler.currentSongData.nextEvent);
+			Assert.True(PersistentGameplayData.lastGameEventsHit >= 10, "caught " + PersistentGameplayData.lastGameEventsHit);
+			Assert.Contains(log, l => l.Contains("Winner"));
+			RunUntilScreen("Results");
+			Assert.Equal("My Best: " + PersistentGameplayData.lastGameEventsHit, Text("ResultsMyBest"));
+			Assert.Empty(Host.Exceptions);
+		}
+
+		[Fact]
+		public void ATapDuringAHoldScoresIt()
+		{
+			StartLevelZero();
+			ComboBar combo = Object.FindObjectOfType(typeof(ComboBar)) as ComboBar;
+			Assert.True(Host.RunUntil(() => { Start.Program.Follow(0.02f); return log.Contains("Held Event Collected!"); }, 20f));
+			GameObject monster = GameObject.Find("Monster");
+			Host.Run(0.2f);
+			int score = combo.currentScore;
+
+			Do("tap");
+
+			Assert.True(combo.currentScore > score);
+			Assert.Contains("Tap Particle Spawned", log);
+			Do("move 100");
+			Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(100, 0, 0)).x, monster.transform.position.x, 1);
+		}
+
+		[Fact]
+		public void AnEventThatReachesTheFloorEndsTheGame()
+		{
+			MusicEventHandler handler = StartLevelZero();
+			ComboBar combo = Object.FindObjectOfType(typeof(ComboBar)) as ComboBar;
+
+			Do("move 900");
+			Assert.True(Host.RunUntil(() => handler.sceneEndTransitionBegun || GameObject.Find("Perfect Song Text").GetComponent<exSpriteFont>().text == "Game Over!", 30f));
+
+			Assert.Equal(0, combo.hitEvents);
+			Assert.True(RippleBlast.activated, "the ripple grows from where the event landed");
+			RunUntilScreen("Results");
+			Host.Run(1.5f);
+			Assert.True(handler == null, "the song scene is gone");
+		}
+	}
+}
