@@ -117,16 +117,24 @@ namespace Start
 				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>The player's finger follows the lowest falling lyric or icon for a while, tapping now and then.</summary>
+		/// <summary>The player's finger follows the lowest falling lyric or icon for a while, stepping aside from an
+		/// obstacle that would land first, and tapping now and then.</summary>
 		public static void Follow(float seconds)
 		{
 			float end = Host.time + seconds;
 			while (Host.time < end - 1e-4f)
 			{
-				var falling = UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_IconController)).Cast<TextBubble_IconController>().Where(e => e.launched).Select(e => e.transform)
-					.Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_BubbleController)).Cast<TextBubble_BubbleController>().Where(e => e.launched).Select(e => e.transform))
+				Func<Component, bool> falling = c => c.transform.position.y > -50f && c.transform.position.y < 200f;
+				Transform word = UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_IconController)).Cast<TextBubble_IconController>().Where(e => e.launched && falling(e)).Select(e => e.transform)
+					.Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextBubble_BubbleController)).Cast<TextBubble_BubbleController>().Where(e => e.launched && falling(e)).Select(e => e.transform))
 					.OrderBy(t => t.position.y).FirstOrDefault();
-				if (falling != null && Camera.main != null) Input.MoveMouse(Camera.main.WorldToScreenPoint(falling.position));
+				if (word != null && Camera.main != null)
+				{
+					float x = word.position.x;
+					foreach (ObstacleEvent o in UnityEngine.Object.FindObjectsOfType(typeof(ObstacleEvent)).Cast<ObstacleEvent>().Where(o => falling(o) && o.transform.position.y < word.position.y))
+						if (Math.Abs(o.transform.position.x - x) < 75f) x = o.transform.position.x > 0 ? o.transform.position.x - 150f : o.transform.position.x + 150f;
+					Input.MoveMouse(Camera.main.WorldToScreenPoint(new Vector3(x, word.position.y, 0)));
+				}
 				Input.SetMouseButton(0, Host.frameCount % 10 != 0);
 				Host.Step();
 			}

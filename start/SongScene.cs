@@ -305,6 +305,9 @@ namespace Start
 			enemy.redSmokePrefab = Effect("Red Smoke");
 			GameObject sub = Trigger("Bullet Collider", root, 60, 60);
 			sub.AddComponent<EnemyBehaviors>().isSubColliderForBullets = true;
+			// Off: Unity sends no trigger between an enemy and its own sub-collider (one compound collider); nothing here
+			// fires the player's "Lazer" that it waits for.
+			sub.collider.enabled = false;
 			return Prefab(root);
 		}
 

@@ -1,45 +1,202 @@
-using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace GameTests
 {
+	/// <summary>Enemies, their bullets, the shield and the pause menu during a song (level 1: a mine, then shooters, then a repeat).</summary>
 	public class EnemyAndPauseTests : StartTest
 	{
-		readonly ITestOutputHelper output;
-		public EnemyAndPauseTests(ITestOutputHelper output) { this.output = output; }
+		static AudioSource Music { get { GameObject m = GameObject.Find("MusicPlayer"); return m != null ? m.audio : null; } }
 
-		/// <summary>Puts the finger under the lowest falling event, in a lane that no falling obstacle is about to reach.</summary>
 		static float lane;
-		static bool Steer()
+
+		/// <summary>The player's finger: under the lowest falling event (or a shot, if chasing them), in a lane no obstacle is about to reach.</summary>
+		static void Steer(bool chaseShots)
 		{
-			if (GameObject.Find("Main Gameplay Camera") == null) return false;
-			var falling = UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-				.Where(c => c.gameObject.tag == "Word" && c.transform.position.y > -62f && c.transform.position.y < 220f).ToList();
-			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < 80f).ToList();
+			GameObject cam = GameObject.Find("Main Gameplay Camera");
+			if (cam == null) return;
+			var falling = Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.tag == "Word" && c.transform.position.y > -62f && c.transform.position.y < 220f).ToList();
+			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < 80f).Select(c => c.transform)
+				.Concat(chaseShots ? new Transform[0] : Object.FindObjectsOfType<BulletBehaviors>().Where(b => Mathf.Abs(b.transform.position.y + 30f) < 70f).Select(b => b.transform)).ToList();
 			var word = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() == null && c.transform.position.y > -45f).OrderBy(c => c.transform.position.y).FirstOrDefault();
-			float want = word != null ? word.transform.position.x : lane;
-			float best = new[] { want, want - 60f, want + 60f, -105f, -30f, 30f, 105f }.Where(x => obstacles.All(o => Mathf.Abs(o.transform.position.x - x) >= 72f))
+			GameObject shot = chaseShots ? GameObject.Find("NormalBullet") : null;
+			float want = shot != null ? shot.transform.position.x : word != null ? word.transform.position.x : lane;
+			lane = new[] { want, want - 60f, want + 60f, -105f, -30f, 30f, 105f }.Where(x => obstacles.All(o => Mathf.Abs(o.position.x - x) >= 72f))
 				.OrderBy(x => Mathf.Abs(x - want)).DefaultIfEmpty(want).First();
-			lane = best;
-			Input.MoveMouse(new Vector3(GameObject.Find("Main Gameplay Camera").GetComponent<Camera>().WorldToScreenPoint(new Vector3(best, 0f, 0f)).x, 100f, 0f));
+			Input.MoveMouse(new Vector3(cam.GetComponent<Camera>().WorldToScreenPoint(new Vector3(lane, 0f, 0f)).x, 100f, 0f));
 			Input.SetMouseButton(0, true);
-			return false;
+		}
+
+		static bool SteerUntil(System.Func<bool> done, float seconds, bool chaseShots = false)
+		{
+			return Host.RunUntil(() => { Steer(chaseShots); return done(); }, seconds);
+		}
+
+		void PlayLevel1()
+		{
+			Do("click Level1", "click Play");
+			Assert.True(Host.RunUntil(() => Music != null && Music.isPlaying, 40f), "the song did not start");
 		}
 
 		[Fact]
-		public void Explore()
+		public void EnemiesComeOnTheirBlockTimesAndAShotThatReachesTheMonsterCostsAMiss()
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
-			Do("click Level1", "click Play");
-			ComboBar.gameOver += () => log.Add("GAMEOVER at music " + GameObject.Find("MusicPlayer").audio.time + " monster " + GameObject.Find("Monster").transform.position + " obstacles " + string.Join(";", UnityEngine.Object.FindObjectsOfType(typeof(ObstacleEvent)).Cast<ObstacleEvent>().Select(o => o.transform.position.ToString() + "/" + o.transform.GetChild(0).position)) + Environment.StackTrace);
-			Host.RunUntil(() => { Steer(); if (Host.frameCount % 5 == 0 && GameObject.Find("Monster") != null) log.Add("T " + Time.time + " mouse " + Input.mousePosition + " monster " + GameObject.Find("Monster").transform.position + " ripple " + RippleBlast.activated + GameObject.Find("RippleObject").transform.position + GameObject.Find("RippleObject").transform.localScale + " enemies " + string.Join(";", UnityEngine.Object.FindObjectsOfType(typeof(EnemyBehaviors)).Cast<EnemyBehaviors>().Select(e => e.name + e.transform.position + e.collider.enabled))); return false; }, 60f);
-			System.IO.File.WriteAllLines("/tmp/explore.log", log.Where(l => !l.Contains("METRICS")));
-			foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
-			output.WriteLine(Start.Program.Show());
+			PlayLevel1();
+			float mineAt = 0, shooterAt = 0;
+			Vector3 lastShot = Vector3.zero;
+			SteerUntil(() =>
+			{
+				if (Screen == "Results") return true;
+				foreach (EnemyBehaviors e in Object.FindObjectsOfType<EnemyBehaviors>())
+				{
+					if (e.name == "MINE" && mineAt == 0) mineAt = Music.time;
+					if (e.name == "SHOOTER" && shooterAt == 0) shooterAt = Music.time;
+				}
+				GameObject shot = GameObject.Find("NormalBullet");
+				if (shot != null) lastShot = shot.transform.position;
+				return false;
+			}, 40f, true);
+
+			Assert.InRange(mineAt, 8f, 8.2f);     // the mine block: its one spawn at 8 s
+			Assert.InRange(shooterAt, 8f, 8.2f);  // the shooter block follows at once
+			Assert.InRange(lastShot.y, -10f, 5f); // the shot flew down to the monster (y -30) ...
+			Assert.True(MusicEventHandler.stunnedAtTime > 0f); // ... which CollectEventObject stunned, and the miss ended the song
+			Assert.Equal("Results", Screen);
+			Assert.Empty(Host.Exceptions);
+		}
+
+		[Fact]
+		public void TheBoughtShieldComesOnByShakeAndByTapAndRunsOut()
+		{
+			GoogleIAB.testAnswersPaid = true;
+			try
+			{
+				Launch();
+				RunUntilScreen("LevelSelect");
+				Do("click ToStore", "click BuyShield");
+				Host.Run(1f);
+				Assert.True(Game.HasShield);
+				Do("click StoreBack");
+				PlayLevel1();
+				MonsterMain monster = Object.FindObjectOfType<MonsterMain>();
+				SteerUntil(() => Music.time > 9f, 20f);
+				Do("shake");
+				Assert.True(monster.shieldIsActive);
+				Assert.True(GameObject.Find("Shield") != null);
+
+				float on = Time.time;
+				var shots = new List<float>();
+				var seen = new HashSet<BulletBehaviors>();
+				SteerUntil(() =>
+				{
+					foreach (BulletBehaviors b in Object.FindObjectsOfType<BulletBehaviors>())
+						if (seen.Add(b)) shots.Add(Time.time);
+					return !monster.shieldIsActive;
+				}, 25f);
+				Assert.InRange(Time.time - on, 19f, 21f); // the 20 s charge ran out
+				Assert.Null(GameObject.Find("Shield"));
+				Assert.True(shots.Count >= 2);
+				Assert.True(shots[1] - shots[0] > 2.9f, "the first shooter shot again after " + (shots[1] - shots[0]) + " s, not timeBetweenShots (3 s)");
+
+				// With shaking off, the HUD's shield button raises it instead.
+				RunUntilScreen("Results", 20f);
+				Do("click ResultsNext", "click ToOptions", "set ShakePopup Off", "click OptionsBack");
+				PlayLevel1();
+				monster = Object.FindObjectOfType<MonsterMain>();
+				SteerUntil(() => Music.time > 4f, 20f);
+				Do("shake");
+				Assert.False(monster.shieldIsActive);
+				Do("click Button - Shield Left");
+				Assert.True(monster.shieldIsActive);
+				Assert.Empty(Host.Exceptions);
+			}
+			finally { GoogleIAB.testAnswersPaid = false; }
+		}
+
+		[Fact]
+		public void ThePauseMenuResumesAfterACountdownShowsHelpRestartsAndQuitsWithoutProgress()
+		{
+			Launch();
+			RunUntilScreen("LevelSelect");
+			PlayLevel1();
+			SteerUntil(() => Music.time > 9f, 20f);
+			Do("click Button - Pause");
+			float pausedAt = Music.time;
+			Host.Run(2f);
+			Assert.False(Music.isPlaying);
+			Assert.Equal(pausedAt, Music.time);
+
+			Do("click Button - Help");
+			Assert.NotNull(GameObject.Find("Help Text"));
+			Do("click Button - Close Help");
+			Assert.Null(GameObject.Find("Help Text"));
+
+			Do("click Button - Resume");
+			var countdown = new List<string>();
+			Assert.True(Host.RunUntil(() => { string c = Text("Pause Resume Countdown"); if (countdown.LastOrDefault() != c) countdown.Add(c); return Music.isPlaying; }, 5f));
+			Assert.Equal(new[] { "3", "2", "1", "" }, countdown);
+			Assert.InRange(Music.time, pausedAt, pausedAt + 0.2f);
+
+			// Restart: the song from its start, a clean score, one pool of ten enemies and the level script loaded once more.
+			SteerUntil(() => Music.time > 10f, 5f);
+			Assert.True(Object.FindObjectOfType<ComboBar>().currentScore > 0);
+			int loads = log.Count(l => l.Contains("DOWNLOADING LEVEL SCRIPT"));
+			Do("click Button - Pause", "click Button - Restart");
+			System.IO.File.WriteAllLines("/tmp/pause.log", log.Concat(Host.Exceptions.Select(e => e.ToString())).Where(l => !l.Contains("METRICS")));
+			Assert.True(SteerUntil(() => Music.isPlaying, 5f));
+			Assert.True(Music.time < 1f);
+			Assert.Equal(0, Object.FindObjectOfType<ComboBar>().currentScore);
+			Assert.Equal(10, GameObject.Find("Gameplay Container").GetComponentsInChildren<EnemyBehaviors>(true).Count(e => !e.isSubColliderForBullets));
+			Assert.Equal(loads + 1, log.Count(l => l.Contains("DOWNLOADING LEVEL SCRIPT")));
+			Assert.True(SteerUntil(() => GameObject.Find("MINE") != null, 10f)); // enemies come again on the block times
+			Assert.InRange(Music.time, 8f, 8.2f);
+
+			// Quit: level select, and the song counts for nothing.
+			Do("click Button - Pause", "click Button - Menu");
+			Host.Run(5f);
+			Assert.Equal("LevelSelect", Screen);
+			Assert.Null(Music);
+			Assert.False(PlayerPrefs.HasKey("0002yc-PlayCount"));
+			Assert.Equal(0, PlayerPrefs.GetInt("Total Score", 0));
+			Assert.Empty(Host.Exceptions);
+		}
+
+		/// <summary>The level script's blocks as GamePlayEventController steps through them while a (long) song plays.</summary>
+		[Fact]
+		public void BlocksFollowEachOtherRepeatEvenlyAndTheLastOneGoesOn()
+		{
+			AudioSource music = new GameObject("MusicPlayer").AddComponent<AudioSource>();
+			music.clip = AudioClip.Create("long song", 44100 * 120, 1, 44100, false, false);
+			new GameObject("Main Gameplay Camera").AddComponent<Camera>();
+			GamePlayEventController controller = new GameObject("GAME EVENT CONTROLLER").AddComponent<GamePlayEventController>();
+
+			// Level 1: mine block to 8 s, shooter block to 22 s, then a repeat of both.
+			Game.SelectedLevel = 1;
+			controller.SendMessage("gameplayBegun");
+			music.Play();
+			var shooterBlockStarts = new List<float>();
+			int last = 0;
+			Host.RunUntil(() =>
+			{
+				if (controller.curLevelBlockIndex == 1 && last != 1) shooterBlockStarts.Add(music.time);
+				last = controller.curLevelBlockIndex;
+				return false;
+			}, 60f);
+			Assert.Equal(3, shooterBlockStarts.Count); // each pass takes the same 23 s
+			Assert.InRange(shooterBlockStarts[1] - shooterBlockStarts[0], 22f, 24f);
+			Assert.InRange(shooterBlockStarts[2] - shooterBlockStarts[1], 22f, 24f);
+
+			// Level 0: one block that ends at 30 s; the song goes on past it.
+			Game.SelectedLevel = 0;
+			controller.SendMessage("gameplayBegun");
+			music.Play();
+			Host.Run(40f);
+			Assert.Equal(0, controller.curLevelBlockIndex);
+			Assert.Empty(Host.Exceptions);
 		}
 	}
 }
