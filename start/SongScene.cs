@@ -26,6 +26,13 @@ namespace Start
 			return go;
 		}
 
+		/// <summary>A moving body: its triggers meet the still ones (Unity needs a Rigidbody on one of a pair).</summary>
+		static GameObject Body(GameObject go)
+		{
+			go.AddComponent<Rigidbody>().isKinematic = true;
+			return go;
+		}
+
 		static exSprite Sprite(string name, GameObject parent)
 		{
 			exSprite sprite = Comp<exSprite>(name, parent);
@@ -222,7 +229,7 @@ namespace Start
 			// ---- ripple and force field ----
 			GameObject ripple = Trigger("RippleObject", container, 1, 1);
 			combo.rippleObj = ripple.AddComponent<RippleBlast>();
-			GameObject forceField = Trigger("ForceFieldBlastObject", container, 1, 1);
+			GameObject forceField = Body(Trigger("ForceFieldBlastObject", container, 1, 1));
 			forceField.AddComponent<ForceFieldBlaster>();
 		}
 
@@ -230,7 +237,7 @@ namespace Start
 
 		static GameObject IconPrefab()
 		{
-			GameObject root = Obj("SongEvent_Icon");
+			GameObject root = Body(Obj("SongEvent_Icon"));
 			Trigger("Collider", root, 60, 60, "Word");
 			TextBubble_IconController icon = root.AddComponent<TextBubble_IconController>();
 			icon.iconObject = Obj("Icon", root);
@@ -251,7 +258,7 @@ namespace Start
 
 		static GameObject BubblePrefab()
 		{
-			GameObject root = Obj("SongEvent_TextBubble");
+			GameObject root = Body(Obj("SongEvent_TextBubble"));
 			Trigger("Collider", root, 60, 60, "Word");
 			TextBubble_BubbleController bubble = root.AddComponent<TextBubble_BubbleController>();
 			bubble.eventContainer = Obj("Event Container", root).transform;
@@ -270,7 +277,7 @@ namespace Start
 
 		static GameObject ObstaclePrefab()
 		{
-			GameObject root = Obj("SongEvent_Obstacle");
+			GameObject root = Body(Obj("SongEvent_Obstacle"));
 			ObstacleEvent obstacle = root.AddComponent<ObstacleEvent>();
 			GameObject body = Trigger("Obstacle Body", root, 60, 60, "Word");
 			body.AddComponent<exSprite>();
@@ -305,15 +312,12 @@ namespace Start
 			enemy.redSmokePrefab = Effect("Red Smoke");
 			GameObject sub = Trigger("Bullet Collider", root, 60, 60);
 			sub.AddComponent<EnemyBehaviors>().isSubColliderForBullets = true;
-			// Off: Unity sends no trigger between an enemy and its own sub-collider (one compound collider); nothing here
-			// fires the player's "Lazer" that it waits for.
-			sub.collider.enabled = false;
 			return Prefab(root);
 		}
 
 		static GameObject EnemyBulletPrefab()
 		{
-			GameObject root = Trigger("Enemy Bullet", null, 10, 10);
+			GameObject root = Body(Trigger("Enemy Bullet", null, 10, 10));
 			root.AddComponent<BulletBehaviors>();
 			root.AddComponent<DestroyOnGameOver>();
 			Obj("Bullet Graphic", root).AddComponent<MeshRenderer>();
@@ -338,7 +342,7 @@ namespace Start
 
 		public static GameObject MonsterPrefab(string name)
 		{
-			GameObject root = Obj(name);
+			GameObject root = Body(Obj(name));
 			MonsterMain monster = root.AddComponent<MonsterMain>();
 			root.AddComponent<MoveWithMouse>();
 			GameObject body = Obj("Body", root);

@@ -233,6 +233,7 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 
 		// Each fixed step: trigger pairs that start overlapping get OnTriggerEnter, pairs that stop get OnTriggerExit.
+		// A collider belongs to the nearest Rigidbody on it or above it.
 		internal static void StepTriggers(HashSet<long> overlaps)
 		{
 			List<Collider> all = Colliders().ToList();
@@ -243,7 +244,10 @@ namespace UnityEngine
 				{
 					Collider a = all[i], b = all[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					if (a.gameObject == b.gameObject) continue;
+					// As in Unity, one of the pair needs a Rigidbody, and colliders of one body never meet.
+					Rigidbody ra = Body(a), rb = Body(b);
+					if (ra == null && rb == null) continue;
+					if (ra == rb) continue;
 					if (!a.bounds.Intersects(b.bounds)) continue;
 					long key = Key(a, b);
 					now.Add(key);
@@ -260,6 +264,15 @@ namespace UnityEngine
 			}
 			overlaps.Clear();
 			overlaps.UnionWith(now);
+		}
+		static Rigidbody Body(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+			{
+				Rigidbody r = t.GetComponent<Rigidbody>();
+				if (r != null) return r;
+			}
+			return null;
 		}
 		static long Key(Collider a, Collider b) { return ((long)a.order << 32) | (uint)b.order; }
 		static void Tell(Collider c, string method, Collider other)

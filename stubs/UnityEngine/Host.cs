@@ -505,10 +505,11 @@ namespace UnityEngine
 			return list;
 		}
 
+		// A behaviour that came on during this frame waits for its Start, at the next frame's beginning.
 		static void Broadcast(string method)
 		{
 			foreach (Behaviour b in Running())
-				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && HasMethod(b, method)) Call(b, method);
+				if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && HasMethod(b, method)) Call(b, method);
 		}
 
 		/// <summary>Runs one frame of FrameStep seconds.</summary>
@@ -517,11 +518,11 @@ namespace UnityEngine
 			frameCount++;
 			time += FrameStep;
 			WWW.WaitForPending();
+			foreach (Behaviour b in Running())
+				if (!b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 			Broadcast("FixedUpdate");
 			Physics.StepTriggers(overlaps);
 			MouseEvents();
-			foreach (Behaviour b in Running())
-				if (!b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 			Broadcast("Update");
 			RunCoroutines(false);
 			RunInvocations();

@@ -179,8 +179,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800;
-		public static int height = 480;
+		public static int width = 960;
+		public static int height = 640;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static int sleepTimeout;
 		public static float dpi = 240f;

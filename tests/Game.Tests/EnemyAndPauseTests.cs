@@ -10,26 +10,28 @@ namespace GameTests
 	{
 		static AudioSource Music { get { GameObject m = GameObject.Find("MusicPlayer"); return m != null ? m.audio : null; } }
 
-		static float lane;
+		float lane;
 
-		/// <summary>The player's finger: under the lowest falling event (or a shot, if chasing them), in a lane no obstacle is about to reach.</summary>
-		static void Steer(bool chaseShots)
+		/// <summary>The player's finger: under the lowest falling event (or a shot, if chasing them), in a lane that no obstacle
+		/// (and, if not chasing, no shot) is about to reach.</summary>
+		void Steer(bool chaseShots)
 		{
 			GameObject cam = GameObject.Find("Main Gameplay Camera");
 			if (cam == null) return;
 			var falling = Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.tag == "Word" && c.transform.position.y > -62f && c.transform.position.y < 220f).ToList();
-			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < 80f).Select(c => c.transform)
-				.Concat(chaseShots ? new Transform[0] : Object.FindObjectsOfType<BulletBehaviors>().Where(b => Mathf.Abs(b.transform.position.y + 30f) < 70f).Select(b => b.transform)).ToList();
+			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < 80f).Select(c => c.transform).ToList();
+			var shots = chaseShots ? new List<Transform>() : Object.FindObjectsOfType<BulletBehaviors>().Where(b => Mathf.Abs(b.transform.position.y + 30f) < 70f).Select(b => b.transform).ToList();
 			var word = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() == null && c.transform.position.y > -45f).OrderBy(c => c.transform.position.y).FirstOrDefault();
 			GameObject shot = chaseShots ? GameObject.Find("NormalBullet") : null;
 			float want = shot != null ? shot.transform.position.x : word != null ? word.transform.position.x : lane;
-			lane = new[] { want, want - 60f, want + 60f, -105f, -30f, 30f, 105f }.Where(x => obstacles.All(o => Mathf.Abs(o.position.x - x) >= 72f))
-				.OrderBy(x => Mathf.Abs(x - want)).DefaultIfEmpty(want).First();
+			lane = new[] { want, want - 60f, want + 60f, -105f, -30f, 30f, 105f }
+				.Where(x => obstacles.All(o => Mathf.Abs(o.position.x - x) >= 72f) && shots.All(b => Mathf.Abs(b.position.x - x) >= 66f))
+				.OrderBy(x => Mathf.Abs(x - want)).DefaultIfEmpty(lane).First();
 			Input.MoveMouse(new Vector3(cam.GetComponent<Camera>().WorldToScreenPoint(new Vector3(lane, 0f, 0f)).x, 100f, 0f));
 			Input.SetMouseButton(0, true);
 		}
 
-		static bool SteerUntil(System.Func<bool> done, float seconds, bool chaseShots = false)
+		bool SteerUntil(System.Func<bool> done, float seconds, bool chaseShots = false)
 		{
 			return Host.RunUntil(() => { Steer(chaseShots); return done(); }, seconds);
 		}
@@ -146,7 +148,6 @@ namespace GameTests
 			Assert.True(Object.FindObjectOfType<ComboBar>().currentScore > 0);
 			int loads = log.Count(l => l.Contains("DOWNLOADING LEVEL SCRIPT"));
 			Do("click Button - Pause", "click Button - Restart");
-			System.IO.File.WriteAllLines("/tmp/pause.log", log.Concat(Host.Exceptions.Select(e => e.ToString())).Where(l => !l.Contains("METRICS")));
 			Assert.True(SteerUntil(() => Music.isPlaying, 5f));
 			Assert.True(Music.time < 1f);
 			Assert.Equal(0, Object.FindObjectOfType<ComboBar>().currentScore);

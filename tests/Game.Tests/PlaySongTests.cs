@@ -23,11 +23,11 @@ namespace GameTests
 			MusicEventHandler handler = StartLevelZero();
 			int events = handler.currentSongData.events.Count;
 
-			Start.Program.Follow(40f);
+			Assert.True(Host.RunUntil(() => { Start.Program.Follow(0.02f); return handler.sceneEndTransitionBegun; }, 40f));
 
 			Assert.Equal(events, handler.currentSongData.nextEvent);
 			Assert.True(PersistentGameplayData.lastGameEventsHit >= 10, "caught " + PersistentGameplayData.lastGameEventsHit);
-			Assert.Contains(log, l => l.Contains("Winner"));
+			Assert.True(Host.RunUntil(() => Text("Perfect Song Text") == "Winner!", 5f));
 			RunUntilScreen("Results");
 			Assert.Equal("My Best: " + PersistentGameplayData.lastGameEventsHit, Text("ResultsMyBest"));
 			Assert.Empty(Host.Exceptions);
