@@ -586,10 +586,10 @@ public class GamePlayEventController : MonoBehaviour {
 								em.GAMEPLAYEVENTCONTROLLER = this;
 								em.myLevelBlockIndex = curLevelBlockIndex;
 								em.ResetToInactiveState();
-								// RequireReceiver logs an error if the enemy has no FindAndMoveToNode handler.
-								enemy.SendMessage("FindAndMoveToNode", SendMessageOptions.RequireReceiver);
 								
 								enemy.gameObject.name = blockList[curLevelBlockIndex].enemySkin;
+								// RequireReceiver logs an error if the enemy has no FindAndMoveToNode handler.
+								enemy.SendMessage("FindAndMoveToNode", SendMessageOptions.RequireReceiver);
 							} else {
 								Debug.Log("No Events Available for spawning.");
 							}

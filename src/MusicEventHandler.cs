@@ -1443,6 +1443,8 @@ public class MusicEventHandler : MonoBehaviour {
         PersistentGameplayData.reloadCurrentStageOnMenuLoad = false;
         PersistentGameplayData.completedSongToTheEnd = false;
         PersistentGameplayData.didFailCurrentSong = false;
+        // No game over is raised on a quit, so the menu music is switched back on here.
+        (FindObjectOfType(typeof(MenuMusic)) as MenuMusic).enabled = true;
 	}
 	
 	public void pauseDialog_helpButtonPressed()

@@ -51,7 +51,14 @@ namespace UnityEngine
 		}
 		public static Object FindObjectOfType(Type type) { return Host.FindObjectsOfType(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return Host.FindObjectsOfType(type).ToArray(); }
+		// An array of the asked type, as Unity gives, so callers may cast it.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			Object[] found = Host.FindObjectsOfType(type).ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 

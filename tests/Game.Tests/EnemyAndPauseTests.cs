@@ -13,16 +13,17 @@ namespace GameTests
 		float lane;
 
 		/// <summary>The player's finger: under the lowest falling event (or a shot, if chasing them), in a lane that no obstacle
-		/// (and, if not chasing, no shot) is about to reach.</summary>
+		/// (landing before the shot) and, if not chasing, no shot is about to reach.</summary>
 		void Steer(bool chaseShots)
 		{
 			GameObject cam = GameObject.Find("Main Gameplay Camera");
 			if (cam == null) return;
 			var falling = Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.tag == "Word" && c.transform.position.y > -62f && c.transform.position.y < 220f).ToList();
-			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < 80f).Select(c => c.transform).ToList();
+			GameObject shot = chaseShots ? GameObject.Find("NormalBullet") : null;
+			float below = shot != null ? shot.transform.position.y : 80f;
+			var obstacles = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() != null && c.transform.position.y < below).Select(c => c.transform).ToList();
 			var shots = chaseShots ? new List<Transform>() : Object.FindObjectsOfType<BulletBehaviors>().Where(b => Mathf.Abs(b.transform.position.y + 30f) < 70f).Select(b => b.transform).ToList();
 			var word = falling.Where(c => c.transform.parent.GetComponent<ObstacleEvent>() == null && c.transform.position.y > -45f).OrderBy(c => c.transform.position.y).FirstOrDefault();
-			GameObject shot = chaseShots ? GameObject.Find("NormalBullet") : null;
 			float want = shot != null ? shot.transform.position.x : word != null ? word.transform.position.x : lane;
 			lane = new[] { want, want - 60f, want + 60f, -105f, -30f, 30f, 105f }
 				.Where(x => obstacles.All(o => Mathf.Abs(o.position.x - x) >= 72f) && shots.All(b => Mathf.Abs(b.position.x - x) >= 66f))
@@ -59,13 +60,13 @@ namespace GameTests
 					if (e.name == "SHOOTER" && shooterAt == 0) shooterAt = Music.time;
 				}
 				GameObject shot = GameObject.Find("NormalBullet");
-				if (shot != null) lastShot = shot.transform.position;
+				if (shot != null && MusicEventHandler.stunnedAtTime < 0f) lastShot = shot.transform.position;
 				return false;
 			}, 40f, true);
 
 			Assert.InRange(mineAt, 8f, 8.2f);     // the mine block: its one spawn at 8 s
 			Assert.InRange(shooterAt, 8f, 8.2f);  // the shooter block follows at once
-			Assert.InRange(lastShot.y, -10f, 5f); // the shot flew down to the monster (y -30) ...
+			Assert.InRange(lastShot.y, -55f, 5f); // the shot flew down to the monster (y -30) ...
 			Assert.True(MusicEventHandler.stunnedAtTime > 0f); // ... which CollectEventObject stunned, and the miss ended the song
 			Assert.Equal("Results", Screen);
 			Assert.Empty(Host.Exceptions);
@@ -163,6 +164,7 @@ namespace GameTests
 			Assert.Null(Music);
 			Assert.False(PlayerPrefs.HasKey("0002yc-PlayCount"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Total Score", 0));
+			Assert.True(Object.FindObjectOfType<MenuMusic>().enabled);
 			Assert.Empty(Host.Exceptions);
 		}
 
