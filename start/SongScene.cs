@@ -4,7 +4,7 @@
 // BundleManager.GetMonsterData. World units are screen pixels: the gameplay camera looks at (0, 0) and shows
 // 960 x 640; events fall from the spawner (y 200) to the kill line (y -50), the monster stands at y -30.
 // Taps: "Button - Pause", "Button - Resume", "Button - Restart", "Button - Menu", "Button - Help",
-// "Button - Close Help", "Button - Shield Left", "Button - Buy Bullets", "Button - Buy Powerup".
+// "Button - Close Help", "Button - Shield Left" (or Right, by the HUD side), "Button - Buy Bullets", "Button - Buy Powerup".
 using System.Collections.Generic;
 using UnityEngine;
 using static Start.Build;
@@ -153,7 +153,9 @@ namespace Start
 
 			UIController ui = Comp<UIController>("UI Controller", container);
 			handler.uiController = ui;
-			Button("Button - Shield Left", hud, ui.gameObject, "hud_activateMonsterShield");
+			LeftyRightyHUDPositioner shieldHud = Comp<LeftyRightyHUDPositioner>("Shield HUD", hud);
+			shieldHud.leftShieldButton = Button("Button - Shield Left", shieldHud.gameObject, ui.gameObject, "hud_activateMonsterShield").gameObject;
+			shieldHud.rightShieldButton = Button("Button - Shield Right", shieldHud.gameObject, ui.gameObject, "hud_activateMonsterShield").gameObject;
 			Obj("Shield Background", hud);
 
 			UIButtonMessage pause = Button("Button - Pause", hud, handlerObj, "pauseGameButtonPressed");

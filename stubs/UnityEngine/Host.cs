@@ -54,7 +54,8 @@ namespace UnityEngine
 			if (loading > 0) return;
 			List<GameObject> batch = loaded.ToList();
 			loaded.Clear();
-			foreach (GameObject go in batch) if (!go.destroyed && go.activeInHierarchy) Activate(go);
+			// In the order the objects were made, as a scene file lists them.
+			foreach (GameObject go in batch) if (!go.destroyed && go.activeInHierarchy) WakeObject(go);
 		}
 
 		/// <summary>Makes a template object: kept out of the scene, copied by Instantiate.</summary>
@@ -108,15 +109,17 @@ namespace UnityEngine
 		static void Activate(GameObject go)
 		{
 			foreach (Transform t in go.transform.SelfAndDescendants())
+				if (t.gameObject.activeInHierarchy) WakeObject(t.gameObject);
+		}
+
+		static void WakeObject(GameObject go)
+		{
+			foreach (Component c in go.components.ToList())
 			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				foreach (Component c in t.gameObject.components.ToList())
-				{
-					Wake(c);
-					// Particles and sounds set to play on awake start whenever their object comes on.
-					if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play();
-					if (c is AudioSource && ((AudioSource)c).playOnAwake && ((AudioSource)c).clip != null) ((AudioSource)c).Play();
-				}
+				Wake(c);
+				// Particles and sounds set to play on awake start whenever their object comes on.
+				if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play();
+				if (c is AudioSource && ((AudioSource)c).playOnAwake && ((AudioSource)c).clip != null) ((AudioSource)c).Play();
 			}
 		}
 
