@@ -72,8 +72,6 @@ namespace Start
 				library.monsterVarietyList.Add(v);
 			}
 			SongScene.RegisterMonsterPrefabs(MonsterPrefabNames);
-			// The library holds each variety's prefab, which the monster screen's preview animates.
-			foreach (MonsterVariety v in library.monsterVarietyList) v.activeMonsterPrefab = Resources.Load(v.monsterPhasePrefabNames[0]) as GameObject;
 
 			GameObject gameObj = Obj("Game");
 			Game game = gameObj.AddComponent<Game>();

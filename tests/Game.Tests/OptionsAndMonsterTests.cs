@@ -134,7 +134,6 @@ namespace GameTests
 			Assert.StartsWith("Troll", Text("MonsterDescription"));
 			MonsterVariety troll = PersistentGameplayData.selectedMonsterVariety;
 			Assert.Equal("Troll", troll.varietyName);
-			Assert.Equal("Happy Menu", GameObject.Find("MonsterPreview").GetComponent<exSpriteAnimation>().defaultAnimation.name);
 			troll.currentMood = MonsterLibrary.moodTypes.Sad;
 			troll.moodValue = 3;
 			troll.loyalty = 5;
@@ -150,6 +149,9 @@ namespace GameTests
 			// The song's mood (Happy) replaces the monster's, starting again at 1.
 			Assert.Equal(MonsterLibrary.moodTypes.Happy, troll.currentMood);
 			Assert.Equal(1, troll.moodValue);
+			// The song loaded the monster's prefab (BundleManager.GetMonsterData), which the preview animates.
+			Host.Run(0.1f);
+			Assert.Equal("Happy Menu", GameObject.Find("MonsterPreview").GetComponent<exSpriteAnimation>().defaultAnimation.name);
 
 			Restart();
 			MonsterVariety loaded = PersistentGameplayData.selectedMonsterVariety;
