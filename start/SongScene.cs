@@ -4,7 +4,7 @@
 // BundleManager.GetMonsterData. World units are screen pixels: the gameplay camera looks at (0, 0) and shows
 // 960 x 640; events fall from the spawner (y 200) to the kill line (y -50), the monster stands at y -30.
 // Taps: "Button - Pause", "Button - Resume", "Button - Restart", "Button - Menu", "Button - Help",
-// "Button - Close Help", "Button - Shield Left" (or Right, by the HUD side), "Button - Buy Bullets", "Button - Buy Powerup".
+// "Button - Close Help", "Button - Shield Left" (or Right, by the HUD side), "Button - Buy Bullets", "Button - Buy Powerup" (shown once the shield is bought).
 using System.Collections.Generic;
 using UnityEngine;
 using static Start.Build;
@@ -170,8 +170,17 @@ namespace Start
 			Button("Button - Close Help", handler.helpMenuRoot, handlerObj, "HideHelpMenu");
 			Comp<PauseScreenManager>("Pause Screen Manager", container);
 
-			Button("Button - Buy Bullets", hud, handlerObj, "pauseGameAndShowBulletPurchasePageFromMenu");
-			Button("Button - Buy Powerup", hud, handlerObj, "pauseGameAndShowPowerupPurchasePageFromMenu");
+			UIButtonMessage buyBullets = Button("Button - Buy Bullets", hud, handlerObj, "pauseGameAndShowBulletPurchasePageFromMenu");
+			buyBullets.gameObject.AddComponent<BulletPurchaseButtonController>().bulletCountDisplay = Label("Bullet Count", buyBullets.gameObject);
+			UIButtonMessage buyPowerup = Button("Button - Buy Powerup", handler.POWERUP_HUD_DISPLAY, handlerObj, "pauseGameAndShowPowerupPurchasePageFromMenu");
+			buyPowerup.gameObject.AddComponent<PowerupPurchaseButtonController>();
+			PowerUpIconDisplayController powerIcon = Comp<PowerUpIconDisplayController>("Power Up Icon", handler.POWERUP_HUD_DISPLAY);
+			powerIcon.myGauge = Comp<UIFilledSprite>("Power Gauge", powerIcon.gameObject);
+			powerIcon.mySprite = Comp<UISprite>("Power Icon", powerIcon.gameObject);
+			powerIcon.shakeLabel = Label("Shake Label", powerIcon.gameObject, "Shake!").gameObject;
+			GameObject sparkle = Obj("Star Sparkle Effect", hud);
+			sparkle.SetActive(false);
+			Comp<SuperStreakEffectManager>("Super Streak", hud).starSparkleEffect = sparkle;
 			handler.bulletPurchaseScreen = Obj("Bullet Purchase Screen", hud);
 			Label("Bullet Purchase Text", handler.bulletPurchaseScreen, "Get more bullets");
 			handler.bulletPurchaseScreen.SetActive(false);
@@ -209,6 +218,7 @@ namespace Start
 			combo.ScoreTextObj = combo.scoreText.transform;
 			combo.MultiplierTextObj = Font("Multiplier", comboObj);
 			combo.MultiplierTextObj.gameObject.AddComponent<MultiplierEarnFX>();
+			Comp<MultiplierGaugeGrow>("Multiplier Gauge", comboObj);
 			combo.bestScoreTextObj = Font("Best Score Text", comboObj).gameObject;
 			combo.perfectSongTextObj = Fading("Perfect Song Text", hud, 0, 0).gameObject;
 			combo.HundredPercentSongTextObj = Fading("Hundred Percent Text", hud, 0, -30).gameObject;
