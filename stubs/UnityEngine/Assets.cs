@@ -10,23 +10,17 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
-		public int anisoLevel;
 	}
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
 		public TextureFormat format = TextureFormat.ARGB32;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 
 		// Reads the size from a PNG header; the pixels stay blank.
@@ -35,32 +29,13 @@ namespace UnityEngine
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
 			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-			pixels = new Color[width * height];
 			return true;
 		}
-		public byte[] EncodeToPNG() { return Png(width, height); }
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public Color[] GetPixels(int x, int y, int w, int h)
-		{
-			var r = new Color[w * h];
-			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = GetPixel(x + i, y + j);
-			return r;
-		}
-		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
-		public void SetPixels(int x, int y, int w, int h, Color[] c)
-		{
-			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, c[j * w + i]);
-		}
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
 		// Lays the textures out in one row, as an atlas; returns each one's rectangle in UV space.
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
 		{
 			int w = Math.Max(1, textures.Sum(t => t.width + padding)), h = Math.Max(1, textures.Select(t => t.height).DefaultIfEmpty(1).Max());
-			Resize(w, h);
+			width = w; height = h;
 			var rects = new Rect[textures.Length];
 			int x = 0;
 			for (int i = 0; i < textures.Length; i++)
@@ -90,7 +65,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
 		public static RenderTexture active;
 		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public class Shader : Object
@@ -105,23 +79,20 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Color color = Color.white;
 		public int renderQueue = 2000;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source)
 		{
 			if (source == null) return;
 			name = source.name; shader = source.shader; mainTexture = source.mainTexture; color = source.color;
-			renderQueue = source.renderQueue; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
+			renderQueue = source.renderQueue;
 			foreach (var p in source.props) props[p.Key] = p.Value;
 		}
 		public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; props[prop] = c; }
-		public Color GetColor(string prop) { object v; return prop == "_Color" ? color : props.TryGetValue(prop, out v) ? (Color)v : Color.white; }
 		public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; props[prop] = t; }
 		public Texture GetTexture(string prop) { object v; return prop == "_MainTex" ? mainTexture : props.TryGetValue(prop, out v) ? (Texture)v : null; }
 		public void SetFloat(string prop, float f) { props[prop] = f; }
 		public float GetFloat(string prop) { object v; return props.TryGetValue(prop, out v) ? (float)v : 0f; }
-		public bool HasProperty(string prop) { return prop == "_Color" || prop == "_MainTex" || props.ContainsKey(prop); }
 	}
 
 	public class AudioClip : Object
@@ -130,7 +101,6 @@ namespace UnityEngine
 		public int frequency { get; internal set; }
 		public int channels { get; internal set; }
 		public int samples { get { return (int)(length * frequency); } }
-		public bool isReadyToPlay { get { return true; } }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool threeD, bool stream)
 		{
 			return new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
@@ -163,19 +133,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Font : Object { }
-	public class GUIStyle
-	{
-		public int fontSize;
-		public Font font;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; font = other.font; } }
-	}
-	public class GUISkin : ScriptableObject
-	{
-		public Font font;
-		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), window = new GUIStyle(), textField = new GUIStyle();
-	}
+	public class GUISkin : ScriptableObject { }
 
 	public class AssetBundle : Object
 	{
@@ -199,7 +157,6 @@ namespace UnityEngine
 			return bundle;
 		}
 
-		public Object mainAsset { get { return assets.Values.FirstOrDefault(); } }
 		public bool Contains(string name) { return assets.ContainsKey(name) || Resources.prefabs.ContainsKey(name); }
 		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
@@ -209,7 +166,6 @@ namespace UnityEngine
 			return type.IsAssignableFrom(typeof(GameObject)) ? Resources.Load(name) : null;
 		}
 		public T Load<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name, type), isDone = true }; }
 		public Object[] LoadAll() { return assets.Values.ToArray(); }
 		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects)
@@ -219,7 +175,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class AssetBundleRequest : AsyncOperation { public Object asset; }
 
 	public static class Resources
 	{
@@ -234,6 +189,5 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool CleanCache() { WWW.cache.Clear(); return true; }
-		public static bool IsVersionCached(string url, int version) { return WWW.cache.ContainsKey(url + "#" + version); }
 	}
 }

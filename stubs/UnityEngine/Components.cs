@@ -12,7 +12,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material sharedMaterial;
 		public Material[] sharedMaterials = new Material[0];
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		// Reading material gives this renderer its own copy, as Unity does.
 		public Material material
 		{
@@ -29,28 +28,19 @@ namespace UnityEngine
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time; public float startWidth, endWidth; }
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh; }
+	public class TrailRenderer : Renderer { }
+	public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 		public Color[] colors = new Color[0];
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		static Camera mainCam;
 
@@ -64,28 +54,21 @@ namespace UnityEngine
 				return mainCam;
 			}
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		float HalfHeight { get { return orthographic ? orthographicSize : orthographicSize; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
-			float h = HalfHeight;
+			float h = orthographicSize;
 			return new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2f * h * aspect, c.y + (p.y / Screen.height - 0.5f) * 2f * h, c.z + p.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w)
 		{
 			Vector3 c = transform.position;
-			float h = HalfHeight;
+			float h = orthographicSize;
 			return new Vector3(((w.x - c.x) / (2f * h * aspect) + 0.5f) * Screen.width, ((w.y - c.y) / (2f * h) + 0.5f) * Screen.height, w.z - c.z);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 w)
-		{
-			Vector3 s = WorldToScreenPoint(w);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 w = ScreenToWorldPoint(new Vector3(p.x, p.y, 0));
@@ -95,7 +78,6 @@ namespace UnityEngine
 
 	public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
 
-	public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
 
 	public class AudioSource : Behaviour
 	{
@@ -103,9 +85,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public bool ignoreListenerVolume;
 		public float time;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
@@ -122,7 +102,6 @@ namespace UnityEngine
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0f; }
 		public void Pause() { playing = false; }
-		public void UnPause() { if (clip != null) playing = true; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale)
 		{
@@ -131,7 +110,6 @@ namespace UnityEngine
 		// The placeholder audio is silent: its samples and spectrum are zero.
 		public void GetOutputData(float[] samples, int channel) { Array.Clear(samples, 0, samples.Length); }
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { Array.Clear(samples, 0, samples.Length); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
 
 		internal static void Advance(float dt)
 		{
@@ -152,7 +130,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
 		internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
@@ -173,21 +150,9 @@ namespace UnityEngine
 			get { return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(transform.lossyScale, size))); }
 		}
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		public override Bounds bounds
-		{
-			get { return new Bounds(transform.TransformPoint(center), Abs(transform.lossyScale) * radius * 2f); }
-		}
-	}
-	public class MeshCollider : Collider { }
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
 	public static class LayerMask
@@ -283,7 +248,6 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object
 	{
@@ -311,7 +275,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		string current;
@@ -348,12 +311,8 @@ namespace UnityEngine
 			current = name; startedAt = Time.time; nextEvent = 0;
 			return true;
 		}
-		public bool Play(string name, PlayMode mode) { return Play(name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public void CrossFade(string name) { Play(name); }
 		public void Rewind() { if (current != null) { startedAt = Time.time; nextEvent = 0; } }
 		public void Sample() { }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void Stop() { current = null; }
 		public void Stop(string name) { if (current == name) current = null; }
 		public bool IsPlaying(string name) { return current == name && isPlaying; }
@@ -375,35 +334,15 @@ namespace UnityEngine
 		public bool loop = true;
 		public bool playOnAwake = true;
 		public float duration = 1f;
-		public float startDelay;
-		public int particleCount;
 		public bool enableEmission = true;
 		public Color startColor = Color.white;
-		public float startSize = 1f;
-		public float startSpeed = 1f;
-		public float emissionRate = 10f;
 		float startedAt = -1f;
-		public bool isPlaying { get { return startedAt >= 0f && (loop || Time.time - startedAt < duration + startDelay); } }
-		public bool isStopped { get { return !isPlaying; } }
-		public bool IsAlive() { return isPlaying; }
+		public bool isPlaying { get { return startedAt >= 0f && (loop || Time.time - startedAt < duration); } }
 		public void Play() { startedAt = Time.time; }
 		public void Stop() { startedAt = -1f; }
-		public void Pause() { startedAt = -1f; }
-		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { particleCount += count; }
 	}
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-		public int particleCount;
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
 	}
-	public class ParticleAnimator : Component { public bool autodestruct; }
-	public class ParticleRenderer : Renderer { }
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1f; }
-	public class GUIText : Behaviour { public string text = ""; public Material material; }
-	public class GUITexture : Behaviour { public Texture texture; public Color color = Color.gray; public Rect pixelInset; }
 }

@@ -462,30 +462,12 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine co in coroutines.Where(co => co.owner == owner && (name == null || co.methodName == name))) co.done = true;
-			coroutines.RemoveAll(co => co.done);
-		}
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine co in coroutines.Where(co => co.owner == owner && co.routine == routine)) co.done = true;
-			coroutines.RemoveAll(co => co.done);
-		}
-		internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
-		{
-			if (routine != null) routine.done = true;
-			coroutines.RemoveAll(co => co.done);
-		}
-
 		class Invocation { public MonoBehaviour owner; public string name; public float at, repeat; }
 
 		internal static void Invoke(MonoBehaviour owner, string name, float delay, float repeat)
 		{
 			invocations.Add(new Invocation { owner = owner, name = name, at = time + delay, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string name) { invocations.RemoveAll(i => i.owner == owner && (name == null || i.name == name)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string name) { return invocations.Any(i => i.owner == owner && (name == null || i.name == name)); }
 
 		static void RunInvocations()
 		{
@@ -619,7 +601,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input and immediate-mode GUI: the host sets the acceleration, keys, mouse and touches,
+// Stand-in for Unity's Input and immediate-mode GUI: the host sets the acceleration, keys and mouse,
 // and clicks GUI buttons by their text; a clicked GUI.Button or GUILayout.Button reports true once. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -12,14 +12,6 @@ namespace UnityEngine
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323
 	}
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
-		public int tapCount;
-	}
 
 	public static class Input
 	{
@@ -27,14 +19,12 @@ namespace UnityEngine
 		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
 		public static Vector3 acceleration;
 		public static Vector3 mousePosition;
-		public static Touch[] touches = new Touch[0];
 		internal static bool mouseUsed;
-		public static bool multiTouchEnabled;
 
 		internal static void Reset()
 		{
 			held.Clear(); down.Clear(); up.Clear(); acceleration = Vector3.zero; mousePosition = Vector3.zero;
-			touches = new Touch[0]; mouseUsed = false;
+			mouseUsed = false;
 			for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = mouseUp[i] = false;
 		}
 		internal static void EndFrame()
@@ -56,12 +46,8 @@ namespace UnityEngine
 		}
 
 		// ---- the game's side ----
-		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-		public static bool GetKey(string name) { return GetKey(Parse(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
 		static KeyCode Parse(string name)
 		{
 			KeyCode k;
@@ -70,9 +56,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return mouseHeld[b]; }
 		public static bool GetMouseButtonDown(int b) { return mouseDown[b]; }
 		public static bool GetMouseButtonUp(int b) { return mouseUp[b]; }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0]; } }
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 	}
 
 	public class GUILayoutOption { internal GUILayoutOption() { } }
@@ -104,15 +87,10 @@ namespace UnityEngine
 		public static bool Button(Rect r, Texture image) { return Pressed(image != null ? image.name : ""); }
 		public static void Label(Rect r, string text) { shown.Add(text); }
 		public static void Label(Rect r, Texture image) { }
-		public static void Label(Rect r, string text, GUIStyle style) { shown.Add(text); }
-		public static void Box(Rect r, string text) { shown.Add(text); }
-		public static void DrawTexture(Rect r, Texture image) { }
 		public static string TextField(Rect r, string text) { return text; }
 		public static bool Toggle(Rect r, bool value, string text) { return Pressed(text) ? !value : value; }
 		public static float HorizontalSlider(Rect r, float value, float left, float right) { return value; }
 		public static Rect Window(int id, Rect r, GUI.WindowFunction func, string title) { shown.Add(title); func(id); return r; }
-		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
 		public delegate void WindowFunction(int id);
 	}
 
@@ -122,23 +100,12 @@ namespace UnityEngine
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return GUI.Pressed(image != null ? image.name : ""); }
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Label(new Rect(), text); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { }
-		public static void Box(string text, params GUILayoutOption[] options) { GUI.Label(new Rect(), text); }
 		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Toggle(new Rect(), value, text); }
 		public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] options) { return value; }
 		public static Rect Window(int id, Rect r, GUI.WindowFunction func, string title, params GUILayoutOption[] options) { return GUI.Window(id, r, func, title); }
 		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
 		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
-		public static GUILayoutOption ExpandWidth(bool e) { return new GUILayoutOption(); }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static void BeginArea(Rect r) { }
-		public static void EndArea() { }
-		public static Vector2 BeginScrollView(Vector2 pos, params GUILayoutOption[] options) { return pos; }
-		public static void EndScrollView() { }
 		public static void Space(float pixels) { }
-		public static void FlexibleSpace() { }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.FrameStep; } }
 		public static float fixedDeltaTime { get { return Host.FrameStep; } set { } }
 		public static float realtimeSinceStartup { get { return Host.time; } }
-		public static float timeSinceLevelLoad { get { return Host.time; } }
 		public static int frameCount { get { return Host.frameCount; } }
 		public static float timeScale = 1f;
 	}
@@ -30,11 +29,9 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Sink("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { Host.Report(e); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void Break() { Sink("Debug.Break"); }
 	}
 
@@ -116,7 +113,6 @@ namespace UnityEngine
 		public static void DeleteAll() { Store.Clear(); Save(); }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
@@ -146,13 +142,9 @@ namespace UnityEngine
 				return string.IsNullOrEmpty(p) ? Path.Combine(Repo, ".prefs") : p;
 			}
 		}
-		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = 30;
-		public static bool runInBackground;
-		public static string unityVersion { get { return "3.5.7f6"; } }
 
 		/// <summary>From the setting UNITY_INTERNET ("none" for no network); the host may change it.</summary>
 		public static NetworkReachability internetReachability
@@ -166,40 +158,27 @@ namespace UnityEngine
 		}
 		public static NetworkReachability? reachability;
 
-		public static string loadedLevelName { get { return Host.loadedLevelName; } }
 		public static void LoadLevel(string name) { Host.LoadScene(name, false); }
-		public static void LoadLevelAdditive(string name) { Host.LoadScene(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.QueueSceneLoad(name); }
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
 		public static void Quit() { Debug.Log("Application.Quit"); Host.SendApplicationMessage("OnApplicationQuit", null); }
-		public static void CaptureScreenshot(string file) { Debug.Log("CaptureScreenshot: " + file); }
 	}
-
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
 	public static class Screen
 	{
 		public static int width = 960;
 		public static int height = 640;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
-		public static float dpi = 240f;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
 	}
 
 	public static class SystemInfo
 	{
 		public static string graphicsDeviceVersion { get { return "OpenGL ES 2.0 (stand-in)"; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-		public static string deviceModel { get { return "stand-in"; } }
-		public static string operatingSystem { get { return "Android OS (stand-in)"; } }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color;
 		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
@@ -209,6 +188,4 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

@@ -147,8 +147,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public AudioClip audioClip { get { return GetAudioClip(false); } }
-		public AudioClip GetAudioClip(bool threeD) { return AudioClip.FromWav(Path.GetFileNameWithoutExtension(address ?? ""), bytes); }
 		public AssetBundle assetBundle
 		{
 			get
@@ -164,6 +162,5 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
 	}
 }
