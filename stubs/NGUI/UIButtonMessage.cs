@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UIButtonMessage: when its object gets the event named by `trigger` (a tap
 // sends OnClick, as NGUI's camera does), it sends functionName to target (its own object when
-// target is null), and to the target's children too when includeChildren is set. The message
+// target is null). The message
 // carries `arguments` (a string, as this game's copy of NGUI added) when it is not empty, and
 // the button's own object otherwise, as NGUI does.
 using UnityEngine;
@@ -16,7 +16,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
 	public string arguments = string.Empty;
 
 	void OnClick()
@@ -30,9 +29,6 @@ public class UIButtonMessage : MonoBehaviour
 		GameObject receiver = target != null ? target : gameObject;
 		object value = string.IsNullOrEmpty(arguments) ? (object)gameObject : arguments;
 
-		if (includeChildren)
-			receiver.BroadcastMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
-		else
-			receiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+		receiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
 	}
 }

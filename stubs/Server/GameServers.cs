@@ -75,19 +75,11 @@ namespace Server
 		/// <summary>The port it listens on (0 while stopped).</summary>
 		public int Port { get; private set; }
 
-		public bool IsRunning {
-			get { return listener != null && listener.IsListening; }
-		}
-
-		/// <summary>"http://127.0.0.1:PORT", the address for the WWW host setting.</summary>
-		public string BaseUrl {
-			get { return "http://127.0.0.1:" + Port; }
-		}
 
 		/// <summary>Starts listening on 127.0.0.1:port (0 picks a free port). Returns the bound port.</summary>
 		public int Start(int port)
 		{
-			if(IsRunning){
+			if(listener != null && listener.IsListening){
 				throw new InvalidOperationException("GameServers is already running on port " + Port);
 			}
 			int attempts = port == 0 ? 5 : 1;
