@@ -89,24 +89,18 @@ namespace UnityEngine
 		public float time;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
-		/// <summary>What the host heard: the clips that were started, with the volume they started at.</summary>
-		public readonly List<KeyValuePair<string, float>> played = new List<KeyValuePair<string, float>>();
 
 		public void Play()
 		{
 			if (clip == null) return;
 			if (time >= clip.length) time = 0f;
 			playing = true;
-			played.Add(new KeyValuePair<string, float>(clip.name, volume));
 		}
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0f; }
 		public void Pause() { playing = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale)
-		{
-			if (c != null) played.Add(new KeyValuePair<string, float>(c.name, volume * volumeScale));
-		}
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		// The placeholder audio is silent: its samples and spectrum are zero.
 		public void GetOutputData(float[] samples, int channel) { Array.Clear(samples, 0, samples.Length); }
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { Array.Clear(samples, 0, samples.Length); }
