@@ -139,11 +139,11 @@ public class EnemyBehaviors : MonoBehaviour
             GAMEPLAYEVENTCONTROLLER = GameObject.Find("GAME EVENT CONTROLLER").GetComponent<GamePlayEventController>();
         }
 
-		// Nothing runs unless the music is actually playing, which also freezes fade-in and shot
-		// timers while it is stopped.
+		// Nothing runs unless the music is actually playing or the game is paused; while paused,
+		// the branch below holds the fade-in and shot timers still.
 		if (!musicEventHandler) { return; }
 		if (!musicEventHandler.musicPlayer) { return; }
-		if (!musicEventHandler.musicPlayer.isPlaying) { return; }
+		if (!musicEventHandler.musicPlayer.isPlaying && !paused) { return; }
         if (isSubColliderForBullets)
         {
             return;

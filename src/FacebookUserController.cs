@@ -242,6 +242,7 @@ public class FacebookUserController : MonoBehaviour {
 							}
 						}
 						isLoggedIntoServer = true;
+						GetFacebookFriends();
 					}
 				}else{
 					// error!

@@ -511,6 +511,8 @@ public class GamePlayEventController : MonoBehaviour {
 			}
 		}
 		
+		foreach(BulletBehaviors bullet in FindObjectsOfType(typeof(BulletBehaviors)) as BulletBehaviors[]) Destroy(bullet.gameObject);
+		
 		// gameplayBegun, which follows the reset, loads the level script again.
 	}
 	

@@ -1468,6 +1468,8 @@ public class MusicEventHandler : MonoBehaviour {
 		
 		showingBP = false;
 		showingPP = false;
+		bulletPurchaseScreen.SetActive(false);
+		powerupPurchaseScreen.SetActive(false);
 	}
 	
 	private void finishUnpauseAction() 

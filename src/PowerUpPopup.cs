@@ -112,11 +112,11 @@ public class PowerUpPopup : MonoBehaviour
 	{
 		if( Game.SelectedLevel == 0 || Game.SelectedLevel == 1 )
 		{
-			(FindObjectOfType(typeof(SceneController)) as SceneController).GoToStore("FASTBULLET");
+			Game.HasFastBullet = true;
 		}
 		else
 		{
-			(FindObjectOfType(typeof(SceneController)) as SceneController).GoToStore("SHIELD");
+			Game.HasShield = true;
 		}
 		
 		Application.OpenURL( "https://play.google.com/store/music/album/Example_Album?id=EXAMPLE_ALBUM_ID" );

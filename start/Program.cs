@@ -97,7 +97,6 @@ namespace Start
 					if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("No such key: " + arg); return true; }
 					Input.PressKey(key);
 					Host.Step();
-					Input.ReleaseKey(key);
 					break;
 				default:
 					Console.WriteLine("Actions: click NAME, gui TEXT, set NAME VALUE, move X, follow SECONDS, tap, release, shake, key KEY, wait SECONDS, show, quit");
@@ -112,6 +111,7 @@ namespace Start
 		{
 			GameObject go = GameObject.Find(name);
 			if (go == null) { Console.WriteLine("Nothing to tap named " + name); return; }
+			if (!Shown(go.transform)) { Console.WriteLine(name + " is on a screen the camera is not showing"); return; }
 			if (go.collider != null && !go.collider.enabled) { Console.WriteLine(name + " does not take taps now"); return; }
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
 				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
@@ -159,19 +159,22 @@ namespace Start
 			return ((List<GameObject>)Build.Get(sc, "scenes"))[(int)Build.Get(sc, "currentScene")];
 		}
 
+		/// <summary>False for what lies on a menu screen other than the current one.</summary>
+		static bool Shown(Transform t)
+		{
+			GameObject screen = CurrentScreen();
+			for (; t != null && screen != null; t = t.parent)
+				if (t.parent == screen.transform.parent) return t.gameObject == screen;
+			return true;
+		}
+
 		/// <summary>The current menu screen and the text of the active labels on it and in play.</summary>
 		public static string Show()
 		{
 			var lines = new List<string>();
 			GameObject screen = CurrentScreen();
 			if (screen != null) lines.Add("Screen: " + screen.name);
-			Transform screens = screen != null ? screen.transform.parent : null;
-			Func<Component, bool> shown = c =>
-			{
-				for (Transform t = c.transform; t != null; t = t.parent)
-					if (t.parent == screens && screens != null) return t.gameObject == screen;
-				return true;
-			};
+			Func<Component, bool> shown = c => Shown(c.transform);
 			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
 				if (!string.IsNullOrEmpty(l.text) && shown(l)) lines.Add("  " + l.name + ": " + l.text);
 			foreach (exSpriteFont f in UnityEngine.Object.FindObjectsOfType(typeof(exSpriteFont)).Cast<exSpriteFont>())

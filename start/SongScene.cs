@@ -4,7 +4,8 @@
 // BundleManager.GetMonsterData. World units are screen pixels: the gameplay camera looks at (0, 0) and shows
 // 960 x 640; events fall from the spawner (y 200) to the kill line (y -50), the monster stands at y -30.
 // Taps: "Button - Pause", "Button - Resume", "Button - Restart", "Button - Menu", "Button - Help",
-// "Button - Close Help", "Button - Shield Left" (or Right, by the HUD side), "Button - Buy Bullets", "Button - Buy Powerup" (shown once the shield is bought).
+// "Button - Close Help", "Button - Shield Left" (or Right, by the HUD side), "Button - Buy Bullets", "Button - Buy Powerup" (shown once the shield is bought),
+// and on their pages "Button - Purchase Bullets", "Button - Purchase Powerup" (SceneController.GoToStore).
 using System.Collections.Generic;
 using UnityEngine;
 using static Start.Build;
@@ -183,9 +184,11 @@ namespace Start
 			Comp<SuperStreakEffectManager>("Super Streak", hud).starSparkleEffect = sparkle;
 			handler.bulletPurchaseScreen = Obj("Bullet Purchase Screen", hud);
 			Label("Bullet Purchase Text", handler.bulletPurchaseScreen, "Get more bullets");
+			Button("Button - Purchase Bullets", handler.bulletPurchaseScreen, GameObject.Find("SceneController"), "GoToStore", "FASTBULLET");
 			handler.bulletPurchaseScreen.SetActive(false);
 			handler.powerupPurchaseScreen = Obj("Powerup Purchase Screen", hud);
 			Label("Powerup Purchase Text", handler.powerupPurchaseScreen, "Get more shield time");
+			Button("Button - Purchase Powerup", handler.powerupPurchaseScreen, GameObject.Find("SceneController"), "GoToStore", "SHIELD");
 			handler.powerupPurchaseScreen.SetActive(false);
 
 			GameplayLevelDisplayManager levelDisplay = Comp<GameplayLevelDisplayManager>("Level Display", hud);

@@ -32,7 +32,7 @@ namespace JsonFx.Json
 			return JsonSerializer.Deserialize<T>(value, JsonWriter.Options);
 		}
 
-		// Shared with the Prime31 stand-in, which reads its settings and graph answers the same way.
+		// Turns a parsed element into the shapes described at the top of this file.
 		internal static object ToObject(JsonElement element)
 		{
 			switch(element.ValueKind){

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -45,32 +45,14 @@ namespace UnityEngine
 			}
 			return rects;
 		}
-		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048); }
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable) { return PackTextures(textures, padding, maximumAtlasSize); }
-
-		internal static byte[] Png(int w, int h)
-		{
-			var ms = new MemoryStream();
-			ms.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, 0, 8);
-			var ihdr = new byte[] { 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
-				(byte)(w >> 24), (byte)(w >> 16), (byte)(w >> 8), (byte)w, (byte)(h >> 24), (byte)(h >> 16), (byte)(h >> 8), (byte)h, 8, 6, 0, 0, 0 };
-			ms.Write(ihdr, 0, ihdr.Length);
-			return ms.ToArray();
-		}
 	}
 
-	public class RenderTexture : Texture
-	{
-		public int depth;
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-		public static RenderTexture active;
-		public bool Create() { return true; }
-	}
+	public class RenderTexture : Texture { }
 
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
-		public int renderQueue = 2000;
 	}
 
 	public class Material : Object
@@ -91,19 +73,14 @@ namespace UnityEngine
 		public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; props[prop] = c; }
 		public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; props[prop] = t; }
 		public Texture GetTexture(string prop) { object v; return prop == "_MainTex" ? mainTexture : props.TryGetValue(prop, out v) ? (Texture)v : null; }
-		public void SetFloat(string prop, float f) { props[prop] = f; }
-		public float GetFloat(string prop) { object v; return props.TryGetValue(prop, out v) ? (float)v : 0f; }
 	}
 
 	public class AudioClip : Object
 	{
 		public float length { get; internal set; }
-		public int frequency { get; internal set; }
-		public int channels { get; internal set; }
-		public int samples { get { return (int)(length * frequency); } }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool threeD, bool stream)
 		{
-			return new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 
 		// Reads a PCM WAV header: the clip's length is the data size over the byte rate.
@@ -118,8 +95,6 @@ namespace UnityEngine
 				int size = BitConverter.ToInt32(data, pos + 4);
 				if (id == "fmt ")
 				{
-					clip.channels = BitConverter.ToInt16(data, pos + 10);
-					clip.frequency = BitConverter.ToInt32(data, pos + 12);
 					byteRate = BitConverter.ToInt32(data, pos + 16);
 				}
 				else if (id == "data" && byteRate > 0)
@@ -157,16 +132,12 @@ namespace UnityEngine
 			return bundle;
 		}
 
-		public bool Contains(string name) { return assets.ContainsKey(name) || Resources.prefabs.ContainsKey(name); }
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
 		{
 			Object o;
 			if (assets.TryGetValue(name, out o) && type.IsInstanceOfType(o)) return o;
 			return type.IsAssignableFrom(typeof(GameObject)) ? Resources.Load(name) : null;
 		}
-		public T Load<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-		public Object[] LoadAll() { return assets.Values.ToArray(); }
 		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
@@ -182,7 +153,6 @@ namespace UnityEngine
 		/// <summary>The host registers the templates that the game loads by name.</summary>
 		public static void Register(string name, Object asset) { prefabs[name] = asset; }
 		public static Object Load(string path) { Object o; prefabs.TryGetValue(path, out o); return o; }
-		public static Object Load(string path, Type type) { Object o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 

@@ -33,15 +33,11 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector2[] uv = new Vector2[0];
-		public int[] triangles = new int[0];
-		public Color[] colors = new Color[0];
 	}
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public float depth;
-		public Rect rect = new Rect(0, 0, 1, 1);
 		static Camera mainCam;
 
 		internal static void ResetMain() { mainCam = null; }
@@ -76,7 +72,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+	public enum FFTWindow { BlackmanHarris }
 
 
 	public class AudioSource : Behaviour
@@ -96,7 +92,6 @@ namespace UnityEngine
 			if (time >= clip.length) time = 0f;
 			playing = true;
 		}
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0f; }
 		public void Pause() { playing = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
@@ -172,7 +167,6 @@ namespace UnityEngine
 			return Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.enabled);
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.MaxValue, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
@@ -186,10 +180,8 @@ namespace UnityEngine
 			}
 			return any;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(new Ray(origin, direction), out hit, float.MaxValue); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 
 		// Each fixed step: trigger pairs that start overlapping get OnTriggerEnter, pairs that stop get OnTriggerExit.
 		// A collider belongs to the nearest Rigidbody on it or above it.
@@ -241,7 +233,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
@@ -260,13 +252,13 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float speed = 1f, time, weight;
+		public float time;
 		public WrapMode wrapMode;
 		public bool enabled;
 		public float length { get { return clip != null ? clip.length : 0f; } }
 	}
 
-	public class Animation : Behaviour, System.Collections.IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public WrapMode wrapMode;
@@ -293,7 +285,6 @@ namespace UnityEngine
 			states[name] = new AnimationState { name = name, clip = c, wrapMode = c != null ? c.wrapMode : WrapMode.Default };
 		}
 		public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
-		public System.Collections.IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
@@ -308,8 +299,6 @@ namespace UnityEngine
 		public void Rewind() { if (current != null) { startedAt = Time.time; nextEvent = 0; } }
 		public void Sample() { }
 		public void Stop() { current = null; }
-		public void Stop(string name) { if (current == name) current = null; }
-		public bool IsPlaying(string name) { return current == name && isPlaying; }
 		public bool isPlaying
 		{
 			get

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the host-facing class that keeps the scene, steps frames on one
 // simulated clock and runs the life cycle (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable,
-// OnDestroy), coroutines, Invoke, messages, trigger overlaps, mouse events, audio time and scene loads.
+// OnDestroy), coroutines, messages, trigger overlaps, mouse events, audio time and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		static List<Invocation> invocations = new List<Invocation>();
 		static List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static List<KeyValuePair<string, AsyncOperation>> sceneLoads = new List<KeyValuePair<string, AsyncOperation>>();
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public const float FrameStep = 0.02f;
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
-		public static string loadedLevelName = "";
 		/// <summary>Every exception thrown by game code that the loop caught and logged, as Unity would.</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		/// <summary>Every address passed to Application.OpenURL.</summary>
@@ -36,9 +34,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in Live().Where(g => g.transform.parent == null)) DestroyNow(go);
-			objects.Clear(); coroutines.Clear(); invocations.Clear(); destroyQueue.Clear(); sceneLoads.Clear();
+			objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); sceneLoads.Clear();
 			overlaps.Clear(); loaded.Clear(); Exceptions.Clear(); OpenedUrls.Clear();
-			loading = 0; time = 0; frameCount = 0; loadedLevelName = ""; mouseOver = mouseDownOn = null;
+			loading = 0; time = 0; frameCount = 0; mouseOver = mouseDownOn = null;
 			Input.Reset(); GUI.Reset(); WWW.Pending.Clear(); Camera.ResetMain();
 			Random.seed = 1;
 		}
@@ -69,21 +67,10 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go)
 		{
-			go.order = ++order;
 			objects.Add(go);
 			if (loading > 0) loaded.Add(go);
 		}
 		internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
-
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name, false);
-				if (t != null) return t;
-			}
-			return null;
-		}
 
 		// ---------- components and activity ----------
 
@@ -322,15 +309,9 @@ namespace UnityEngine
 		{
 			c.destroyed = true;
 			coroutines.RemoveAll(co => co.owner == c);
-			invocations.RemoveAll(i => i.owner == c);
 		}
 
 		// ---------- messages ----------
-
-		internal static MethodInfo FindMethod(Type type, string name, int argCount)
-		{
-			return Methods(type, name).FirstOrDefault(m => argCount < 0 || m.GetParameters().Length == argCount);
-		}
 
 		static MethodInfo[] Methods(Type type, string name)
 		{
@@ -370,7 +351,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(c, args);
-				if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
+				if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			}
 			catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
 			return true;
@@ -397,9 +378,9 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
-		// ---------- coroutines and Invoke ----------
+		// ---------- coroutines ----------
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
@@ -407,7 +388,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, routine = routine, methodName = name };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
@@ -462,22 +443,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.done);
 		}
 
-		class Invocation { public MonoBehaviour owner; public string name; public float at, repeat; }
-
-		internal static void Invoke(MonoBehaviour owner, string name, float delay, float repeat)
-		{
-			invocations.Add(new Invocation { owner = owner, name = name, at = time + delay, repeat = repeat });
-		}
-
-		static void RunInvocations()
-		{
-			foreach (Invocation i in invocations.Where(i => time >= i.at - 1e-5f).ToList())
-			{
-				if (i.repeat >= 0f) i.at += Math.Max(i.repeat, FrameStep); else invocations.Remove(i);
-				if (!i.owner.destroyed && i.owner.gameObject.activeInHierarchy) Invoke(i.owner, i.name, null, false);
-			}
-		}
-
 		// ---------- the frame ----------
 
 		static List<Behaviour> Running()
@@ -510,7 +475,6 @@ namespace UnityEngine
 			MouseEvents();
 			Broadcast("Update");
 			RunCoroutines(false);
-			RunInvocations();
 			AudioSource.Advance(FrameStep);
 			Animation.Advance();
 			Broadcast("LateUpdate");
@@ -561,7 +525,6 @@ namespace UnityEngine
 			}
 			if (!additive)
 				foreach (GameObject go in Live().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad && !g.isPrefab)) DestroyNow(go);
-			loadedLevelName = name;
 			Load(build);
 			SendApplicationMessage("OnLevelWasLoaded", null);
 		}
@@ -586,8 +549,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator routine;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float until;
@@ -605,6 +566,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

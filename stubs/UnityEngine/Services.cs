@@ -14,8 +14,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.FrameStep; } }
 		public static float fixedDeltaTime { get { return Host.FrameStep; } set { } }
 		public static float realtimeSinceStartup { get { return Host.time; } }
-		public static int frameCount { get { return Host.frameCount; } }
-		public static float timeScale = 1f;
 	}
 
 	public static class Debug
@@ -30,7 +28,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Sink("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 		public static void Break() { Sink("Debug.Break"); }
 	}
@@ -113,7 +110,7 @@ namespace UnityEngine
 		public static void DeleteAll() { Store.Clear(); Save(); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -143,7 +140,6 @@ namespace UnityEngine
 			}
 		}
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = 30;
 
 		/// <summary>From the setting UNITY_INTERNET ("none" for no network); the host may change it.</summary>
@@ -160,8 +156,14 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Host.LoadScene(name, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.QueueSceneLoad(name); }
-		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); Host.SendApplicationMessage("OnApplicationQuit", null); }
+		// The page opens in another app: the game is paused, and resumed when the player comes back.
+		public static void OpenURL(string url)
+		{
+			Host.OpenedUrls.Add(url);
+			Debug.Log("OpenURL: " + url);
+			Host.SendApplicationMessage("OnApplicationPause", true);
+			Host.SendApplicationMessage("OnApplicationPause", false);
+		}
 	}
 
 	public static class Screen

@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); } }
 	}
 
@@ -131,22 +130,11 @@ namespace UnityEngine
 			foreach (WWW w in now) { try { w.task.Wait(TimeSpan.FromSeconds(15)); } catch { } w.Poll(); }
 		}
 
-		public string url { get { return address; } }
 		public bool isDone { get { Poll(); return done; } }
 		public float progress { get { return isDone ? 1f : 0.5f; } }
 		public string error { get { Poll(); return done ? failure : null; } }
-		public byte[] bytes { get { Poll(); return result ?? new byte[0]; } }
 		// Decoded as UTF-8 with a byte order mark kept as U+FEFF.
 		public string text { get { Poll(); return result == null ? "" : new UTF8Encoding(false).GetString(result); } }
-		public Texture2D texture
-		{
-			get
-			{
-				var t = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(address ?? "") };
-				t.LoadImage(bytes);
-				return t;
-			}
-		}
 		public AssetBundle assetBundle
 		{
 			get

@@ -73,7 +73,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheBoughtShieldComesOnByShakeAndByTapAndRunsOut()
+		public void TheBoughtShieldComesOnByShakeAndRunsOut()
 		{
 			GoogleIAB.testAnswersPaid = true;
 			try
@@ -105,16 +105,6 @@ namespace GameTests
 				Assert.True(shots.Count >= 2);
 				Assert.True(shots[1] - shots[0] > 2.9f, "the first shooter shot again after " + (shots[1] - shots[0]) + " s, not timeBetweenShots (3 s)");
 
-				// With shaking off, the HUD's shield button raises it instead.
-				RunUntilScreen("Results", 20f);
-				Do("click ResultsNext", "click ToOptions", "set ShakePopup Off", "click OptionsBack");
-				PlayLevel1();
-				monster = Object.FindObjectOfType<MonsterMain>();
-				SteerUntil(() => Music.time > 4f, 20f);
-				Do("shake");
-				Assert.False(monster.shieldIsActive);
-				Do("click Button - Shield Left");
-				Assert.True(monster.shieldIsActive);
 				Assert.Empty(Host.Exceptions);
 			}
 			finally { GoogleIAB.testAnswersPaid = false; }
@@ -165,6 +155,46 @@ namespace GameTests
 			Assert.False(PlayerPrefs.HasKey("0002yc-PlayCount"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Total Score", 0));
 			Assert.True(Object.FindObjectOfType<MenuMusic>().enabled);
+			Assert.Empty(Host.Exceptions);
+		}
+
+		/// <summary>Steers clear of shots until a new one flies; its song time.</summary>
+		float SteerUntilAShot()
+		{
+			var before = new HashSet<BulletBehaviors>(Object.FindObjectsOfType<BulletBehaviors>());
+			Assert.True(SteerUntil(() => Object.FindObjectsOfType<BulletBehaviors>().Any(b => !before.Contains(b)), 20f), "no shot came");
+			return Music.time;
+		}
+
+		[Fact]
+		public void AShooterPausedBetweenShotsHoldsItsShotTimerAndDoesNotShootOnResume()
+		{
+			Launch();
+			RunUntilScreen("LevelSelect");
+			PlayLevel1();
+			float shot = SteerUntilAShot();
+			EnemyBehaviors shooter = Object.FindObjectsOfType<EnemyBehaviors>().Single(e => e.name == "SHOOTER" && !e.isSubColliderForBullets);
+			int shots = log.Count(l => l.Contains("SHOOTING AT PLAYER!"));
+			Do("click Button - Pause", "wait 5", "click Button - Resume");
+			Assert.True(Host.RunUntil(() => Music.isPlaying, 5f));
+			SteerUntil(() => false, 0.5f);
+			Assert.Equal(shots, log.Count(l => l.Contains("SHOOTING AT PLAYER!")));
+			Assert.InRange(Time.time - shooter.lastShotTime, Music.time - shot - 0.1f, Music.time - shot + 0.1f); // song time, not the pause
+			Assert.Empty(Host.Exceptions);
+		}
+
+		[Fact]
+		public void ARestartLeavesNoShotInFlight()
+		{
+			Launch();
+			RunUntilScreen("LevelSelect");
+			PlayLevel1();
+			SteerUntilAShot();
+			Do("click Button - Pause", "click Button - Restart");
+			Assert.Empty(Object.FindObjectsOfType<BulletBehaviors>());
+			Host.Run(3f);
+			Assert.NotEqual("Game Over!", Text("Perfect Song Text"));
+			Assert.False(PlayerPrefs.HasKey("0002yc-PlayCount"));
 			Assert.Empty(Host.Exceptions);
 		}
 

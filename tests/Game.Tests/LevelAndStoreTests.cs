@@ -39,7 +39,7 @@ namespace GameTests
 			Assert.False(Game.HasFastBullet || Game.HasShield);
 			Assert.True(GameObject.Find("FullApp").collider.enabled);
 
-			Do("click ToMonsters", "click Monster2");
+			Do("click StoreBack", "click ToMonsters", "click Monster2");
 			Assert.Equal(2, Game.SelectedCharacter);
 			Assert.StartsWith("Troll", Text("MonsterDescription"));
 		}
@@ -48,7 +48,7 @@ namespace GameTests
 		public void APaidPurchaseIsStoredAndUnlocksOnlyWhatWasBought()
 		{
 			Open();
-			Do("click BuyExpansion");
+			Do("click ToStore", "click BuyExpansion");
 			Assert.True(Host.RunUntil(() => failed == 1, 5f));
 
 			// Only this test's own call makes billing answer paid.
@@ -62,13 +62,13 @@ namespace GameTests
 			Assert.True(Host.RunUntil(() => Game.HasExpansionPack1, 5f));
 			PlayerPrefs.Reload();
 			Assert.True(Game.HasExpansionPack1);
-			Do("click Level2");
+			Do("click StoreBack", "click Level2");
 			Assert.Equal(2, Game.SelectedLevel);
 			Assert.Equal(1, failed);
 		}
 
 		[Fact]
-		public void AnUnknownSongReturnsToTitleAndALaterStartShowsTheTutorialThenTheSong()
+		public void AnUnknownSongReturnsToTitleALaterStartShowsTheTutorialAndTheSongsBulletPageClosesOnResume()
 		{
 			Open();
 			SongLibrary library = Object.FindObjectOfType<SongLibrary>();
@@ -78,6 +78,7 @@ namespace GameTests
 			Do("click Play");
 			RunUntilScreen("Title");
 			library.Songs.Add(song);
+			RunUntilScreen("LevelSelect");
 
 			// A tutorial that ends sooner than the old fixed 5 s wait.
 			TutorialController tutorial = ((GameObject)Get(Object.FindObjectOfType<Game>(), "tutorialWindow")).GetComponent<TutorialController>();
@@ -95,18 +96,29 @@ namespace GameTests
 			Host.Run(1f);
 			Assert.False(music.isPlaying);
 			Assert.True(GameObject.Find("Bullet Purchase Screen") != null);
+			Do("click Button - Purchase Bullets");
+			Assert.True(Host.RunUntil(() => failed == 1, 5f));
+			Assert.False(Game.HasFastBullet);
+			Do("click Button - Resume");
+			Assert.True(Host.RunUntil(() => music.isPlaying, 5f));
+			Assert.Null(GameObject.Find("Bullet Purchase Screen"));
 			Assert.Empty(Host.Exceptions);
+		}
+
+		void ShowResults(int score)
+		{
+			Open();
+			PersistentGameplayData.currentSongData = new GameObject("CURRENT SONG").AddComponent<SongData>();
+			PersistentGameplayData.currentSongData.songName = "Sample Song Two";
+			PersistentGameplayData.lastGameEventsHit = score;
+			Game.loadMenusSceneFromGameOver();
+			RunUntilScreen("Results");
 		}
 
 		[Fact]
 		public void ResultsKeepTheBestStreakUntilABetterRunAndAcrossARestart()
 		{
-			Open();
-			PersistentGameplayData.currentSongData = new GameObject("CURRENT SONG").AddComponent<SongData>();
-			PersistentGameplayData.currentSongData.songName = "Sample Song Two";
-			PersistentGameplayData.lastGameEventsHit = 12345678;
-			Game.loadMenusSceneFromGameOver();
-			RunUntilScreen("Results");
+			ShowResults(12345678);
 			Assert.Equal("12,345,678", Text("ResultsScore"));
 			Assert.Equal("Sample Song Two", Text("ResultsSongName"));
 			Assert.Equal("Master Blaster", Text("ResultsTitle"));
@@ -118,6 +130,17 @@ namespace GameTests
 
 			PlayerPrefs.Reload();
 			Assert.Equal(12345678, Game.Score(0));
+		}
+
+		[Fact]
+		public void ThePowerUpPopupsStoreButtonGrantsTheFastBulletAndHidesItsButton()
+		{
+			ShowResults(3);
+			Do("click GetFastBullet", "click PopupStore");
+			Assert.True(Game.HasFastBullet);
+			Assert.Null(GameObject.Find("GetFastBullet"));
+			Assert.Null(GameObject.Find("PopupTitle"));
+			Assert.Equal(0, failed);
 		}
 	}
 }

@@ -49,18 +49,42 @@ namespace GameTests
 			// stubs/Server/players.json: Alex has 5 and Jo 1 on level 1; Priya is unknown to the server.
 			var expected = new Dictionary<string, int> { { "Alex", 5 }, { "Jo", 1 } };
 			if (best > 0) expected["Sam"] = best;
+			AssertBoard(expected);
+
+			Do("click ResultsNext", "click ToOptions", "click Facebook");
+			Host.Run(2f);
+			Assert.Equal("Connect", Text("FacebookLabel"));
+			Leaderboard board = (Leaderboard)Object.FindObjectOfType(typeof(Leaderboard));
+			Assert.False(board.leaderboardContainer.activeSelf);
+			Assert.True(board.facebookLoginButton.activeSelf);
+			Assert.Empty(Host.Exceptions);
+		}
+
+		/// <summary>The Results leaderboard's shown rows: these names and scores, ranked by score.</summary>
+		static void AssertBoard(Dictionary<string, int> expected)
+		{
 			Leaderboard board = (Leaderboard)Object.FindObjectOfType(typeof(Leaderboard));
 			var rows = board.leaderboardObjects.Where(r => r.activeSelf).Select(r => new {
 				name = r.transform.FindChild("Name").GetComponent<UILabel>().text,
 				score = int.Parse(r.transform.FindChild("Score").GetComponent<UILabel>().text) }).ToList();
 			Assert.Equal(expected.OrderBy(p => p.Key), rows.ToDictionary(r => r.name, r => r.score).OrderBy(p => p.Key));
 			Assert.Equal(rows.Select(r => r.score).OrderByDescending(s => s), rows.Select(r => r.score));
+		}
 
-			Do("click ResultsNext", "click ToOptions", "click Facebook");
-			Host.Run(2f);
-			Assert.Equal("Connect", Text("FacebookLabel"));
-			Assert.False(board.leaderboardContainer.activeSelf);
-			Assert.True(board.facebookLoginButton.activeSelf);
+		[Fact]
+		public void ALoginOnResultsBringsTheFriendsToTheLeaderboard()
+		{
+			Launch(withServers: true);
+			RunUntilScreen("LevelSelect");
+			Do("click Play");
+			RunUntilScreen("Results", 120f);
+			Do("click LeaderboardLogin");
+			Assert.True(Host.RunUntil(() => Lines("Completed Login to Facebook").Count > 0, 10f));
+			Host.Run(1f);
+			var expected = new Dictionary<string, int> { { "Alex", 5 }, { "Jo", 1 } };
+			int best = PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
+			if (best > 0) expected["Sam"] = best;
+			AssertBoard(expected);
 			Assert.Empty(Host.Exceptions);
 		}
 
@@ -102,7 +126,7 @@ namespace GameTests
 			RunUntilScreen("Results", 120f);
 			string streak = "Streak: " + PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
 
-			Do("click ShareText", "click Challenge", "click ShareSong", "click ChallengeSong", "click ArtistPage", "click ArtistiTunes", "click MoreGames");
+			Do("click ShareText", "click Challenge", "click ShareSong", "click ChallengeSong", "click ArtistPage", "click ArtistiTunes", "click ResultsNext", "click MoreGames");
 			List<string> sms = Lines("SMS composer opened");
 			Assert.Equal(4, sms.Count);
 			Assert.All(sms, m => Assert.True(m.Contains("Sample Song Two") && m.Contains("Sample Artist"), m));

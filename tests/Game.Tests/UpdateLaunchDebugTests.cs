@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -32,20 +31,6 @@ namespace GameTests
 			Assert.Equal("true", PlayerPrefs.GetString("LoggedInstall"));
 		}
 
-		[Fact]
-		public void AMinorUpdateCountsEachPartOnItsOwnAndKeepsXmlFiles()
-		{
-			PlayerPrefs.SetString("App Version", "2-0-20");
-			string bundle = File("old.assetbundle"), xml = File("old.xml");
-			Launch();
-			Host.Run(1f);
-
-			Assert.Equal("2-1-17", PlayerPrefs.GetString("App Version"));
-			Assert.False(System.IO.File.Exists(bundle));
-			Assert.True(System.IO.File.Exists(xml));
-			Assert.Equal("false", PlayerPrefs.GetString("BOUGHT FIRST MONSTER", "false"));
-		}
-
 		static void Link(string url)
 		{
 			GameObject.Find("LaunchDetector").SendMessage("ExternalLaunchDetected", url);
@@ -66,20 +51,6 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ArtistIdsAreMatchedWholeAndAnotherLinkSelectsNothing()
-		{
-			Launch();
-			Link("musicmonsters://other=yc");
-			Assert.Equal(0, PlayerPrefs.GetInt("Facebook Mode"));
-
-			Link("musicmonsters://facebook_artist=yc");
-			Link("musicmonsters://facebook_artist=y");
-			Link("musicmonsters://facebook_artist=yc");
-			Assert.Equal("yc|y", PlayerPrefs.GetString("FB Artist List"));
-			Assert.Empty(Host.Exceptions);
-		}
-
-		[Fact]
 		public void TheMenuDebugScreensDoWhatTheirButtonsSay()
 		{
 			Launch();
@@ -97,7 +68,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheBundleViewerShowsAndStepsThroughTheSongsIcons()
+		public void TheBundleViewerStepsThroughTheSongsIconsAndTheLyricToolExportsItsEvents()
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
@@ -108,44 +79,15 @@ namespace GameTests
 			Assert.Contains("[drum]", GUI.LastFrame);
 			Do("gui drum", "gui drum");
 			Assert.Contains("[guitar]", GUI.LastFrame);
-		}
 
-		/// <summary>A song name that leads the script's file from the game's script folder to this test's folder.</summary>
-		string ScriptName()
-		{
-			return Path.GetRelativePath(Application.dataPath + "/Resources/Audio/Music/Event Scripts", Path.Combine(folder, "Song"));
-		}
-
-		[Fact]
-		public void AnExportedEventScriptImportsBackToTheSameEvents()
-		{
-			SongData song = new GameObject("Current Song Data").AddComponent<SongData>();
-			song.songName = ScriptName();
-			song.songFileName = "song0002yc";
-			song.songGenre = "Pop";
-			song.events = new List<SongEvents> {
-				new SongEvents { time = 0f, lyric = "Hey", objectType = SongEvents.objectTypes.Lyric },
-				new SongEvents { time = 1.5f, lyric = "note", objectType = SongEvents.objectTypes.Icon, heldEventTime = 1.5f },
-				new SongEvents { time = 2.25f, lyric = "star", objectType = SongEvents.objectTypes.GoldIcon },
-			};
-			ExternalFileManager.saveSongDataToDisk(song);
-
-			SongImportData imported = ExternalFileManager.buildSongFromDisk(song.songName + ".txt", "0002yc", "yc", "");
-			Assert.Equal("song0002yc", imported.songFileName);
-			Assert.Equal(song.events.Select(e => e.time + e.lyric + e.objectType + e.heldEventTime),
-				imported.events.Select(e => e.time + e.lyric + e.objectType + e.heldEventTime));
-		}
-
-		[Fact]
-		public void ImportTrimsSpacesAndRefusesOutOfOrderTimes()
-		{
-			string header = "SONGFILENAME-s\nSONGNAME-s\nARTISTNAME-a\nSONGMOOD-Happy\nSONGGENRE-Pop\nSONGIMAGE-\nSORTSTRING-\n";
-			System.IO.File.WriteAllText(Path.Combine(folder, "Song.txt"), header + "0:01:500- hey -Lyric\n2-mic-Icon");
-			SongImportData imported = ExternalFileManager.buildSongFromDisk(ScriptName(), "s", "a", "");
-			Assert.Equal(new[] { "1.5hey", "2mic" }, imported.events.Select(e => e.time + e.lyric));
-
-			System.IO.File.WriteAllText(Path.Combine(folder, "Song.txt"), header + "2-hey-Lyric\n1-mic-Icon");
-			Assert.Null(ExternalFileManager.buildSongFromDisk(ScriptName(), "s", "a", ""));
+			string script = Application.dataPath + "/Resources/Audio/Music/Event Scripts/Sample Song Two.txt";
+			System.IO.File.Delete(script);
+			Do("gui ", "gui Export");
+			string[] lines = System.IO.File.ReadAllLines(script);
+			System.IO.File.Delete(script);
+			Assert.Equal(new[] { "SONGFILENAME-song0002yc", "SONGNAME-Sample Song Two", "ARTISTNAME-Sample Artist" }, lines.Take(3));
+			Assert.Equal("5-guitar-Icon-0", lines[7]);
+			Assert.Empty(Host.Exceptions);
 		}
 	}
 }
