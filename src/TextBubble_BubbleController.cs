@@ -320,7 +320,7 @@ public class TextBubble_BubbleController : MonoBehaviour {
 		startPos = startingPosition;
 		
 
-		// Classic drops straight down; Pong can angle the drop toward another lane.
+		// Normal drops straight down; Pong can angle the drop toward another lane.
 		if (GamePlayMode.CurrentMode == GamePlayMode.Mode.Normal)
 		{
 			targetPos.x = startingPosition.x;
