@@ -111,7 +111,7 @@ namespace Start
 		{
 			GameObject go = GameObject.Find(name);
 			if (go == null) { Console.WriteLine("Nothing to tap named " + name); return; }
-			if (!Shown(go.transform)) { Console.WriteLine(name + " is on a screen the camera is not showing"); return; }
+			if (!Shown(go.transform, CurrentScreen())) { Console.WriteLine(name + " is on a screen the camera is not showing"); return; }
 			if (go.collider != null && !go.collider.enabled) { Console.WriteLine(name + " does not take taps now"); return; }
 			foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
 				go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
@@ -160,9 +160,8 @@ namespace Start
 		}
 
 		/// <summary>False for what lies on a menu screen other than the current one.</summary>
-		static bool Shown(Transform t)
+		static bool Shown(Transform t, GameObject screen)
 		{
-			GameObject screen = CurrentScreen();
 			for (; t != null && screen != null; t = t.parent)
 				if (t.parent == screen.transform.parent) return t.gameObject == screen;
 			return true;
@@ -174,7 +173,7 @@ namespace Start
 			var lines = new List<string>();
 			GameObject screen = CurrentScreen();
 			if (screen != null) lines.Add("Screen: " + screen.name);
-			Func<Component, bool> shown = c => Shown(c.transform);
+			Func<Component, bool> shown = c => Shown(c.transform, screen);
 			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
 				if (!string.IsNullOrEmpty(l.text) && shown(l)) lines.Add("  " + l.name + ": " + l.text);
 			foreach (exSpriteFont f in UnityEngine.Object.FindObjectsOfType(typeof(exSpriteFont)).Cast<exSpriteFont>())

@@ -44,12 +44,8 @@ namespace GameTests
 			Assert.True(Host.RunUntil(() => Lines("Completed Login to Facebook").Count > 0, 10f));
 			Host.Run(3f);
 
-			int best = PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
-			Assert.Equal(best, servers.Players[Me].scores[0]);
-			// stubs/Server/players.json: Alex has 5 and Jo 1 on level 1; Priya is unknown to the server.
-			var expected = new Dictionary<string, int> { { "Alex", 5 }, { "Jo", 1 } };
-			if (best > 0) expected["Sam"] = best;
-			AssertBoard(expected);
+			Assert.Equal(PlayerPrefs.GetInt("Level-0-HighStreak-", 0), servers.Players[Me].scores[0]);
+			AssertBoardListsTheFriends();
 
 			Do("click ResultsNext", "click ToOptions", "click Facebook");
 			Host.Run(2f);
@@ -60,9 +56,14 @@ namespace GameTests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		/// <summary>The Results leaderboard's shown rows: these names and scores, ranked by score.</summary>
-		static void AssertBoard(Dictionary<string, int> expected)
+		/// <summary>The Results leaderboard's shown rows: the friends with their level-1 scores and the player with the best
+		/// streak (if any), ranked by score.</summary>
+		static void AssertBoardListsTheFriends()
 		{
+			// stubs/Server/players.json: Alex has 5 and Jo 1 on level 1; Priya is unknown to the server.
+			var expected = new Dictionary<string, int> { { "Alex", 5 }, { "Jo", 1 } };
+			int best = PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
+			if (best > 0) expected["Sam"] = best;
 			Leaderboard board = (Leaderboard)Object.FindObjectOfType(typeof(Leaderboard));
 			var rows = board.leaderboardObjects.Where(r => r.activeSelf).Select(r => new {
 				name = r.transform.FindChild("Name").GetComponent<UILabel>().text,
@@ -81,10 +82,7 @@ namespace GameTests
 			Do("click LeaderboardLogin");
 			Assert.True(Host.RunUntil(() => Lines("Completed Login to Facebook").Count > 0, 10f));
 			Host.Run(1f);
-			var expected = new Dictionary<string, int> { { "Alex", 5 }, { "Jo", 1 } };
-			int best = PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
-			if (best > 0) expected["Sam"] = best;
-			AssertBoard(expected);
+			AssertBoardListsTheFriends();
 			Assert.Empty(Host.Exceptions);
 		}
 
