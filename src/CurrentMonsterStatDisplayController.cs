@@ -9,12 +9,20 @@ public class CurrentMonsterStatDisplayController : MonoBehaviour {
 	
 	// Use this for initialization
 	void OnEnable () {
+		Game.SelectedCharacterChanged += SelectedCharacterChanged;
+		UpdateMonsterStatDisplay();
+	}
+	void OnDisable () {
+		Game.SelectedCharacterChanged -= SelectedCharacterChanged;
+	}
+	
+	void SelectedCharacterChanged(int index){
 		UpdateMonsterStatDisplay();
 	}
 	
 	void UpdateMonsterStatDisplay(){
-		// With no monster selected the label keeps its current text. It is only refreshed on
-		// enable.
+		// With no monster selected the label keeps its current text. It is refreshed on
+		// enable and when the selected character changes.
 		if(PersistentGameplayData.selectedMonsterVariety==null){ return; }
 		// If both flags are set, IQ wins.
 		if(isForIQ){

@@ -1022,7 +1022,7 @@ public class MusicEventHandler : MonoBehaviour {
     	{		
     		if (songEve.objectType == SongEvents.objectTypes.Icon)
     		{
-    			wasFound = false;
+    			wasFound = Array.IndexOf(songIconAtlasData.imageLookupNames, songEve.lyric) >= 0;
     			
     			if (!wasFound)
     			{

@@ -75,6 +75,13 @@ namespace Start
 				case "show": Console.WriteLine(Show()); return true;
 				case "click": Click(arg); break;
 				case "gui": GUI.Click(arg); break;
+				case "type": GUI.Type(arg); break;
+				case "slide":
+					GUI.Slide(float.Parse(arg, CultureInfo.InvariantCulture));
+					Input.SetMouseButton(0, true);
+					Host.Step();
+					Input.SetMouseButton(0, false);
+					break;
 				case "move":
 					Input.MoveMouse(new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 100f, 0f));
 					Input.SetMouseButton(0, true);
@@ -99,7 +106,7 @@ namespace Start
 					Host.Step();
 					break;
 				default:
-					Console.WriteLine("Actions: click NAME, gui TEXT, set NAME VALUE, move X, follow SECONDS, tap, release, shake, key KEY, wait SECONDS, show, quit");
+					Console.WriteLine("Actions: click NAME, gui TEXT, type TEXT, slide VALUE, set NAME VALUE, move X, follow SECONDS, tap, release, shake, key KEY, wait SECONDS, show, quit");
 					return true;
 			}
 			Host.Run(0.1f);
@@ -151,12 +158,13 @@ namespace Start
 			else Console.WriteLine(parts[0] + " is not a slider or a popup");
 		}
 
-		/// <summary>The menu screen that the camera shows.</summary>
+		/// <summary>The menu screen that the camera shows: the one nearest the menu camera.</summary>
 		public static GameObject CurrentScreen()
 		{
 			SceneController sc = UnityEngine.Object.FindObjectOfType(typeof(SceneController)) as SceneController;
 			if (sc == null) return null;
-			return ((List<GameObject>)Build.Get(sc, "scenes"))[(int)Build.Get(sc, "currentScene")];
+			Vector3 at = ((Camera)Build.Get(sc, "sceneCamera")).transform.localPosition;
+			return ((List<GameObject>)Build.Get(sc, "scenes")).OrderBy(s => (s.transform.localPosition - at).sqrMagnitude).First();
 		}
 
 		/// <summary>False for what lies on a menu screen other than the current one.</summary>

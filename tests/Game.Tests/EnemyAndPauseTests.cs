@@ -80,10 +80,10 @@ namespace GameTests
 			{
 				Launch();
 				RunUntilScreen("LevelSelect");
-				Do("click ToStore", "click BuyShield");
+				Do("click ToStore", "wait 1", "click BuyShield");
 				Host.Run(1f);
 				Assert.True(Game.HasShield);
-				Do("click StoreBack");
+				Do("click StoreBack", "wait 1");
 				PlayLevel1();
 				MonsterMain monster = Object.FindObjectOfType<MonsterMain>();
 				SteerUntil(() => Music.time > 9f, 20f);

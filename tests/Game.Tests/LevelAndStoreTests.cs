@@ -13,6 +13,7 @@ namespace GameTests
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
+			Host.Run(1f);
 			Game.PurchaseFailed += CountFailed;
 		}
 
@@ -34,12 +35,13 @@ namespace GameTests
 			Assert.False(Game.HasExpansionPack1);
 			Assert.True(GameObject.Find("Level2").transform.Find("Lock").gameObject.activeSelf);
 
-			Do("click BuyFastBullet", "click BuyShield", "click FullApp");
+			// Each store button pans to the Store again (SceneController.GoToStore): the player waits for it.
+			Do("click BuyFastBullet", "wait 2", "click BuyShield", "wait 2", "click FullApp", "wait 2");
 			Assert.True(Host.RunUntil(() => failed == 4, 5f));
 			Assert.False(Game.HasFastBullet || Game.HasShield);
 			Assert.True(GameObject.Find("FullApp").collider.enabled);
 
-			Do("click StoreBack", "click ToMonsters", "click Monster2");
+			Do("click StoreBack", "wait 2", "click ToMonsters", "wait 2", "click Monster2");
 			Assert.Equal(2, Game.SelectedCharacter);
 			Assert.StartsWith("Troll", Text("MonsterDescription"));
 		}
@@ -48,7 +50,7 @@ namespace GameTests
 		public void APaidPurchaseIsStoredAndUnlocksOnlyWhatWasBought()
 		{
 			Open();
-			Do("click ToStore", "click BuyExpansion");
+			Do("click ToStore", "wait 2", "click BuyExpansion");
 			Assert.True(Host.RunUntil(() => failed == 1, 5f));
 
 			// Only this test's own call makes billing answer paid.
@@ -62,7 +64,7 @@ namespace GameTests
 			Assert.True(Host.RunUntil(() => Game.HasExpansionPack1, 5f));
 			PlayerPrefs.Reload();
 			Assert.True(Game.HasExpansionPack1);
-			Do("click StoreBack", "click Level2");
+			Do("click StoreBack", "wait 2", "click Level2");
 			Assert.Equal(2, Game.SelectedLevel);
 			Assert.Equal(1, failed);
 		}

@@ -66,7 +66,7 @@ namespace GameTests
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
-			Do("click ToOptions", "set ShakeSensitivitySlider 0.5", "set GameVolumeSlider 0.4", "click OptionsBack");
+			Do("click ToOptions", "set ShakeSensitivitySlider 0.5", "set GameVolumeSlider 0.4", "click OptionsBack", "wait 1");
 
 			UIController.activateMonsterShield += CountShield;
 			try
@@ -130,7 +130,7 @@ namespace GameTests
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
-			Do("click ToMonsters", "click Monster2", "wait 1");
+			Do("click ToMonsters", "wait 1", "click Monster2", "wait 1");
 			Assert.StartsWith("Troll", Text("MonsterDescription"));
 			MonsterVariety troll = PersistentGameplayData.selectedMonsterVariety;
 			Assert.Equal("Troll", troll.varietyName);
@@ -140,7 +140,7 @@ namespace GameTests
 			troll.starCount = 7;
 			troll.monsterIQScore = 2;
 
-			Do("click MonstersDone");
+			Do("click MonstersDone", "wait 1");
 			PlayUntilTheSongRuns();
 			exSpriteFont emotion = GameObject.Find("Monster Emotion Text").GetComponent<exSpriteFont>();
 			Assert.True(Host.RunUntil(() => emotion.text != "", 10f));
@@ -161,6 +161,18 @@ namespace GameTests
 				new object[] { loaded.currentMood, loaded.moodValue, loaded.loyalty, loaded.starCount, loaded.monsterIQScore });
 			Assert.Equal("Master", Text("IQRank"));
 			Assert.Empty(Host.Exceptions);
+		}
+
+		[Fact]
+		public void TheMonsterScreenShowsTheIQAndBadgesOfEachMonsterChosenOnIt()
+		{
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "prefs.json"), "{\"Robot Monster IQ Score\": 7, \"Dino Monster IQ Score\": 2, " +
+				"\"MonsterData_Robot\": \"s:3-1-0-00/00/00-5-NULL-\", \"Selected Character\": 3}");
+			Restart();
+			Do("click ToMonsters", "wait 2");
+			Assert.Equal(new[] { "7", "5" }, new[] { Text("IQValue"), Text("BadgeValue") });
+			Do("click Monster1", "wait 1");
+			Assert.Equal(new[] { "2", "0" }, new[] { Text("IQValue"), Text("BadgeValue") });
 		}
 
 		[Fact]

@@ -34,12 +34,12 @@ namespace GameTests
 		{
 			Launch(withServers: true);
 			RunUntilScreen("LevelSelect");
-			Do("click ToOptions", "click Facebook");
+			Do("click ToOptions", "wait 1", "click Facebook");
 			Assert.True(Host.RunUntil(() => FacebookUserController.Instance.isLoggedIntoServer, 10f));
 			Assert.Equal("Logout", Text("FacebookLabel"));
 			Assert.Null(GameObject.Find("FacebookPromptText"));
 
-			Do("click OptionsBack", "click Play");
+			Do("click OptionsBack", "wait 1", "click Play");
 			RunUntilScreen("Results", 120f);
 			Assert.True(Host.RunUntil(() => Lines("Completed Login to Facebook").Count > 0, 10f));
 			Host.Run(3f);
@@ -47,9 +47,11 @@ namespace GameTests
 			Assert.Equal(PlayerPrefs.GetInt("Level-0-HighStreak-", 0), servers.Players[Me].scores[0]);
 			AssertBoardListsTheFriends();
 
-			Do("click ResultsNext", "click ToOptions", "click Facebook");
+			Do("click ResultsNext", "wait 1", "click ToOptions", "wait 1", "click Facebook");
 			Host.Run(2f);
 			Assert.Equal("Connect", Text("FacebookLabel"));
+			// The board refreshes when the camera next arrives at a screen.
+			Do("click OptionsBack", "wait 1");
 			Leaderboard board = (Leaderboard)Object.FindObjectOfType(typeof(Leaderboard));
 			Assert.False(board.leaderboardContainer.activeSelf);
 			Assert.True(board.facebookLoginButton.activeSelf);
@@ -124,7 +126,7 @@ namespace GameTests
 			RunUntilScreen("Results", 120f);
 			string streak = "Streak: " + PlayerPrefs.GetInt("Level-0-HighStreak-", 0);
 
-			Do("click ShareText", "click Challenge", "click ShareSong", "click ChallengeSong", "click ArtistPage", "click ArtistiTunes", "click ResultsNext", "click MoreGames");
+			Do("click ShareText", "click Challenge", "click ShareSong", "click ChallengeSong", "click ArtistPage", "click ArtistiTunes", "click ResultsNext", "wait 1", "click MoreGames");
 			List<string> sms = Lines("SMS composer opened");
 			Assert.Equal(4, sms.Count);
 			Assert.All(sms, m => Assert.True(m.Contains("Sample Song Two") && m.Contains("Sample Artist"), m));
@@ -137,7 +139,7 @@ namespace GameTests
 			Assert.Equal(new[] { "Played=0002yc", "Facebook=yc", "iTunes=yc" }, servers.Metrics.Select(m => m.key + "=" + m.value));
 			Assert.Equal("", PlayerPrefs.GetString("Saved Metrics"));
 
-			Do("click ToOptions", "click Twitter");
+			Do("click ToOptions", "wait 1", "click Twitter");
 			Assert.Equal("Logout", Text("TwitterLabel"));
 			Do("click Twitter");
 			Assert.Equal("Connect", Text("TwitterLabel"));

@@ -13,7 +13,9 @@ namespace GameTests
 			Assert.Equal("Title", Screen);
 			RunUntilScreen("LevelSelect");
 
-			Do("click Play");
+			// Once Level Select has faded in, a second tap comes while the camera is still fading out of it.
+			Do("wait 1", "click Play", "click Play");
+			Assert.Contains("Cannot start a level while waiting for it to finish changing.", log);
 			RunUntilScreen("Loading");
 			AudioSource music = null;
 			Assert.True(Host.RunUntil(() => (music = GameObject.Find("MusicPlayer") != null ? GameObject.Find("MusicPlayer").audio : null) != null && music.isPlaying, 30f));

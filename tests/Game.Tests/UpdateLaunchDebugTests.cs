@@ -68,7 +68,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheBundleViewerStepsThroughTheSongsIconsAndTheLyricToolExportsItsEvents()
+		public void TheBundleViewerStepsThroughTheSongsIconsAndTheLyricToolTimesATypedLyricExportsAndFindsTheBundlesIcons()
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
@@ -82,11 +82,19 @@ namespace GameTests
 
 			string script = Application.dataPath + "/Resources/Audio/Music/Event Scripts/Sample Song Two.txt";
 			System.IO.File.Delete(script);
-			Do("gui ", "gui Export");
+			Do("gui ", "slide 0.25", "type hello", "gui Add");
+			System.IO.File.Delete(script);
+			Do("gui Export");
 			string[] lines = System.IO.File.ReadAllLines(script);
 			System.IO.File.Delete(script);
 			Assert.Equal(new[] { "SONGFILENAME-song0002yc", "SONGNAME-Sample Song Two", "ARTISTNAME-Sample Artist" }, lines.Take(3));
 			Assert.Equal("5-guitar-Icon-0", lines[7]);
+			Assert.Equal("7.5-hello-Lyric-0", lines.Last());
+
+			MusicEventHandler handler = GameObject.Find("EventHandler").GetComponent<MusicEventHandler>();
+			handler.currentSongData.events.Add(new SongEvents { lyric = "kazoo", objectType = SongEvents.objectTypes.Icon });
+			Do("gui Test Icons");
+			Assert.Equal(new[] { "Error: Icon by name of \"kazoo\" could not be found" }, log.Where(l => l.Contains("could not be found")));
 			Assert.Empty(Host.Exceptions);
 		}
 	}
