@@ -66,9 +66,8 @@ public class MonsterVariety
 
    public void Init()
    {
-    // Only the day of the month is compared, so a collection on the same day number of an earlier
-    // month still counts as cooling down.
-    if(dayCollectedTrueWant.Day != DateTime.Now.Day)
+    // The whole date is compared, so only a collection made today counts as cooling down.
+    if(dayCollectedTrueWant.Date != DateTime.Now.Date)
     {
       trueWantIsCoolingDown = false;
     }

@@ -355,10 +355,9 @@ public class MonsterMain : MonoBehaviour {
                 
                 if(gameIsPaused)
                 {
-                    // While paused this pushes the expiry out by its own remaining gap every
-                    // frame. For example, expiry at 52 with time at 50 moves it to 54. The shield
-                    // therefore cannot lapse while the game is paused.
-                    shieldExpirationTime = shieldExpirationTime + (shieldExpirationTime - Time.time);
+                    // While paused this pushes the expiry out by the frame's time, so the gap left
+                    // stays as it was. The shield therefore cannot lapse while the game is paused.
+                    shieldExpirationTime = shieldExpirationTime + Time.deltaTime;
                     Debug.Log("Shield Expire at Time: "+shieldExpirationTime.ToString()+ " Current Time: "+Time.time.ToString());
                 }
                 else if (shieldExpirationTime < Time.time)
@@ -525,7 +524,7 @@ public class MonsterMain : MonoBehaviour {
         exSpriteAnimClip responseClip = null;
         switch (animState) {
             case monsterAnimationStates.idle:
-                responseClip = idleAnims[UnityEngine.Random.Range(0, idleAnims.Count-1)];
+                responseClip = idleAnims[UnityEngine.Random.Range(0, idleAnims.Count)];
                 break;
             case monsterAnimationStates.stepToSide:
                 responseClip = stepToSideAnim;
@@ -534,7 +533,7 @@ public class MonsterMain : MonoBehaviour {
                 responseClip = slideToSideAnim;
                 break;
             case monsterAnimationStates.missedEvent:
-                responseClip = missedEventAnims[UnityEngine.Random.Range(0, missedEventAnims.Count - 1)];
+                responseClip = missedEventAnims[UnityEngine.Random.Range(0, missedEventAnims.Count)];
                 break;
             case monsterAnimationStates.collectGoldToken: 
                     responseClip = collectedGoldTokenAnim;
@@ -615,17 +614,17 @@ public class MonsterMain : MonoBehaviour {
 
         // While idle, stepping or grabbing, every hit uses the centre clips, whatever the height.
         if (currentAnimationState == monsterAnimationStates.idle || currentAnimationState == monsterAnimationStates.stepToSide || currentAnimationState == monsterAnimationStates.grabEvent ) {
-            clipToPlay = centerObstacleHitAnims[UnityEngine.Random.Range(0, centerObstacleHitAnims.Count-1)];
+            clipToPlay = centerObstacleHitAnims[UnityEngine.Random.Range(0, centerObstacleHitAnims.Count)];
         }
 
         else if (currentAnimationState == monsterAnimationStates.slideToSide) {
             switch (height) {
 
                 case "high":
-                    clipToPlay = sideHighObstacleHitAnims[UnityEngine.Random.Range(0, sideHighObstacleHitAnims.Count - 1)];
+                    clipToPlay = sideHighObstacleHitAnims[UnityEngine.Random.Range(0, sideHighObstacleHitAnims.Count)];
                     break;
                 case "low":
-                    clipToPlay = sideLowObstacleHitAnims[UnityEngine.Random.Range(0, sideLowObstacleHitAnims.Count - 1)];
+                    clipToPlay = sideLowObstacleHitAnims[UnityEngine.Random.Range(0, sideLowObstacleHitAnims.Count)];
                     break;
             }
         }
@@ -865,7 +864,9 @@ public class MonsterMain : MonoBehaviour {
 
     public void expireMonsterShield() {
         Debug.Log("Monster - Shield Expired");
-        PlayShakeSound();
+        if (shieldExpirationTime > 0) {
+            PlayShakeSound();
+        }
         shieldSpriteAnim.gameObject.active = false;
         shieldCollider.isTrigger = false;
 

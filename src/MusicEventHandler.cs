@@ -552,7 +552,7 @@ public class MusicEventHandler : MonoBehaviour {
 		
 		if (CheckForShaking())
 		{
-			if (monsterMain.nextMonsterShieldAllowedTime == 0 
+			if (monsterMain != null && monsterMain.nextMonsterShieldAllowedTime == 0 
 				&& !gameIsPaused)
 			{
 				uiController.hud_activateMonsterShieldwithShake();
@@ -1385,6 +1385,7 @@ public class MusicEventHandler : MonoBehaviour {
 		declinedEarlyEnd = false;
 		metGoalAtSixySeconds = false;
 		restartingFromPauseMenu = true;
+		musicIsFadingOut = false;
 		
    		if (gameplayWasReset != null)
 		{

@@ -50,7 +50,8 @@ public class ObjectSpecificStateHandler : MonoBehaviour
 	
 	void OnDisable()
 	{
-		// Skipped during destruction, when the scene objects used below may already be gone.
+		// OnDisable runs before OnDestroy, so during destruction this still goes ahead, and the
+		// music player may already be gone.
 		if(!isDestroying)
 		{
 			if(hasMovementAnimation)
@@ -61,8 +62,8 @@ public class ObjectSpecificStateHandler : MonoBehaviour
 	        }
 	        GameObject audioSource = (GameObject)GameObject.Find("MusicPlayer");
 			
-			// The state object is not re-shown when the music has stopped.
-			if(!audioSource.audio.isPlaying)
+			// The state object is not re-shown when the music has stopped or is gone.
+			if(audioSource == null || !audioSource.audio.isPlaying)
 				return;
 			
 			if(myInitialStateObject != null)

@@ -58,9 +58,8 @@ public class SongData : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Drops at most one inactive front entry per frame. A null front entry is never removed
-		// and stops pruning.
-		if(livingEvents.Count > 0 && livingEvents[0] != null && !livingEvents[0].active) livingEvents.RemoveAt(0);
+		// Drops at most one inactive or destroyed front entry per frame.
+		if(livingEvents.Count > 0 && (livingEvents[0] == null || !livingEvents[0].active)) livingEvents.RemoveAt(0);
 	}
 
 	public void GatherWantIconOccurenceCounts(){

@@ -189,6 +189,25 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void AnObstacleHitWithNoClipForTheStateOrHeightPlaysNothing()
+		{
+			MonsterMain monster = new GameObject("Monster").AddComponent<MonsterMain>();
+			monster.currentAnimationState = MonsterMain.monsterAnimationStates.slideToSide;
+			monster.hitObstacle("side");
+			monster.currentAnimationState = MonsterMain.monsterAnimationStates.missedEvent;
+			monster.hitObstacle("high");
+			Assert.Equal(MonsterMain.monsterAnimationStates.missedEvent, monster.currentAnimationState);
+		}
+
+		[Fact]
+		public void ATrueWantCollectedOnTodaysDayNumberInAnEarlierMonthIsNotCoolingDown()
+		{
+			MonsterVariety variety = new MonsterVariety { dayCollectedTrueWant = new System.DateTime(2000, 1, System.DateTime.Now.Day) };
+			variety.Init();
+			Assert.False(variety.trueWantIsCoolingDown);
+		}
+
+		[Fact]
 		public void LeavingAMultiplierStateRemovesEverythingItAttached()
 		{
 			MonsterMain monster = new GameObject("Monster").AddComponent<MonsterMain>();

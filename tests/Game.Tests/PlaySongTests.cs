@@ -34,6 +34,16 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void EventsThatPassDuringAHitchAreSkippedAndTheRestStillSpawn()
+		{
+			MusicEventHandler handler = StartLevelZero();
+			handler.musicPlayer.time += 5.5f; // the music runs on through a hitch in which no frame is drawn
+
+			Assert.True(Host.RunUntil(() => { Start.Program.Follow(0.02f); return handler.sceneEndTransitionBegun; }, 40f));
+			Assert.Equal(handler.currentSongData.events.Count, handler.currentSongData.nextEvent);
+		}
+
+		[Fact]
 		public void ATapDuringAHoldScoresIt()
 		{
 			StartLevelZero();
