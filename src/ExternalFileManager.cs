@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Reads and writes song event scripts as plain text lines.
@@ -27,7 +28,7 @@ public static class ExternalFileManager
 			foreach(SongEvents eachEvent in dataObj.events)
 			{
 				// A lyric containing a dash would split into extra fields when read back.
-				AddText(saveStream, "\n" + eachEvent.time.ToString() +"-"+ eachEvent.lyric +"-"+ eachEvent.objectType.ToString() +"-"+ eachEvent.heldEventTime.ToString());
+				AddText(saveStream, "\n" + eachEvent.time.ToString(CultureInfo.InvariantCulture) +"-"+ eachEvent.lyric +"-"+ eachEvent.objectType.ToString() +"-"+ eachEvent.heldEventTime.ToString(CultureInfo.InvariantCulture));
 			}
 		}
 
@@ -47,8 +48,8 @@ public static class ExternalFileManager
 		SongImportData importData = new SongImportData();
 		string tempPath;
 		int counter = 0;
-		// The reader is never closed, and a missing file throws here.
-		System.IO.StreamReader myData = new System.IO.StreamReader(totalPath);
+		// A missing file throws here.
+		using System.IO.StreamReader myData = new System.IO.StreamReader(totalPath);
 
 		float highestKnownTime = -1f;
 
@@ -90,9 +91,9 @@ public static class ExternalFileManager
 				// An unrecognised mood leaves songMood at its default value.
 				string tempMood = tempPath.Replace("SONGMOOD-", string.Empty);
 				if(tempMood == "Happy"){importData.songMood = MonsterLibrary.moodTypes.Happy;}
-				if(tempMood == "Love"){importData.songMood = MonsterLibrary.moodTypes.Romantic;}
+				if(tempMood == "Love" || tempMood == "Romantic"){importData.songMood = MonsterLibrary.moodTypes.Romantic;}
 				if(tempMood == "Sad"){importData.songMood = MonsterLibrary.moodTypes.Sad;}
-				if(tempMood == "Party"){importData.songMood = MonsterLibrary.moodTypes.Wild;}
+				if(tempMood == "Party" || tempMood == "Wild"){importData.songMood = MonsterLibrary.moodTypes.Wild;}
 				if(tempMood == "Angry"){importData.songMood = MonsterLibrary.moodTypes.Angry;}
 			}
 			else if(counter == 4)
@@ -147,15 +148,15 @@ public static class ExternalFileManager
 						
 						string[] timeInMinutesAndSeconds = tempComponents[0].ToString().Split(':');
 						var minutes = Convert.ToInt32(timeInMinutesAndSeconds[0]);
-						var seconds = Convert.ToSingle(timeInMinutesAndSeconds[1]);
-						var milliseconds = Convert.ToSingle(timeInMinutesAndSeconds[2]) / 1000f;
+						var seconds = Convert.ToSingle(timeInMinutesAndSeconds[1], CultureInfo.InvariantCulture);
+						var milliseconds = Convert.ToSingle(timeInMinutesAndSeconds[2], CultureInfo.InvariantCulture) / 1000f;
 						seconds += (minutes*60);
 						testInt = seconds + milliseconds;
 					}
 					else
 					{
 						UnityEngine.Debug.Log("Processing Event using Seconds...");
-						testInt = Convert.ToSingle(tempComponents[0]);
+						testInt = Convert.ToSingle(tempComponents[0], CultureInfo.InvariantCulture);
 					}
 
 					// IF THE EVENT TIME IS NOT CONSISTENT, I EXIT THIS SYSTEM
@@ -187,7 +188,7 @@ public static class ExternalFileManager
 					
 					if(heldEventTimeHolder != string.Empty)
 					{
-						songEventHolder.heldEventTime = Convert.ToSingle(heldEventTimeHolder);
+						songEventHolder.heldEventTime = Convert.ToSingle(heldEventTimeHolder, CultureInfo.InvariantCulture);
 					}
 					
 					// An unrecognised type keeps the default objectType.

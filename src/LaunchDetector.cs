@@ -19,9 +19,9 @@ public class LaunchDetector : MonoBehaviour {
 
     public IEnumerator FACEBOOKARTISTSELECTED(string urlScheme) {
         yield return new WaitForSeconds(1.4f);
-        if(urlScheme.Substring(0,16) == "musicmonsters://"){
+        if(urlScheme.StartsWith("musicmonsters://", System.StringComparison.Ordinal)){
             string[] parameters = urlScheme.Remove(0,16).Split(new[] {'='},System.StringSplitOptions.RemoveEmptyEntries);
-            if(parameters[0] == "facebook_artist"){
+            if(parameters.Length > 1 && parameters[0] == "facebook_artist"){
 			    string artistID = parameters[1];
 				fbArtistSelected(artistID);
             }

@@ -246,17 +246,23 @@ internal static class PersistentGameplayData
     };
 
     /// <summary>
-    /// Loads a stat for a given song ID by swapping it into currentSongIDToLoad and restoring the
-    /// old value afterwards. Note that the inner call rebuilds most keys from Game.SelectedLevel;
-    /// only the PlayCount key uses the swapped-in ID.
+    /// Loads a stat for a given level index (or song ID) by swapping it into currentSongIDToLoad,
+    /// and a level index into Game.SelectedLevel, and restoring the old values afterwards. The
+    /// inner call builds most keys from Game.SelectedLevel, so a song ID reads the selected
+    /// level's stats; only the PlayCount key uses the swapped-in ID.
     /// </summary>
     public static string LoadLevelStats ( SongSaveDataType dataType, string levelIndex )
     {
         string tempSongID = currentSongIDToLoad;
         currentSongIDToLoad = levelIndex;
+        int tempLevel = Game.SelectedLevel;
+        int requestedLevel;
+        if ( int.TryParse ( levelIndex, out requestedLevel ) )
+            Game.SelectedLevel = requestedLevel;
 
         string returnValue = LoadLevelStats ( dataType ); // run LoadLevelStats again!
 
+        Game.SelectedLevel = tempLevel;
         currentSongIDToLoad = tempSongID;
         return returnValue;
     }

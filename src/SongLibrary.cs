@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using JsonFx.Json;
 using System.IO;
+using System.Globalization;
 
 #region Singleton
 [ExecuteInEditMode]
@@ -444,9 +445,9 @@ public class SongLibrary : MonoBehaviour
 									
                                     foreach (XmlNode albumNode in albumContent)
                                     {
-                                        // Every child node is treated as an album element. A
-                                        // comment or whitespace node here gives a null
-                                        // albumElement, and the next line throws.
+                                        if (albumNode.NodeType != XmlNodeType.Element)
+                                            continue;
+
                                         XmlElement albumElement = albumNode as XmlElement;
 										
                                         AlbumInfo albumInfo = new AlbumInfo();
@@ -510,6 +511,9 @@ public class SongLibrary : MonoBehaviour
 								
                                 foreach (XmlNode songNode in songContent)
                                 {
+                                    if (songNode.NodeType != XmlNodeType.Element)
+                                        continue;
+
                                     XmlElement songElement = songNode as XmlElement;
                                     SongInfo thisSongInfo = new SongInfo();
 
@@ -795,13 +799,13 @@ public class SongLibrary : MonoBehaviour
                 XmlElement elem = node as XmlElement;
 
                 SongEvents newEvent = new SongEvents();
-                newEvent.time = Convert.ToSingle(elem.GetAttribute("syncTime"));
+                newEvent.time = Convert.ToSingle(elem.GetAttribute("syncTime"), CultureInfo.InvariantCulture);
                 newEvent.lyric = elem.GetAttribute("textData");
                 // Enum.Parse throws on an eventType name not in SongEvents.objectTypes.
                 // Convert.ToSingle on a missing attribute throws too, so every event needs
                 // syncTime and holdableTime.
                 newEvent.objectType = (SongEvents.objectTypes)Enum.Parse(typeof(SongEvents.objectTypes), elem.GetAttribute("eventType"));
-                newEvent.heldEventTime = Convert.ToSingle(elem.GetAttribute("holdableTime"));
+                newEvent.heldEventTime = Convert.ToSingle(elem.GetAttribute("holdableTime"), CultureInfo.InvariantCulture);
 
                 // Events at 87 seconds or later are dropped, except PlayMonsterMood, which is
                 // moved to exactly 90. For example, a mood event at 95 plays at 90, and a note at

@@ -15,8 +15,8 @@ namespace GameTests
 			PlayerPrefs.Reload();
 
 			Assert.Equal("12", PersistentGameplayData.LoadLevelStats(PersistentGameplayData.SongSaveDataType.HighStreak, "1"));
-			Game.SelectedLevel = 0;
 			Assert.Equal("0", PersistentGameplayData.LoadLevelStats(PersistentGameplayData.SongSaveDataType.HighStreak, "0"));
+			Assert.Equal(1, Game.SelectedLevel);
 		}
 	}
 
@@ -31,6 +31,22 @@ namespace GameTests
 
 			Assert.Contains(library.Songs, s => s.songID == "0001yc");
 			Assert.Equal("Sample Artist", library.GetArtistBySongID("0002yc").artistName);
+			Assert.Empty(Host.Exceptions);
+		}
+
+		[Fact]
+		public void SongEventTimesReadTheSameUnderACommaDecimalCulture()
+		{
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				SongLibrary library = new GameObject("Song Library").AddComponent<SongLibrary>();
+				library.StartCoroutine(library.GetSongEventData("0001yc"));
+				Assert.True(Host.RunUntil(() => library.GetLoadedSongEvents().Count > 0, 5f));
+				Assert.Contains(library.GetLoadedSongEvents(), e => e.time == 5.75f && e.lyric == "bolt");
+			}
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		}
 	}
 }
