@@ -171,19 +171,19 @@ public class FacebookUserController : MonoBehaviour {
 			// request the permission if we don't
 			// if we have it, we'll exit the while() loop.
 			bool haveUserFriendsPermission = false;
+			Action reauthSuccess = null;
+			Action<Prime31.P31Error> reauthFailed = null;
 			
 			float waitStartTime = Time.time;
 
 			if(FacebookAndroid.getSessionPermissions().Contains("user_friends") == false){
 				FacebookAndroid.reauthorizeWithReadPermissions(new string[]{"user_friends"});
-				Action reauthSuccess = null;
 				reauthSuccess = ()=>{
 					FacebookManager.reauthorizationSucceededEvent -= reauthSuccess;
 					haveUserFriendsPermission = true;
 				};
 				FacebookManager.reauthorizationSucceededEvent += reauthSuccess;
 				
-				Action<Prime31.P31Error> reauthFailed = null;
 				reauthFailed = (P31Error error)=>{
 					FacebookManager.reauthorizationFailedEvent -= reauthFailed;
 					haveUserFriendsPermission = false;
@@ -200,6 +200,8 @@ public class FacebookUserController : MonoBehaviour {
 				if(Time.time - waitStartTime > 5){
 					// there was an error!
 					Debug.Log("Timed out while waiting for user_friends permission during Login()");
+					FacebookManager.reauthorizationSucceededEvent -= reauthSuccess;
+					FacebookManager.reauthorizationFailedEvent -= reauthFailed;
 					id = string.Empty;
 					firstName = string.Empty;
 					lastName = string.Empty;
@@ -391,6 +393,7 @@ public class FacebookUserController : MonoBehaviour {
 		}else{
 			Debug.LogError(query.error);
 		}
+		query.Dispose();
 	}
 	
 	public static void ServerFriendsReturned(List<FacebookFriendData> returnedFriends){

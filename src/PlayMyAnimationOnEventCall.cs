@@ -83,6 +83,10 @@ public class PlayMyAnimationOnEventCall : MonoBehaviour {
 			                                                    PersistentGameplayData.currentSongData.songID+
 			                                                    "-"+currentDifficulty.ToString()+"-"+
 			                                                    myPrefsNameExt);
+			PlayerPrefs.SetString("PassedSong-"+
+			                      PersistentGameplayData.currentSongData.songID+
+			                      "-"+currentDifficulty.ToString()+
+			                      "-"+myPrefsNameExt,"true");
 			playPulseAnimation = true;
 		}else{ //don't play animation
 			playPulseAnimation = false;
@@ -179,7 +183,7 @@ public class PlayMyAnimationOnEventCall : MonoBehaviour {
 			
 			if(myLabel!=null){
 				myLabel.text = "You were Perfect on "+
-					currentDifficulty.ToString()+"!";
+					currentDifficulty.ToString()+extraEmphasis;
 			}
 		}
 		// Perfect results have their own key family as well.

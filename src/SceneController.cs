@@ -52,6 +52,10 @@ public class SceneController : MonoBehaviour
 		FacebookLoginDialog.LoginDidFinish += FacebookLoginDidFinish;
 	}
 
+	void OnDestroy() {
+		FacebookLoginDialog.LoginDidFinish -= FacebookLoginDidFinish;
+	}
+
 	void FacebookLoginDidFinish() {
 		if( scenes[currentScene] != null && scenes[currentScene].gameObject.name.ToUpper().Contains( "RESULT" ) ) {
 			Debug.Log( "Completed Login to Facebook. We Are on Results Screen, lets updated it all." );

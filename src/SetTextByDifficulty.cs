@@ -42,7 +42,7 @@ public class SetTextByDifficulty : MonoBehaviour {
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();
 			}
 			if (myPurpose == MyPurpose.BestScore){
-				string key = mySongName + "-HighStreak-Easy";
+				string key = mySongName + "-HighScore-Easy";
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();				
 			}
 			if (myPurpose == MyPurpose.PlayCount){
@@ -57,7 +57,7 @@ public class SetTextByDifficulty : MonoBehaviour {
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();
 			}
 			if (myPurpose == MyPurpose.BestScore){
-				string key = mySongName + "-HighStreak-Easy";
+				string key = mySongName + "-HighScore-Medium";
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();				
 			}
 			if (myPurpose == MyPurpose.PlayCount){
@@ -72,7 +72,7 @@ public class SetTextByDifficulty : MonoBehaviour {
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();
 			}
 			if (myPurpose == MyPurpose.BestScore){
-				string key = mySongName + "-HighStreak-Easy";
+				string key = mySongName + "-HighScore-Hard";
 				myFontController.text = PlayerPrefs.GetInt(key, 0).ToString();				
 			}
 			if (myPurpose == MyPurpose.PlayCount){

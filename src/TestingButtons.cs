@@ -11,6 +11,7 @@ public class TestingButtons : MonoBehaviour
     string objType;
     bool editMode;
     string startPos = "0.0";
+    int playPauseFrame = -1;
 
     string currControlButtonText = "Swap To\nTouch";
     string startStopText = "Play";
@@ -32,9 +33,10 @@ public class TestingButtons : MonoBehaviour
         if ( editMode == true )
         {
 
-            // Play/Pause
-            if ( Input.GetKeyDown ( KeyCode.Space ) )
+            // Play/Pause, once a frame: OnGUI runs several times a frame and the key stays down all of it
+            if ( Input.GetKeyDown ( KeyCode.Space ) && playPauseFrame != Time.frameCount )
             {
+                playPauseFrame = Time.frameCount;
                 if ( MusicPlayer.isPlaying == true )
                 {
                     MusicPlayer.Pause ();

@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.FrameStep; } }
 		public static float fixedDeltaTime { get { return Host.FrameStep; } set { } }
 		public static float realtimeSinceStartup { get { return Host.time; } }
+		public static int frameCount { get { return Host.frameCount; } }
 	}
 
 	public static class Debug

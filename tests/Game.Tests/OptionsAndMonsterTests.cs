@@ -107,16 +107,27 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ADifficultyButtonSavesAndHighlightsItsChoiceAlsoAfterARestart()
+		public void ADifficultyButtonSavesAndHighlightsItsChoiceAlsoAfterARestartAndTheBestScoreLabelShowsItsScore()
 		{
 			var raised = new List<int>();
 			DifficultyManager.difficultyChangeEvent listener = d => raised.Add(d);
 			Launch();
 			RunUntilScreen("LevelSelect");
+			GameObject.Find("BestStreakText").GetComponent<SetTextByDifficulty>().myPurpose = SetTextByDifficulty.MyPurpose.BestScore;
+			PlayerPrefs.SetInt("0002yc-HighStreak-Easy", 9);
+			PlayerPrefs.SetInt("0002yc-HighScore-Easy", 100);
+			PlayerPrefs.SetInt("0002yc-HighScore-Medium", 200);
+			PlayerPrefs.SetInt("0002yc-HighScore-Hard", 300);
+			var best = new List<string>();
+			System.Action read = () => best.Add(GameObject.Find("BestStreakText").GetComponent<EasyMotion2D.BitmapFontTextRenderer>().text);
+			Do("click ToOptions", "click Easy"); read();
+			Do("click Medium"); read();
 			DifficultyManager.DifficultyChanged += listener;
-			try { Do("click ToOptions", "click Hard", "wait 1"); }
+			try { Do("click Hard", "wait 1"); }
 			finally { DifficultyManager.DifficultyChanged -= listener; }
+			read();
 
+			Assert.Equal(new[] { "100", "200", "300" }, best);
 			Assert.Equal(new[] { 2 }, raised);
 			Assert.Equal("Hard", PlayerPrefs.GetString("Difficulty"));
 			Restart();

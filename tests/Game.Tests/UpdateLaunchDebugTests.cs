@@ -68,7 +68,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheBundleViewerStepsThroughTheSongsIconsAndTheLyricToolTimesATypedLyricExportsAndFindsTheBundlesIcons()
+		public void TheBundleViewerStepsThroughTheSongsIconsAndTheLyricToolTimesATypedLyricExportsFindsTheBundlesIconsAndPausesOnSpace()
 		{
 			Launch();
 			RunUntilScreen("LevelSelect");
@@ -95,6 +95,14 @@ namespace GameTests
 			handler.currentSongData.events.Add(new SongEvents { lyric = "kazoo", objectType = SongEvents.objectTypes.Icon });
 			Do("gui Test Icons");
 			Assert.Equal(new[] { "Error: Icon by name of \"kazoo\" could not be found" }, log.Where(l => l.Contains("could not be found")));
+
+			// Unity runs OnGUI more than once a frame (layout, repaint): Space in edit mode pauses the song all the same.
+			AudioSource music = GameObject.Find("MusicPlayer").audio;
+			Assert.True(music.isPlaying);
+			Input.PressKey(KeyCode.Space);
+			GameObject.Find("TestingButtons").SendMessage("OnGUI");
+			GameObject.Find("TestingButtons").SendMessage("OnGUI");
+			Assert.False(music.isPlaying);
 			Assert.Empty(Host.Exceptions);
 		}
 	}
