@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Downloads the level catalog, builds the chosen level's timing blocks, and spawns pooled enemies
@@ -116,8 +117,8 @@ public class GamePlayEventController : MonoBehaviour {
 				if(elem.GetAttribute("firstBlockStartsAt").Contains(":")) {
 					string[] rawTime = elem.GetAttribute("firstBlockStartsAt").Split(':');
 					
-					float minutes = System.Convert.ToSingle(rawTime[0]);
-					float seconds = System.Convert.ToSingle(rawTime[1]);
+					float minutes = System.Convert.ToSingle(rawTime[0], CultureInfo.InvariantCulture);
+					float seconds = System.Convert.ToSingle(rawTime[1], CultureInfo.InvariantCulture);
 					
 					// Accepts "m:ss" form, for example "1:30" becomes 90 seconds; without a colon
 					// the value is read as plain seconds.
@@ -125,7 +126,7 @@ public class GamePlayEventController : MonoBehaviour {
 					
 					firstEventStartsAt = exactStartTime;
 				} else {
-					firstEventStartsAt = System.Convert.ToSingle(elem.GetAttribute("firstBlockStartsAt"));
+					firstEventStartsAt = System.Convert.ToSingle(elem.GetAttribute("firstBlockStartsAt"), CultureInfo.InvariantCulture);
 				}
 				
 				
@@ -137,7 +138,7 @@ public class GamePlayEventController : MonoBehaviour {
 					levelTip = string.Empty;
 				}
 				if(elem.HasAttribute("stunLength")){
-					stunLength = System.Convert.ToSingle(elem.GetAttribute("stunLength"));
+					stunLength = System.Convert.ToSingle(elem.GetAttribute("stunLength"), CultureInfo.InvariantCulture);
 				}else{
 					stunLength = 0.5f;
 				}
@@ -160,7 +161,7 @@ public class GamePlayEventController : MonoBehaviour {
 				}
 				
 				if(elem.HasAttribute("monsterBulletSpeed")) {
-					monsterBulletSpeed = System.Convert.ToSingle(elem.GetAttribute("monsterBulletSpeed"));
+					monsterBulletSpeed = System.Convert.ToSingle(elem.GetAttribute("monsterBulletSpeed"), CultureInfo.InvariantCulture);
 				} else {
 					monsterBulletSpeed = 150;
 				}
@@ -208,9 +209,9 @@ public class GamePlayEventController : MonoBehaviour {
 				
 				// float.Parse throws when shieldDuration or shieldCooldown is absent, so both are
 				// required on every level header.
-				shieldDuration = float.Parse(elem.GetAttribute("shieldDuration"));
+				shieldDuration = float.Parse(elem.GetAttribute("shieldDuration"), CultureInfo.InvariantCulture);
 				
-				shieldCooldown = float.Parse(elem.GetAttribute("shieldCooldown"));
+				shieldCooldown = float.Parse(elem.GetAttribute("shieldCooldown"), CultureInfo.InvariantCulture);
 				
 				if(elem.GetAttribute("speed").ToLower() == "slow") {
 					DifficultyManager.currentDifficulty = DifficultyManager.GameDifficulty.Easy;
@@ -258,14 +259,14 @@ public class GamePlayEventController : MonoBehaviour {
 								// Timing String is via m:ss format
 								string[] endsAtSplit = block.GetAttribute("endsAt").Split(':');
 								
-								float min = System.Convert.ToSingle(endsAtSplit[0]);
-								float sec = System.Convert.ToSingle(endsAtSplit[1]);
+								float min = System.Convert.ToSingle(endsAtSplit[0], CultureInfo.InvariantCulture);
+								float sec = System.Convert.ToSingle(endsAtSplit[1], CultureInfo.InvariantCulture);
 								
 								// For example, "2:15" gives 2*60 + 15 = 135 seconds.
 								endsAtTime = min*60f + sec;
 							} else {
 								//Timing String via decimal format.
-								endsAtTime = System.Convert.ToSingle(block.GetAttribute("endsAt"));
+								endsAtTime = System.Convert.ToSingle(block.GetAttribute("endsAt"), CultureInfo.InvariantCulture);
 							}
 						} else {
 							// A block without endsAt is still added, with endsAt 0, so it ends as
@@ -275,9 +276,9 @@ public class GamePlayEventController : MonoBehaviour {
 						
 						newLevelBlock.endsAt = endsAtTime;
 						
-						newLevelBlock.timeBetweenSpawns = System.Convert.ToSingle(block.GetAttribute("timeBetweenSpawns"));
+						newLevelBlock.timeBetweenSpawns = System.Convert.ToSingle(block.GetAttribute("timeBetweenSpawns"), CultureInfo.InvariantCulture);
 						
-						newLevelBlock.timeToActivate = System.Convert.ToSingle(block.GetAttribute("timeToActivate"));
+						newLevelBlock.timeToActivate = System.Convert.ToSingle(block.GetAttribute("timeToActivate"), CultureInfo.InvariantCulture);
 						
 						if(block.HasAttribute("movementSpeed")) {
 							newLevelBlock.movementSpeed = block.GetAttribute("movementSpeed");
@@ -288,19 +289,19 @@ public class GamePlayEventController : MonoBehaviour {
 						newLevelBlock.shooting = block.GetAttribute("shooting");
 						
 						if(block.HasAttribute("firstShot")) {
-							newLevelBlock.firstShot = System.Convert.ToSingle(block.GetAttribute("firstShot"));
+							newLevelBlock.firstShot = System.Convert.ToSingle(block.GetAttribute("firstShot"), CultureInfo.InvariantCulture);
 						} else {
 							newLevelBlock.firstShot = 0;
 						}
-						newLevelBlock.timeBetweenShots = System.Convert.ToSingle(block.GetAttribute("timeBetweenShots"));
-						newLevelBlock.projectileSpeed = System.Convert.ToSingle(block.GetAttribute("projectileSpeed"));
-						newLevelBlock.projectileWidth = System.Convert.ToSingle(block.GetAttribute("projectileWidth"));
-						newLevelBlock.projectileLength = System.Convert.ToSingle(block.GetAttribute("projectileLength"));
+						newLevelBlock.timeBetweenShots = System.Convert.ToSingle(block.GetAttribute("timeBetweenShots"), CultureInfo.InvariantCulture);
+						newLevelBlock.projectileSpeed = System.Convert.ToSingle(block.GetAttribute("projectileSpeed"), CultureInfo.InvariantCulture);
+						newLevelBlock.projectileWidth = System.Convert.ToSingle(block.GetAttribute("projectileWidth"), CultureInfo.InvariantCulture);
+						newLevelBlock.projectileLength = System.Convert.ToSingle(block.GetAttribute("projectileLength"), CultureInfo.InvariantCulture);
 						newLevelBlock.projectileGraphic = block.GetAttribute("projectileGraphic");
 						
-						newLevelBlock.explosionHeight = System.Convert.ToSingle(block.GetAttribute("explosionHeight"));
-						newLevelBlock.explosionWidth = System.Convert.ToSingle(block.GetAttribute("explosionWidth"));
-						newLevelBlock.explosionTime = System.Convert.ToSingle(block.GetAttribute("explosionTime"));
+						newLevelBlock.explosionHeight = System.Convert.ToSingle(block.GetAttribute("explosionHeight"), CultureInfo.InvariantCulture);
+						newLevelBlock.explosionWidth = System.Convert.ToSingle(block.GetAttribute("explosionWidth"), CultureInfo.InvariantCulture);
+						newLevelBlock.explosionTime = System.Convert.ToSingle(block.GetAttribute("explosionTime"), CultureInfo.InvariantCulture);
 						
 						newLevelBlock.enemySkin = block.GetAttribute("enemySkin");
 						
@@ -311,7 +312,7 @@ public class GamePlayEventController : MonoBehaviour {
 						string[] projectileColorSplit = block.GetAttribute("projectileColor").Split(',');
 						// Needs four comma-separated 0 to 255 values, alpha included; fewer than
 						// four throws an index error.
-						newLevelBlock.projectileColor = new Color(System.Convert.ToSingle(projectileColorSplit[0])/255f, System.Convert.ToSingle(projectileColorSplit[1])/255f, System.Convert.ToSingle(projectileColorSplit[2])/255f, System.Convert.ToSingle(projectileColorSplit[3])/255f);
+						newLevelBlock.projectileColor = new Color(System.Convert.ToSingle(projectileColorSplit[0], CultureInfo.InvariantCulture)/255f, System.Convert.ToSingle(projectileColorSplit[1], CultureInfo.InvariantCulture)/255f, System.Convert.ToSingle(projectileColorSplit[2], CultureInfo.InvariantCulture)/255f, System.Convert.ToSingle(projectileColorSplit[3], CultureInfo.InvariantCulture)/255f);
 						
 						List<Vector3> spawnLocations = new List<Vector3>();
 						List<Vector3> waypoints = new List<Vector3>();
@@ -322,7 +323,7 @@ public class GamePlayEventController : MonoBehaviour {
 							if(childElement != null){
 								
 								if(childElement.Name == "SPAWNLOCATION") {
-									Vector3 newSpawnPoint = new Vector3(System.Convert.ToSingle(childElement.GetAttribute("x")), System.Convert.ToSingle(childElement.GetAttribute("y")), 0);
+									Vector3 newSpawnPoint = new Vector3(System.Convert.ToSingle(childElement.GetAttribute("x"), CultureInfo.InvariantCulture), System.Convert.ToSingle(childElement.GetAttribute("y"), CultureInfo.InvariantCulture), 0);
 									spawnLocations.Add(newSpawnPoint);
 								}
 								
@@ -330,7 +331,7 @@ public class GamePlayEventController : MonoBehaviour {
 									// Waypoints are authored on a 960 by 640 grid and scaled to
 									// the current screen here; spawn locations stay in grid units
 									// until spawn time.
-									Vector3 newWayPoint = new Vector3(System.Convert.ToSingle(childElement.GetAttribute("x"))/960f * Screen.width, System.Convert.ToSingle(childElement.GetAttribute("y"))/640f * (Screen.height), 0);
+									Vector3 newWayPoint = new Vector3(System.Convert.ToSingle(childElement.GetAttribute("x"), CultureInfo.InvariantCulture)/960f * Screen.width, System.Convert.ToSingle(childElement.GetAttribute("y"), CultureInfo.InvariantCulture)/640f * (Screen.height), 0);
 									waypoints.Add(newWayPoint);
 								}
 							}

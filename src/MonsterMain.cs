@@ -1070,7 +1070,7 @@ public class MonsterMain : MonoBehaviour {
 
                      string s = "I'm Feelin'";
 
-           int qualifierIndex = UnityEngine.Random.Range(1,4);
+           int qualifierIndex = UnityEngine.Random.Range(1,5);
 					switch(moodValue) {
 						
 						case 1:

@@ -155,7 +155,7 @@ namespace GameTests
 			PlayUntilTheSongRuns();
 			exSpriteFont emotion = GameObject.Find("Monster Emotion Text").GetComponent<exSpriteFont>();
 			Assert.True(Host.RunUntil(() => emotion.text != "", 10f));
-			Assert.Matches("^I'm Feelin' (Very|Way|Totally) Sad\n(Aww...|So sad.|Let's try again.)$", emotion.text);
+			Assert.Matches("^I'm Feelin' (Very|Way|Totally|Really) Sad\n(Aww...|So sad.|Let's try again.)$", emotion.text);
 			RunUntilScreen("Results", 60f);
 			// The song's mood (Happy) replaces the monster's, starting again at 1.
 			Assert.Equal(MonsterLibrary.moodTypes.Happy, troll.currentMood);
