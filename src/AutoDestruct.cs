@@ -15,6 +15,7 @@ public class AutoDestruct : MonoBehaviour
 	private void OnEnable()
 	{
 		startTime = Time.time;
+		done = false;
 	}
 
 	private void LateUpdate()

@@ -79,8 +79,11 @@ public class ConstantMovement : MonoBehaviour
 		
 		transform.position = new Vector3(transform.position.x, newYVal, 0);
 		
-		if(transform.position.y <= killAtYPosition)
+		// hasBeenSynced, set by a catch or a miss, keeps the steps before the destroy takes effect
+		// from counting the word again.
+		if(!hasBeenSynced && transform.position.y <= killAtYPosition)
 		{
+			hasBeenSynced = true;
 			// WordMissed is invoked without a null check, so a miss with no subscriber throws,
 			// after the object is already queued for destroy.
 			Destroy (gameObject);

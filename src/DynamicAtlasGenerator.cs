@@ -46,12 +46,17 @@ public static class DynamicAtlasGenerator
 	public static event iconAtlasGenerated populateAtlasMaterialOnIcons;
 	
 	/// <summary>
-	/// Rebuilds the atlas from every icon in the current bundle and replaces targetAtlas; songData
-	/// is never read.
+	/// Rebuilds the atlas from every icon in the current bundle and replaces targetAtlas, whose
+	/// texture and material are destroyed; songData is never read.
 	/// </summary>
 	public static songIconAtlas SetupIconSpritesForSong (SongData songData)
 	{
 		Debug.Log ("first atlas debug");
+		if(targetAtlas != null)
+		{
+			UnityEngine.Object.Destroy(targetAtlas.atlasImage);
+			UnityEngine.Object.Destroy(targetAtlas.atlasMaterial);
+		}
 		targetAtlas = new songIconAtlas();
 		Debug.Log ("second atlas debug");
 		targetAtlas.atlasImage = new Texture2D(1024,1024,TextureFormat.RGBA32,false);

@@ -92,8 +92,10 @@ public class EnemyBehaviors : MonoBehaviour
     void HandleUnPause()
     {
         paused = false;
-        // Picks a fresh waypoint rather than resuming the interrupted tween.
-        FindAndMoveToNode();
+        // Picks a fresh waypoint rather than resuming the interrupted tween; a sub-collider rides
+        // on its parent, as in Start.
+        if (!isSubColliderForBullets)
+            FindAndMoveToNode();
     }
 	void Start()
 	{
@@ -331,8 +333,8 @@ public class EnemyBehaviors : MonoBehaviour
         bullet.GetComponent<BulletBehaviors>().SetTarget(GameObject.Find("Monster"));
         bullet.GetComponent<BulletBehaviors>().SetBulletGraphicForEnemy(GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].projectileGraphic);
         bullet.GetComponent<BulletBehaviors>().speed = GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].projectileSpeed;
-        // Sets a colour on the child's material under the "_MainTex" property name.
-        bullet.transform.GetChild(0).renderer.material.SetColor("_MainTex", GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].projectileColor);
+        // Sets the child's material colour.
+        bullet.transform.GetChild(0).renderer.material.SetColor("_Color", GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].projectileColor);
         // Layer 9 and the "EnemyBullet" tag are what other scripts can use to tell enemy bullets
         // apart.
         bullet.layer = 9;

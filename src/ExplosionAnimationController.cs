@@ -96,10 +96,9 @@ public class ExplosionAnimationController : MonoBehaviour
                 // EXPLOSION LYRICS COMING FROM THE EXPLOSION ANIMATIONS
 
 
-                Camera cameraForRaycast = GameObject.Find("Main Gameplay Camera").GetComponent<Camera>();
-                // Three horizontal rays along the top, middle and bottom edges, in screen units,
+                // Three horizontal rays along the top, middle and bottom edges, in world units,
                 // span the sprite's width; only the first hit per frame is captured.
-                Vector3 pointCastingFrom = cameraForRaycast.WorldToScreenPoint(this.transform.position);
+                Vector3 pointCastingFrom = this.transform.position;
                 Vector3 pointCastingFromUpper = new Vector3(pointCastingFrom.x - mySprite.width / 2, pointCastingFrom.y + mySprite.height / 2,pointCastingFrom.z);
                 Vector3 pointCastingFromMiddle = new Vector3(pointCastingFrom.x - mySprite.width / 2, pointCastingFrom.y, pointCastingFrom.z);
                 Vector3 pointCastingFromLower = new Vector3(pointCastingFrom.x - mySprite.width / 2, pointCastingFrom.y - mySprite.height / 2, pointCastingFrom.z);

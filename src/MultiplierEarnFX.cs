@@ -98,8 +98,10 @@ public class MultiplierEarnFX : MonoBehaviour
 				timeToFadeOut = 0f;
 				
 				// The text is cleared once the label is invisible, so a later fade-in shows only
-				// fresh text.
+				// fresh text; a new best's tint and glow layer go with it.
 				displayFont.text = string.Empty;
+				tempTopColor = tempBotColor = new Color(1f, 1f, 1f, 0f);
+				gameObject.layer = LayerMask.NameToLayer("Default");
 			}
 			
 			displayFont.topColor = tempTopColor;

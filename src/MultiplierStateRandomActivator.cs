@@ -11,8 +11,9 @@ public class MultiplierStateRandomActivator : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// A nonzero time arms Update, and OnDisable sets it to 0 to stop it.
-		nextObjectTime = Time.time;
+		// A nonzero time arms Update, and OnDisable sets it to 0 to stop it; at a game time of 0
+		// float.Epsilon still arms it.
+		nextObjectTime = Time.time + float.Epsilon;
 		
 		foreach (GameObject currObject in animationObjectList) 
 		{

@@ -31,7 +31,7 @@ public class TrailController : MonoBehaviour
         if (!hasBeenSetup)
             Setup();
 
-        int chosenTrail = Random.Range(0, trails.Length - 1);
+        int chosenTrail = Random.Range(0, trails.Length);
         chosenTrailObj = trails[chosenTrail];
 
         chosenTrailObj.gameObject.SetActiveRecursively(true);

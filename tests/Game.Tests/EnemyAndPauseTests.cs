@@ -133,9 +133,12 @@ namespace GameTests
 			Assert.True(Host.RunUntil(() => { string c = Text("Pause Resume Countdown"); if (countdown.LastOrDefault() != c) countdown.Add(c); return Music.isPlaying; }, 5f));
 			Assert.Equal(new[] { "3", "2", "1", "" }, countdown);
 			Assert.InRange(Music.time, pausedAt, pausedAt + 0.2f);
+			SteerUntil(() => Music.time > 10f, 5f);
+			var subColliders = Object.FindObjectsOfType<EnemyBehaviors>().Where(e => e.isSubColliderForBullets).ToList();
+			Assert.NotEmpty(subColliders);
+			Assert.All(subColliders, e => Assert.Equal(e.transform.parent.position, e.transform.position)); // they stay on their enemies
 
 			// Restart: the song from its start, a clean score, one pool of ten enemies and the level script loaded once more.
-			SteerUntil(() => Music.time > 10f, 5f);
 			Assert.True(Object.FindObjectOfType<ComboBar>().currentScore > 0);
 			int loads = log.Count(l => l.Contains("DOWNLOADING LEVEL SCRIPT"));
 			Do("click Button - Pause", "click Button - Restart");
@@ -156,6 +159,31 @@ namespace GameTests
 			Assert.Equal(0, PlayerPrefs.GetInt("Total Score", 0));
 			Assert.True(Object.FindObjectOfType<MenuMusic>().enabled);
 			Assert.Empty(Host.Exceptions);
+		}
+
+		class Captures : MonoBehaviour { public int count; void objectCaptured() { count++; } }
+
+		[Fact]
+		public void AnExplosionCapturesAWordItsRaysCross()
+		{
+			GameObject cam = new GameObject("Main Gameplay Camera");
+			cam.transform.position = new Vector3(0f, 0f, -500f);
+			cam.AddComponent<Camera>().orthographicSize = UnityEngine.Screen.height / 2f;
+			GameObject explosion = new GameObject("Explosion");
+			explosion.AddComponent<BoxCollider>().isTrigger = true;
+			ExplosionAnimationController controller = explosion.AddComponent<ExplosionAnimationController>();
+			controller.mySprite = explosion.AddComponent<exSprite>();
+			controller.mySprite.width = controller.mySprite.height = 160f;
+			controller.activeColor = Color.white;
+			explosion.SendMessage("SetEnergy", 1f);
+			GameObject word = new GameObject("Word");
+			word.tag = "Word";
+			word.transform.position = new Vector3(-40f, 0f, 0f);
+			word.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 4000f);
+			Captures captures = word.AddComponent<Captures>();
+
+			Host.Run(0.1f);
+			Assert.True(captures.count > 0, "the middle ray, from the explosion's left edge, crosses the word");
 		}
 
 		/// <summary>Steers clear of shots until a new one flies; its song time.</summary>

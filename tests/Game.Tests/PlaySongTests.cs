@@ -66,5 +66,59 @@ namespace GameTests
 			Host.Run(1.5f);
 			Assert.True(handler == null, "the song scene is gone");
 		}
+
+		[Fact]
+		public void TheNextSongsIconAtlasReleasesTheLastOne()
+		{
+			StartLevelZero();
+			Texture2D image = DynamicAtlasGenerator.targetAtlas.atlasImage;
+			Material material = DynamicAtlasGenerator.targetAtlas.atlasMaterial;
+			Do("click Button - Pause", "click Button - Menu");
+			RunUntilScreen("LevelSelect");
+			Do("click Play");
+			Assert.True(Host.RunUntil(() => DynamicAtlasGenerator.targetAtlas.atlasImage != image, 30f));
+			Assert.True(image == null && material == null, "the last song's atlas texture and material are destroyed");
+		}
+
+		/// <summary>Effects that arm on enable, from a scene that loads at time 0 and from a pool; the trail picked for a hold.</summary>
+		[Fact]
+		public void EffectsRunFromTheFirstFrameOnEachReuseAndOverEveryTrail()
+		{
+			Animation glow = null;
+			Host.Load(() =>
+			{
+				GameObject state = new GameObject("Multiplier State");
+				glow = state.AddComponent<Animation>();
+				glow.clip = new AnimationClip { name = "Glow", length = 5f };
+				new GameObject("Multiplier States").AddComponent<MultiplierStateRandomActivator>().animationObjectList.Add(state);
+			});
+			GameObject shot = new GameObject("Shot");
+			shot.AddComponent<AutoDestruct>().lifeTime = 1f;
+			int returned = 0;
+			AutoDestruct.returnBullet = go => { returned++; go.SetActive(false); };
+			try
+			{
+				Host.Run(1.1f);
+				shot.SetActive(true);
+				Host.Run(1.1f);
+			}
+			finally { AutoDestruct.returnBullet = null; }
+			Assert.True(glow.isPlaying);
+			Assert.Equal(2, returned);
+
+			new GameObject("EventHandler");
+			TrailController controller = new GameObject("Trails").AddComponent<TrailController>();
+			controller.trails = new Transform[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject trail = new GameObject("Trail " + i);
+				trail.AddComponent<TrailCollisionDetector>();
+				trail.AddComponent<MeshRenderer>();
+				controller.trails[i] = trail.transform;
+			}
+			var chosen = new System.Collections.Generic.HashSet<Transform>();
+			for (int i = 0; i < 20; i++) { controller.GenerateTrail(null, 1f); chosen.Add(controller.chosenTrailObj); }
+			Assert.Equal(3, chosen.Count);
+		}
 	}
 }
