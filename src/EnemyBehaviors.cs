@@ -427,11 +427,11 @@ public class EnemyBehaviors : MonoBehaviour
         if (GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].movementSpeed.Contains(","))
         {
             string[] splitSpeedsAround = GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].movementSpeed.Split(',');
-            hash.Add("speed", Convert.ToSingle(splitSpeedsAround[UnityEngine.Random.Range(0,splitSpeedsAround.Length)]));
+            hash.Add("speed", Convert.ToSingle(splitSpeedsAround[UnityEngine.Random.Range(0,splitSpeedsAround.Length)], System.Globalization.CultureInfo.InvariantCulture));
         }
         else
         {
-            hash.Add("speed", Convert.ToSingle(GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].movementSpeed));
+            hash.Add("speed", Convert.ToSingle(GAMEPLAYEVENTCONTROLLER.blockList[myLevelBlockIndex].movementSpeed, System.Globalization.CultureInfo.InvariantCulture));
         }
 
 
