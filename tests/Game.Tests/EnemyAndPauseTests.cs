@@ -259,14 +259,11 @@ namespace GameTests
 			Assert.Equal(0, controller.curLevelBlockIndex);
 
 			// Level 2 on a comma-decimal device: the catalog's "1.5" is still one and a half seconds.
-			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-			try
+			OnACommaDecimalDevice(() =>
 			{
 				controller.StartCoroutine(controller.LoadLevelScript("2"));
 				Assert.True(Host.RunUntil(() => controller.blockList.Count == 3, 5f));
-			}
-			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+			});
 			Assert.Equal(1.5f, controller.blockList[0].timeToActivate);
 			Assert.Empty(Host.Exceptions);
 		}

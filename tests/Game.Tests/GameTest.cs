@@ -23,6 +23,15 @@ namespace GameTests
 			Debug.Sink = line => { lock (log) log.Add(line); };
 		}
 
+		/// <summary>Runs body as on a device whose decimals take a comma (de-DE), then puts the culture back.</summary>
+		protected static void OnACommaDecimalDevice(Action body)
+		{
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { body(); }
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		}
+
 		public virtual void Dispose()
 		{
 			Host.Reset();

@@ -37,16 +37,13 @@ namespace GameTests
 		[Fact]
 		public void SongEventTimesReadTheSameUnderACommaDecimalCulture()
 		{
-			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-			try
+			OnACommaDecimalDevice(() =>
 			{
 				SongLibrary library = new GameObject("Song Library").AddComponent<SongLibrary>();
 				library.StartCoroutine(library.GetSongEventData("0001yc"));
 				Assert.True(Host.RunUntil(() => library.GetLoadedSongEvents().Count > 0, 5f));
 				Assert.Contains(library.GetLoadedSongEvents(), e => e.time == 5.75f && e.lyric == "bolt");
-			}
-			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+			});
 		}
 	}
 }

@@ -114,23 +114,20 @@ namespace GameTests
 			song.songGenre = "Pop";
 			song.songMood = MonsterLibrary.moodTypes.Wild;
 			song.events.Add(new SongEvents { time = 7.5f, lyric = "hello", objectType = SongEvents.objectTypes.Lyric, heldEventTime = 1.5f });
-			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			try
 			{
-				ExternalFileManager.saveSongDataToDisk(song);
-				SongImportData back = ExternalFileManager.buildSongFromDisk("Round Trip.txt", "0003yc", "yc", "");
+				OnACommaDecimalDevice(() =>
+				{
+					ExternalFileManager.saveSongDataToDisk(song);
+					SongImportData back = ExternalFileManager.buildSongFromDisk("Round Trip.txt", "0003yc", "yc", "");
 
-				Assert.Equal(MonsterLibrary.moodTypes.Wild, back.songMood);
-				SongEvents lyric = Assert.Single(back.events);
-				Assert.Equal(7.5f, lyric.time);
-				Assert.Equal(1.5f, lyric.heldEventTime);
+					Assert.Equal(MonsterLibrary.moodTypes.Wild, back.songMood);
+					SongEvents lyric = Assert.Single(back.events);
+					Assert.Equal(7.5f, lyric.time);
+					Assert.Equal(1.5f, lyric.heldEventTime);
+				});
 			}
-			finally
-			{
-				System.Globalization.CultureInfo.CurrentCulture = culture;
-				System.IO.File.Delete(Application.dataPath + "/Resources/Audio/Music/Event Scripts/Round Trip.txt");
-			}
+			finally { System.IO.File.Delete(Application.dataPath + "/Resources/Audio/Music/Event Scripts/Round Trip.txt"); }
 		}
 	}
 }
