@@ -60,7 +60,7 @@ public class ObjectSpecificStateHandler : MonoBehaviour
 	            gameObject.animation.Stop();
 	            gameObject.animation.Rewind();
 	        }
-	        GameObject audioSource = (GameObject)GameObject.Find("MusicPlayer");
+	        GameObject audioSource = GameObject.Find("MusicPlayer");
 			
 			// The state object is not re-shown when the music has stopped or is gone.
 			if(audioSource == null || !audioSource.audio.isPlaying)
