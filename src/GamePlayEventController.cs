@@ -71,10 +71,10 @@ public class GamePlayEventController : MonoBehaviour {
 	/// <summary>
 	/// Loads the level script.
 	/// </summary>
-	public IEnumerator LoadLevelScript(string levelIndexInt) {
+	public IEnumerator LoadLevelScript(string levelIndex) {
 		string url = SongLibrary.SERVER_URL+"Levels/_LevelCatalog.xml";
 		
-		Debug.Log("#########     DOWNLOADING LEVEL SCRIPT...."+levelIndexInt);
+		Debug.Log("#########     DOWNLOADING LEVEL SCRIPT...."+levelIndex);
 			
         WWW wwwQuery = new WWW(url);
 		
@@ -106,7 +106,7 @@ public class GamePlayEventController : MonoBehaviour {
 		    foreach (XmlNode eventScriptNode in levelScriptsList ) {
 				XmlElement script = eventScriptNode as XmlElement;
 				// The level attribute is compared as a string, so "3" matches but "03" does not.
-				if(script.GetAttribute("level") != levelIndexInt) {
+				if(script.GetAttribute("level") != levelIndex) {
 					continue;
 				}
 			    // The first child of the script element must be the blocks header element; a
@@ -271,7 +271,7 @@ public class GamePlayEventController : MonoBehaviour {
 						} else {
 							// A block without endsAt is still added, with endsAt 0, so it ends as
 							// soon as it is reached.
-							Debug.LogError("<============= E R R O R ==============>\n BLOCK ON LEVEL "+levelIndexInt+" DOES NOT HAVE THE \"endsAt\" ATTRIBUTE: " + block.ToString(), this);
+							Debug.LogError("<============= E R R O R ==============>\n BLOCK ON LEVEL "+levelIndex+" DOES NOT HAVE THE \"endsAt\" ATTRIBUTE: " + block.ToString(), this);
 						}
 						
 						newLevelBlock.endsAt = endsAtTime;
