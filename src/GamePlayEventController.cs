@@ -122,9 +122,7 @@ public class GamePlayEventController : MonoBehaviour {
 					
 					// Accepts "m:ss" form, for example "1:30" becomes 90 seconds; without a colon
 					// the value is read as plain seconds.
-					var exactStartTime = (minutes*60f)+seconds;
-					
-					firstEventStartsAt = exactStartTime;
+					firstEventStartsAt = (minutes*60f)+seconds;
 				} else {
 					firstEventStartsAt = System.Convert.ToSingle(elem.GetAttribute("firstBlockStartsAt"), CultureInfo.InvariantCulture);
 				}
