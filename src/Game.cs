@@ -587,7 +587,6 @@ public class Game : MonoBehaviour
 
     public static int Score(int level)
     {
-        int score = PlayerPrefs.GetInt("Level-" + level + "-HighStreak-", 0);
-        return score;
+        return PlayerPrefs.GetInt("Level-" + level + "-HighStreak-", 0);
     }
 }
