@@ -82,7 +82,7 @@ public class TextBubble_IconController : MonoBehaviour {
     
 	public delegate void syncEvente(int scoreAmt, bool isEventHittingFloor);
 	public delegate void syncEvents(int scoreAmt);
-	private int hi = 0;
+	private int trueWantRewardGiven = 0;
 	private float startTime = 0.0f;
 
 	public GameObject destroyedByEnemyEffect;
@@ -269,7 +269,7 @@ public class TextBubble_IconController : MonoBehaviour {
 		heldEventNextScoreTime 					= 0f;
 		heldEventEndTime 						= 0f;
 		heldEventFailed							= false;
-		hi 										= 0;
+		trueWantRewardGiven 					= 0;
 		
 		hasBeenTouched							= false;
 		
@@ -384,15 +384,15 @@ public class TextBubble_IconController : MonoBehaviour {
 			}
 			}
 			
-			// The hi flag makes sure the true-want reward is granted once per drop, not on every
-			// physics step.
-			if(isTrueWant && hi == 0){
+			// The trueWantRewardGiven flag makes sure the true-want reward is granted once per drop,
+			// not on every physics step.
+			if(isTrueWant && trueWantRewardGiven == 0){
 				Debug.LogError("GOT TRUE WANT FROM HELD EVENT");
 				PersistentGameplayData.selectedMonsterVariety.dayCollectedTrueWant 	= DateTime.Now;
 				eventHandler.QueueTrueWantCooldown = true;
 				eventHandler.addStarsToEarnedStars(1, currIconName);
 				eventHandler.trueWantIconCaught 		= true;
-				hi = 1;
+				trueWantRewardGiven = 1;
 			}
 
 
