@@ -14,7 +14,7 @@ public static class ObstacleGenerator {
     /// between two events exceeds the gap for the current difficulty.
 		AudioSource audioSong = GameObject.Find("MusicPlayer").audio;		
 		SongData songData = GameObject.Find("EventHandler").GetComponent<MusicEventHandler>().currentSongData;
-		int numHoldEvents = 0;
+		int numObstacles = 0;
 		int numMediumEvents = 0;
 		int numHardEvents = 0;
 		int numNoteEvents = 0;
@@ -62,9 +62,9 @@ public static class ObstacleGenerator {
 	                }
 	                songData.events.Insert (i + 1, newLyric);
 	                    // Counts every inserted obstacle of any type.
-	                    ++numHoldEvents;	                
+	                    ++numObstacles;	                
 	                }
 			}
-	        Debug.LogWarning("Created " + numHoldEvents + " obstacles." + numNoteEvents + " Normal, " + numMediumEvents + " Bad, and " + numHardEvents + " Killers.");
+	        Debug.LogWarning("Created " + numObstacles + " obstacles." + numNoteEvents + " Normal, " + numMediumEvents + " Bad, and " + numHardEvents + " Killers.");
 	    }
 }
