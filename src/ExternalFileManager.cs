@@ -138,7 +138,7 @@ public static class ExternalFileManager
 					// Fields are time, lyric and type, with an optional held time as the fourth;
 					// fewer than three fields throws.
 					string[] tempComponents = tempPath.Split('-');
-					float testInt;
+					float eventTime;
 					// Example of the "m:s:ms" form: 1:05:250 gives 60 + 5 + 0.25 = 65.25 seconds;
 					// all three parts are required.
 					if(tempComponents[0].ToString().Contains(":"))
@@ -151,21 +151,21 @@ public static class ExternalFileManager
 						var seconds = Convert.ToSingle(timeInMinutesAndSeconds[1], CultureInfo.InvariantCulture);
 						var milliseconds = Convert.ToSingle(timeInMinutesAndSeconds[2], CultureInfo.InvariantCulture) / 1000f;
 						seconds += (minutes*60);
-						testInt = seconds + milliseconds;
+						eventTime = seconds + milliseconds;
 					}
 					else
 					{
 						UnityEngine.Debug.Log("Processing Event using Seconds...");
-						testInt = Convert.ToSingle(tempComponents[0], CultureInfo.InvariantCulture);
+						eventTime = Convert.ToSingle(tempComponents[0], CultureInfo.InvariantCulture);
 					}
 
 					// IF THE EVENT TIME IS NOT CONSISTENT, I EXIT THIS SYSTEM
-					if(testInt <= highestKnownTime)
+					if(eventTime <= highestKnownTime)
 					{
 						UnityEngine.Debug.LogError ("FATAL ERROR: Could not import " + scriptFileName + ".txt because the Event Time on Line #" + lineCounter + " is earlier than the Event Time on Line #" + counter + ". ");
 						return null;
 					}
-					highestKnownTime = testInt;
+					highestKnownTime = eventTime;
 					if(tempComponents[1].ToString().Contains(" "))
 						tempComponents[1] = tempComponents[1].Replace(" ", string.Empty);
 					
@@ -183,7 +183,7 @@ public static class ExternalFileManager
 					
 					SongEvents songEventHolder = new SongEvents();
 					
-					songEventHolder.time = testInt;
+					songEventHolder.time = eventTime;
 					songEventHolder.lyric = lyricHolder;
 					
 					if(heldEventTimeHolder != string.Empty)
