@@ -46,7 +46,7 @@ public static class ExternalFileManager
 		string totalPath =   Application.dataPath + "/Resources/Audio/Music/Event Scripts/"+ scriptFileName +".txt";
 
 		SongImportData importData = new SongImportData();
-		string tempPath;
+		string currentLine;
 		int counter = 0;
 		// A missing file throws here.
 		using System.IO.StreamReader myData = new System.IO.StreamReader(totalPath);
@@ -55,41 +55,41 @@ public static class ExternalFileManager
 
 		// Header mismatches are only logged and reading continues; only an empty genre or
 		// out-of-order times abort with null.
-		while ((tempPath = myData.ReadLine()) != null)
+		while ((currentLine = myData.ReadLine()) != null)
 		{
 			int lineCounter = counter + 1;
 			if(counter == 0)
 			{
-				if(tempPath.Contains("SONGFILENAME-"))
+				if(currentLine.Contains("SONGFILENAME-"))
 				{
-					importData.songFileName = tempPath.Replace("SONGFILENAME-", string.Empty).Replace("\t", string.Empty);
+					importData.songFileName = currentLine.Replace("SONGFILENAME-", string.Empty).Replace("\t", string.Empty);
 					Debug.LogError (importData.songFileName);
 				}
 				else
-					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"SONGFILENAME-\" on Line #" + lineCounter + " but found \"" + tempPath + "\" instead.");
+					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"SONGFILENAME-\" on Line #" + lineCounter + " but found \"" + currentLine + "\" instead.");
 			}
 			else if(counter == 1)
 			{
-				if(tempPath.Contains("SONGNAME-"))
+				if(currentLine.Contains("SONGNAME-"))
 				{
-					importData.songName = tempPath.Replace("SONGNAME-", string.Empty);
+					importData.songName = currentLine.Replace("SONGNAME-", string.Empty);
 				}
 				else
-					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"SONGNAME-\" on Line #" + lineCounter + " but found \"" + tempPath + "\" instead.");
+					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"SONGNAME-\" on Line #" + lineCounter + " but found \"" + currentLine + "\" instead.");
 			}
 			else if(counter == 2)
 			{
-				if(tempPath.Contains("ARTISTNAME-"))
+				if(currentLine.Contains("ARTISTNAME-"))
 				{
-					importData.artistName = tempPath.Replace("ARTISTNAME-", string.Empty);
+					importData.artistName = currentLine.Replace("ARTISTNAME-", string.Empty);
 				}
 				else
-					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"ARTISTNAME-\" on Line #" + lineCounter + " but found \"" + tempPath + "\" instead.");
+					UnityEngine.Debug.LogError ("FATAL ERROR: Expected \"ARTISTNAME-\" on Line #" + lineCounter + " but found \"" + currentLine + "\" instead.");
 			}
 			else if(counter == 3)
 			{
 				// An unrecognised mood leaves songMood at its default value.
-				string tempMood = tempPath.Replace("SONGMOOD-", string.Empty);
+				string tempMood = currentLine.Replace("SONGMOOD-", string.Empty);
 				if(tempMood == "Happy"){importData.songMood = MonsterLibrary.moodTypes.Happy;}
 				if(tempMood == "Love" || tempMood == "Romantic"){importData.songMood = MonsterLibrary.moodTypes.Romantic;}
 				if(tempMood == "Sad"){importData.songMood = MonsterLibrary.moodTypes.Sad;}
@@ -98,7 +98,7 @@ public static class ExternalFileManager
 			}
 			else if(counter == 4)
 			{
-				string tempGenreString = tempPath.Replace("SONGGENRE-", string.Empty);
+				string tempGenreString = currentLine.Replace("SONGGENRE-", string.Empty);
 				
 				importData.songGenre = tempGenreString;
 				// Only an empty genre is rejected; any other text is stored unchecked.
@@ -111,33 +111,33 @@ public static class ExternalFileManager
 			}
 			else if(counter == 5)
 			{
-				if(tempPath.Contains("SONGIMAGE-"))
+				if(currentLine.Contains("SONGIMAGE-"))
 				{
-					importData.songImage = tempPath.Replace("SONGIMAGE-", string.Empty);
+					importData.songImage = currentLine.Replace("SONGIMAGE-", string.Empty);
 					UnityEngine.Debug.Log("FOUND IMAGE DATA OF: " + importData.songImage);
 				}
 				else
-					UnityEngine.Debug.LogError("---FATAL ERROR: Line 6 - " + scriptFileName + ".txt   --   Expecting \"SONGIMAGE-\" but found \"" + tempPath + "\"");
+					UnityEngine.Debug.LogError("---FATAL ERROR: Line 6 - " + scriptFileName + ".txt   --   Expecting \"SONGIMAGE-\" but found \"" + currentLine + "\"");
 			}
 			else if(counter == 6)
 			{
-				if(tempPath.Contains("SORTSTRING-"))
+				if(currentLine.Contains("SORTSTRING-"))
 				{
-					importData.sortString = tempPath.Replace("SORTSTRING-", string.Empty);
+					importData.sortString = currentLine.Replace("SORTSTRING-", string.Empty);
 				}
 				else
-					UnityEngine.Debug.LogError("---FATAL ERROR: Line 7 - " + scriptFileName + ".txt   --   Expecting \"SORTSTRING-\" but found \"" + tempPath + "\"");
+					UnityEngine.Debug.LogError("---FATAL ERROR: Line 7 - " + scriptFileName + ".txt   --   Expecting \"SORTSTRING-\" but found \"" + currentLine + "\"");
 			}
 			else
 			{
-				var testString = tempPath;
+				var testString = currentLine;
 				testString = testString.Replace(" ", string.Empty);
 				// Lines holding only spaces are skipped but still counted.
 				if(testString != string.Empty)
 				{
 					// Fields are time, lyric and type, with an optional held time as the fourth;
 					// fewer than three fields throws.
-					string[] tempComponents = tempPath.Split('-');
+					string[] tempComponents = currentLine.Split('-');
 					float eventTime;
 					// Example of the "m:s:ms" form: 1:05:250 gives 60 + 5 + 0.25 = 65.25 seconds;
 					// all three parts are required.
