@@ -413,9 +413,7 @@ internal static class PersistentGameplayData
 
     public static int IQ_GetCurrentIQ ()
     {
-        int totalIQ = PlayerPrefs.GetInt ( "Music IQ", 0 ); ;
-
-        return totalIQ;
+        return PlayerPrefs.GetInt ( "Music IQ", 0 );
     }
 
     /// <summary>
