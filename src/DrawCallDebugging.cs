@@ -11,7 +11,7 @@ public class DrawCallDebugging : MonoBehaviour {
 	void OnGUI(){
 
 		if(GUILayout.Button("Create NGUI Sprite")){
-			GameObject instantiated3 = Instantiate(spritePrefab, spawnLocation.position, spawnLocation.rotation) as GameObject;
+			GameObject instantiatedSprite = Instantiate(spritePrefab, spawnLocation.position, spawnLocation.rotation) as GameObject;
 			spawnLocation.Translate(0.6f,0f,0f);
 		}
 
@@ -24,8 +24,8 @@ public class DrawCallDebugging : MonoBehaviour {
 		}
 
 		if(GUILayout.Button("Create Text Object")){
-			GameObject instantiated2 = Instantiate(textPrefab, spawnLocation.position, spawnLocation.rotation) as GameObject;
-			instantiated2.transform.FindChild("HoldEffect").gameObject.active = false;
+			GameObject instantiatedText = Instantiate(textPrefab, spawnLocation.position, spawnLocation.rotation) as GameObject;
+			instantiatedText.transform.FindChild("HoldEffect").gameObject.active = false;
 			spawnLocation.Translate(0.6f,0f,0f);
 		}
 
