@@ -8,9 +8,9 @@ public class EtceteraController : MonoBehaviour
 	/// </summary>
 	public void SendTextMessage()
 	{
-		var songName = PersistentGameplayData.currentSongData.artistName.ToLower();
+		var artistName = PersistentGameplayData.currentSongData.artistName.ToLower();
 		// Example: artist "The Band" gives the path "theband".
-		string myTextBody = "Play " + PersistentGameplayData.currentSongData.songName + " by " + PersistentGameplayData.currentSongData.artistName + " in Music Monsters! Check it out at www.songgame.example/" + songName.Replace (" ", string.Empty);
+		string myTextBody = "Play " + PersistentGameplayData.currentSongData.songName + " by " + PersistentGameplayData.currentSongData.artistName + " in Music Monsters! Check it out at www.songgame.example/" + artistName.Replace (" ", string.Empty);
 		EtceteraAndroid.showSMSComposer(myTextBody);
 	}
 
@@ -34,8 +34,8 @@ public class EtceteraController : MonoBehaviour
 		}
 
 		// The artist is looked up twice, once for the link and once for the display name.
-		var songName = songLibrary.GetArtistBySongID(song.songID).artistName.ToLower();
-		string myTextBody = "Play " + song.displayName + " by " + songLibrary.GetArtistBySongID(song.songID).artistName + " in Music Monsters! Check it out at www.songgame.example/" + songName.Replace (" ", string.Empty);
+		var artistName = songLibrary.GetArtistBySongID(song.songID).artistName.ToLower();
+		string myTextBody = "Play " + song.displayName + " by " + songLibrary.GetArtistBySongID(song.songID).artistName + " in Music Monsters! Check it out at www.songgame.example/" + artistName.Replace (" ", string.Empty);
 		EtceteraAndroid.showSMSComposer(myTextBody);
 	}
 	
