@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GameTests
 {
-	/// <summary>Facebook, scores server and leaderboard (issue 10); sharing, links and metrics (issue 11).</summary>
+	/// <summary>Facebook, scores server and leaderboard; sharing, links and metrics.</summary>
 	public class SocialAndMetricsTests : StartTest
 	{
 		const string Me = "100000000000001";
