@@ -86,7 +86,7 @@ namespace Start
 
 			// ---- where events fall ----
 			GameObject spawner = Obj("Spawner", container, 0, 200, EventZ);
-			GameObject sync = Obj("DesiredSyncPosition", container, 0, -30, EventZ);
+			Obj("DesiredSyncPosition", container, 0, -30, EventZ);
 			Obj("Node_EventKillPoint_Icons", container, 0, -50, EventZ);
 			Obj("Node_EventKillPoint_Words", container, 0, -50.3f, EventZ);
 			GameObject monsterStart = Obj("Monster Start Node", container, 0, -30, EventZ);
@@ -195,7 +195,7 @@ namespace Start
 			levelDisplay.levelName = Fading("Level Name", hud, 0, 150);
 			levelDisplay.levelGoal = Fading("Level Goal", hud, 0, 120);
 			Fading("Monster Emotion Text", hud, 0, 90);
-			GoalCounter goal = Font("Goal Counter", hud).gameObject.AddComponent<GoalCounter>();
+			Font("Goal Counter", hud).gameObject.AddComponent<GoalCounter>();
 
 			foreach (string fade in new[] { "Fade Plane", "EndSong_FadePlane" })
 			{
