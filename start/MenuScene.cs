@@ -236,8 +236,7 @@ namespace Start
 			optionObjects.Add(menuVolume.gameObject);
 			optionObjects.Add(Slider("EffectsVolumeSlider", options, "SFXVolume", OptionType.SFXVolume, 1f).gameObject);
 			// MusicEventHandler reads a missing "ShakeSensitivity" as 1.0, the slider's full position.
-			OptionsValueReciever sensitivity = Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionType.ShakeSensitivity, 1f);
-			optionObjects.Add(sensitivity.gameObject);
+			optionObjects.Add(Slider("ShakeSensitivitySlider", options, "ShakeSensitivity", OptionType.ShakeSensitivity, 1f).gameObject);
 			UIPopupList shakePopup = Comp<UIPopupList>("ShakePopup", options);
 			shakePopup.PlayerPrefsStringName = "ShakeEnabled";
 			shakePopup.eventReceiver = shakePopup.gameObject;
