@@ -113,7 +113,6 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-		static readonly List<AssetBundle> loadedBundles = new List<AssetBundle>();
 
 		/// <summary>Reads a bundle: a ZIP archive of WAV and PNG files.</summary>
 		public static AssetBundle CreateFromMemoryImmediate(byte[] data)
@@ -128,7 +127,6 @@ namespace UnityEngine
 					if (ext == ".wav") { AudioClip c = AudioClip.FromWav(n, ms.ToArray()); if (c != null) bundle.assets[n] = c; }
 					else if (ext == ".png") { var t = new Texture2D(1, 1) { name = n }; t.LoadImage(ms.ToArray()); bundle.assets[n] = t; }
 				}
-			lock (loadedBundles) loadedBundles.Add(bundle);
 			return bundle;
 		}
 
@@ -141,7 +139,6 @@ namespace UnityEngine
 		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-			lock (loadedBundles) loadedBundles.Remove(this);
 			if (unloadAllLoadedObjects) foreach (Object o in assets.Values) o.destroyed = true;
 		}
 	}
